@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Help popup for skills, loaded from Resources.
+/// </summary>
+public class SkillFaqView : MonoBehaviour
+{
+    public SkillFaqView()
+    {
+    }
+
+    public static SkillFaqView create()
+    {
+        GameObject obj2 = Resources.Load<GameObject>("ui/league/SkillFaqView");
+        GameObject obj3 = Object.Instantiate<GameObject>(obj2);
+        return obj3.GetComponent<SkillFaqView>();
+    }
+
+    public void close()
+    {
+        // Destroys the popup before the click sound plays, so the sound must not depend on this
+        // object.
+        Object.Destroy(base.gameObject);
+        SoundManager.playSound(SoundManager.instance.btnClickSound, 0f, 1f, 1f);
+    }
+}

@@ -14,7 +14,7 @@ public class GemsUtil
      /// Positive values add to the lifetime gain counter and negative ones to the spend counter
      /// (stored as positive), so both stay non-negative. Zero counts as spending zero.
      /// </summary>
-     public static void changeGems(int value, bool saveNow)
+     public static void changeGems(int value, bool saveNow = false)
      {
           if (value > 0)
           {

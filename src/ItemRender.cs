@@ -204,7 +204,7 @@ public class ItemRender : ARender
         CookieForLeague.currentLeagueData.addItem(vo.id);
         CookieForLeague.currentLeagueData.addUsingItem(vo.id);            
 
-        GemsUtil.changeGems(vo.gems, false);
+        GemsUtil.changeGems(-vo.gems, false);
         CookieForLeague.saveCurrentLeague();
         LeagueSession.instance.onItemAdd();
         AM.instance.logEvent("buy_item_by_gems", vo.name);
@@ -225,7 +225,7 @@ public class ItemRender : ARender
         CookieForLeague.currentLeagueData.addItem(vo.id);
         CookieForLeague.currentLeagueData.addUsingItem(vo.id);
 
-        CoinUtil.changeCoin(vo.coins, false);
+        CoinUtil.changeCoin(-vo.coins, false);
         CookieForLeague.saveCurrentLeague();
         LeagueSession.instance.onItemAdd();
         AM.instance.logEvent("buy_item_by_coins", vo.id.ToString());

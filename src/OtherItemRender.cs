@@ -259,7 +259,7 @@ public class OtherItemRender : ARender
 		CookieForLeague.currentLeagueData.addItem(vo.id);
 		CookieForLeague.currentLeagueData.addUsingItem(vo.id);
 
-		GemsUtil.changeGems(vo.gems, false);
+		GemsUtil.changeGems(-vo.gems, false);
 		onBuySuccess();
 		
 		// Saved after the currency change and the ownership flags, so both are written together.
@@ -278,7 +278,7 @@ public class OtherItemRender : ARender
 		OtherItemVO vo = data as OtherItemVO;
 		LeagueStatusVO league = CookieForLeague.currentLeagueData;
 		
-		CoinUtil.changeCoin(vo.coins, false);
+		CoinUtil.changeCoin(-vo.coins, false);
 		onBuySuccess();
 		
 		CookieForLeague.saveCurrentLeague(true);

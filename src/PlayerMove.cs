@@ -113,7 +113,7 @@ public class PlayerMove : MonoBehaviour
 		if (dotV <= thre)
 		{
 			float ratio = (1 + dotV) / (1 + thre);
-			return cubicEaseIn(0, 0, ratio, 1);
+			return cubicEaseIn(ratio, 0, 1, 1);
 		}
 
 		return 1;

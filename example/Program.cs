@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The start: plays Unity's part. Loads StartScene, creates what each scene holds when it loads,
+/// runs frames and reads typed lines (tap, call, add, press, drag, release, key, wait, screen, quit).
+/// </summary>
+public static class Program
+{
+    const float FRAME = 1f / 30f;
+    static readonly Assembly game = typeof(StartPageView).Assembly;
+
+    public static void Main()
+    {
+        SceneManager.sceneLoaded += (scene, mode) => onSceneLoaded(scene.name);
+        SceneManager.LoadScene("StartScene");
+        Engine.Frame(FRAME);
+
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) { continue; }
+            Console.WriteLine("> " + line);
+            if (line == "quit") { break; }
+            try { run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
+            catch (Exception e) { Console.WriteLine("! " + (e.InnerException ?? e).GetType().Name + ": " + (e.InnerException ?? e).Message); }
+            Engine.Frame(FRAME);
+        }
+    }
+
+    // What each scene file would hold.
+    static void onSceneLoaded(string scene)
+    {
+        Console.WriteLine("[scene " + scene + "]");
+        if (scene == "StartScene")
+        {
+            foreach (Type t in new[] { typeof(GPlayService), typeof(EventLoader), typeof(ADManager), typeof(UAManager), typeof(AM), typeof(SoundManager), typeof(Purchaser), typeof(GMTTimer) })
+            {
+                if (!typeof(MonoBehaviour).IsAssignableFrom(t) || findLive(t) != null) { continue; }
+                GameObject go = new GameObject(t.Name);
+                go.AddComponent(t);
+                UnityEngine.Object.DontDestroyOnLoad(go);
+            }
+            StartPageView.create();
+        }
+        else if (scene == "LeagueScene")
+        {
+            new GameObject("LeagueSession").AddComponent<LeagueSession>();
+        }
+        else if (scene == "KickScene")
+        {
+            GameObject cam = new GameObject("Main Camera");
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
+            GameObject ball = new GameObject("ball");
+            ball.tag = "ball";
+            ball.AddComponent<Rigidbody>();
+            GameObject door = new GameObject("door");
+            door.tag = "door";
+            door.AddComponent<Door>();
+            new GameObject("DragBallDirection").AddComponent<DragBallDirtection>();
+            new GameObject("InitScene").AddComponent<InitScene>();
+            new GameObject("GameSession").AddComponent<GameSession>();
+        }
+    }
+
+    static void run(string[] w)
+    {
+        switch (w[0])
+        {
+            case "tap":
+                {
+                    Component c = findLive(game.GetType(w[1]));
+                    if (c == null) { Console.WriteLine("! no live " + w[1]); return; }
+                    invoke(c.GetType(), c, w[2], w.Skip(3).ToArray());
+                    break;
+                }
+            case "call":
+                {
+                    int dot = w[1].LastIndexOf('.');
+                    invoke(game.GetType(w[1].Substring(0, dot)), null, w[1].Substring(dot + 1), w.Skip(2).ToArray());
+                    break;
+                }
+            case "add":
+                new GameObject(w[1]).AddComponent(game.GetType(w[1]));
+                break;
+            case "press": mouse(w, true); break;
+            case "drag": mouse(w, true); break;
+            case "release": mouse(w, false); break;
+            case "key":
+                KeyCode k = Enum.Parse<KeyCode>(w[1]);
+                Input.SetKey(k, true);
+                Engine.Frame(FRAME);
+                Input.SetKey(k, false);
+                break;
+            case "wait":
+                Engine.Wait(float.Parse(w[1]));
+                break;
+            case "screen":
+                foreach (GameObject go in Engine.AllObjects().Select(o => o as GameObject).Where(g => g != null && g.transform.parent == null && g.activeInHierarchy))
+                {
+                    printTree(go.transform, go.name);
+                }
+                break;
+            default:
+                Console.WriteLine("! unknown command " + w[0]);
+                break;
+        }
+    }
+
+    static void mouse(string[] w, bool held)
+    {
+        Input.SetMousePosition(new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0));
+        Input.SetMouseButton(0, held);
+    }
+
+    static void printTree(Transform t, string path)
+    {
+        if (!t.gameObject.activeInHierarchy) { return; }
+        // Looked up among live components: GetComponent on a placeholder would add one.
+        Text text = Engine.AllObjects().OfType<Text>().FirstOrDefault(x => x != null && x.gameObject == t.gameObject);
+        Console.WriteLine("  " + path + (text != null && !string.IsNullOrEmpty(text.text) ? " \"" + text.text + "\"" : ""));
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Transform c = t.GetChild(i);
+            printTree(c, path + "/" + c.name);
+        }
+    }
+
+    static Component findLive(Type t)
+    {
+        if (t == null) { return null; }
+        return Engine.AllObjects().OfType<Component>().LastOrDefault(c => c != null && t.IsInstanceOfType(c));
+    }
+
+    static void invoke(Type t, object target, string name, string[] args)
+    {
+        BindingFlags f = BindingFlags.Public | BindingFlags.NonPublic | (target == null ? BindingFlags.Static : BindingFlags.Instance);
+        MethodInfo m = t.GetMethods(f).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length)
+            ?? t.GetMethods(f).First(x => x.Name == name && x.GetParameters().Count(p => !p.IsOptional) <= args.Length);
+        ParameterInfo[] ps = m.GetParameters();
+        object[] values = new object[ps.Length];
+        for (int i = 0; i < ps.Length; i++)
+        {
+            values[i] = i < args.Length ? convert(args[i], ps[i].ParameterType) : ps[i].DefaultValue;
+        }
+        object result = m.Invoke(target, values);
+        if (m.ReturnType != typeof(void)) { Console.WriteLine("= " + (result ?? "null")); }
+    }
+
+    static object convert(string s, Type t)
+    {
+        if (s == "null") { return null; }
+        if (t.IsEnum) { return Enum.Parse(t, s); }
+        if (typeof(Delegate).IsAssignableFrom(t)) { return null; }
+        return Convert.ChangeType(s, t, System.Globalization.CultureInfo.InvariantCulture);
+    }
+}

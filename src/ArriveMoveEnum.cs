@@ -1,0 +1,5 @@
+public enum ArriveMoveEnum
+{
+    IMMDIATELY_STOP,
+    ARRIVE_SLOW
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Field player body.
+/// </summary>
+public class BasePlayer : APlayer
+{
+}

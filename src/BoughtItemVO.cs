@@ -1,0 +1,29 @@
+/// <summary>
+/// An owned item; the same object sits in usingItems while it is equipped.
+/// </summary>
+public class BoughtItemVO
+{
+	public int itemID;
+	public bool useRoundsExpire;
+	public int leftRounds;
+	public bool useTimeExpire;
+	/// <summary>GMTTimer local seconds when it was bought.</summary>
+	public double startTime;
+	public int totalUsedRounds;
+
+	public ItemVO item
+	{
+		get { return ItemConfProxy.instance.getItemVOByID(itemID); }
+	}
+
+	/// <summary>Seconds left of a time-limited item.</summary>
+	public double leftTime
+	{
+		get { return item.totalSeconds - (GMTTimer.instance.nowLocalSeconds - startTime); }
+	}
+
+	public bool expired
+	{
+		get { return (useRoundsExpire && leftRounds <= 0) || (useTimeExpire && leftTime <= 0); }
+	}
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Lists every league and cup (CupOrLeagueRender rows): a league opens its table, a cup the
+/// player's team in it.
+/// </summary>
+public class ChooseCupOrLeagueView : MonoBehaviour
+{
+	public SimpleVList list;
+
+	void Start()
+	{
+		list.itemRender.GetComponent<CupOrLeagueRender>();
+		List<object> data = DataProviderUtil.getDataProvier(LeagueConfProxy.instance.getLeagueIndexList().ConvertAll(p => LeagueConfProxy.instance.getLeagueVOByIndex(p)));
+		data.AddRange(DataProviderUtil.getDataProvier(CupConfProxy.instance.cupList));
+		list.dataProvider = data;
+	}
+
+	public void onSelectLeague(string leagueIndex)
+	{
+		LeagueLeaderboardView.create(leagueIndex);
+	}
+
+	/// <summary>
+	/// Shows the player's club or national team in the cup, if it plays in it.
+	/// </summary>
+	public void onSelectCup(int cupID)
+	{
+		CupStatusVO cvo = CupSimulator.getCupStatusVO(cupID);
+		int team = CupSimulator.getMyTeamByCup(cvo);
+		if (CupSimulator.isTeamJoinedCup(team, cvo))
+		{
+			TeamInfoView.create(team, string.Empty, cupID);
+		}
+	}
+}

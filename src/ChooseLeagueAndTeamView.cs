@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Picks a team: the league list (TextRender rows) opens that league's teams (TeamRenderWithStar
+/// rows); a confirmed team id reaches onChosen, a cancel gives null. Either closes the view.
+/// </summary>
+public class ChooseLeagueAndTeamView : MonoBehaviour, IChooseLeagueOrTeam
+{
+	public SimpleVList leagueList;
+	public SimpleVList teamList;
+
+	private Action<string> _onChosen;
+	private List<TeamVO> _teams = new List<TeamVO>();
+
+	public static ChooseLeagueAndTeamView create(Action<string> onChosen)
+	{
+		GameObject prefab = Resources.Load<GameObject>("ui/league/ChooseLeagueAndTeamView");
+		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		ChooseLeagueAndTeamView view = go.GetComponent<ChooseLeagueAndTeamView>();
+		view._onChosen = onChosen;
+		return view;
+	}
+
+	void Start()
+	{
+		// The rows each list is made of.
+		leagueList.itemRender.GetComponent<TextRender>();
+		teamList.itemRender.GetComponent<TeamRenderWithStar>();
+		List<string> indexes = LeagueConfProxy.instance.getLeagueIndexList();
+		leagueList.dataProvider = DataProviderUtil.getDataProvier(indexes.ConvertAll(p => LeagueConfProxy.instance.getLeagueVOByIndex(p)));
+	}
+
+	/// <summary>
+	/// A team shown in the team list is the choice; anything else is a league whose teams are
+	/// then listed, in table order.
+	/// </summary>
+	public void onSelectTeamOrLeague(string id)
+	{
+		if (_teams.Exists(p => p.id.ToString() == id))
+		{
+			close(id);
+			return;
+		}
+		_teams = StatisticsUtil.getSortedTeams(id).ConvertAll(p => TeamsConfigProxy.instance.getTeamVOByID(p.id));
+		teamList.dataProvider = DataProviderUtil.getDataProvier(_teams);
+	}
+
+	public void onCancel()
+	{
+		close(null);
+	}
+
+	private void close(string teamID)
+	{
+		SoundManager.playSound(SoundManager.instance.btnClickSound);
+		Destroy(gameObject);
+		_onChosen(teamID);
+	}
+}

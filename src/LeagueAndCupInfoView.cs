@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Standings of the leagues and cups: its chooser lists them and opens the one picked.
+/// </summary>
+public class LeagueAndCupInfoView : MonoBehaviour
+{
+	public ChooseCupOrLeagueView chooser;
+
+	public static LeagueAndCupInfoView create()
+	{
+		GameObject prefab = Resources.Load<GameObject>("ui/league/LeagueAndCupInfoView");
+		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		return go.GetComponent<LeagueAndCupInfoView>();
+	}
+}

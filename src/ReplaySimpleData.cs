@@ -1,0 +1,8 @@
+/// <summary>
+/// The entry of one saved replay in a slot's replay list.
+/// </summary>
+public class ReplaySimpleData
+{
+	public string id;
+	public string name;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Shown once the player has retired.
+/// </summary>
+public class RetireView : MonoBehaviour
+{
+	public static RetireView create()
+	{
+		GameObject prefab = Resources.Load<GameObject>("ui/league/RetireView");
+		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		return go.GetComponent<RetireView>();
+	}
+}

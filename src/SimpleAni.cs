@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays the body's animation by name; aniName is the one playing.
+/// </summary>
+public class SimpleAni : MonoBehaviour
+{
+    public string aniName;
+    public bool loop;
+
+    public void playAni(string name, bool loop)
+    {
+        aniName = name;
+        this.loop = loop;
+    }
+}

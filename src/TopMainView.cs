@@ -1,0 +1,72 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The league scene's top bar: coins, gems and energy, with the buttons to buy more. Only one
+/// lives at a time; hide takes it off screen until it is set active again.
+/// </summary>
+public class TopMainView : MonoBehaviour
+{
+	public static TopMainView instance;
+
+	public static void create()
+	{
+		if (instance != null)
+		{
+			return;
+		}
+		GameObject prefab = Resources.Load<GameObject>("ui/league/TopMainView");
+		GameObject.Instantiate<GameObject>(prefab).GetComponent<TopMainView>();
+	}
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	void Start()
+	{
+		LeagueSession.instance.onCoinChange += refreshView;
+		LeagueSession.instance.onGemChange += refreshView;
+		LeagueSession.instance.onEnergyChange += refreshView;
+		refreshView();
+	}
+
+	private void refreshView()
+	{
+		transform.Find("Panel/coin/Text").GetComponent<Text>().text = CoinUtil.coin.ToString();
+		transform.Find("Panel/gem/Text").GetComponent<Text>().text = GemsUtil.gems.ToString();
+		transform.Find("Panel/energy/Text").GetComponent<Text>().text = EnergyControler.instance.currentEnergy + "/6";
+	}
+
+	public void hide()
+	{
+		gameObject.SetActive(false);
+	}
+
+	public void onAddEnergy()
+	{
+		AddEnergyView.create();
+	}
+
+	public void onAddCoin()
+	{
+		new ShowBuyCoinViewCommand().excute(false);
+	}
+
+	public void onAddGem()
+	{
+		new ShowBuyCoinViewCommand().excute(false, true);
+	}
+
+	void OnDestroy()
+	{
+		instance = null;
+		if (LeagueSession.hasInstance)
+		{
+			LeagueSession.instance.onCoinChange -= refreshView;
+			LeagueSession.instance.onGemChange -= refreshView;
+			LeagueSession.instance.onEnergyChange -= refreshView;
+		}
+	}
+}

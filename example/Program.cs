@@ -17,6 +17,11 @@ public static class Program
 
     public static void Main()
     {
+        // EventLoader's events address is pointed at this machine unless the setting says otherwise.
+        if (Environment.GetEnvironmentVariable("WWW_REDIRECT") == null)
+        {
+            Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://config.example/league/=http://127.0.0.1:8090/");
+        }
         SceneManager.sceneLoaded += (scene, mode) => onSceneLoaded(scene.name);
         SceneManager.LoadScene("StartScene");
         Engine.Frame(FRAME);

@@ -13,7 +13,13 @@ public class BoughtItemVO
 
 	public ItemVO item
 	{
-		get { return ItemConfProxy.instance.getItemVOByID(itemID); }
+		get { return find(itemID); }
+	}
+
+	/// <summary>Shoes and boosts from ItemConfProxy, the other items (2xx) from OtherItemConProxy.</summary>
+	public static ItemVO find(int id)
+	{
+		return ItemConfProxy.instance.getItemVOByID(id) ?? OtherItemConProxy.instance.itemList.Find(p => p.id == id);
 	}
 
 	/// <summary>Seconds left of a time-limited item.</summary>

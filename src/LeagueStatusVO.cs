@@ -110,7 +110,7 @@ public class LeagueStatusVO
 	/// </summary>
 	public void addItem(int id)
 	{
-		addFreeItem(id, ItemConfProxy.instance.getItemVOByID(id).totalRounds);
+		addFreeItem(id, BoughtItemVO.find(id).totalRounds);
 	}
 
 	/// <summary>

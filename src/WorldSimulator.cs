@@ -146,6 +146,7 @@ public class WorldSimulator
 		foreach (List<TeamStatusVO> l in s.teamsStatus.Values) l.ForEach(resetTeamStatusVO);
 		makeSchedules(s);
 		s.myLeagueIndex = getTeamLeagueIndex(s.myTeam);
+		s.round = 1;
 		s.playerGoals = 0;
 		s.playerAssists = 0;
 		s.roundRecords.Clear();

@@ -9,6 +9,15 @@ public class MatchTests : GameTest
 {
     const float DT = 1 / 30f;
 
+    public override void Dispose()
+    {
+        GameSession.mode = GameMode.LEAGUE;
+        GameSession.level = 1;
+        GameSession.isReplay = false;
+        ReplayManager.data = null;
+        base.Dispose();
+    }
+
     // What the prefab would hold: a placeholder instance with T on it.
     static T make<T>(string prefab) where T : Component
     {
@@ -323,7 +332,6 @@ public class MatchTests : GameTest
         GameSession.isReplay = false;
         GameSession.level = 21; // ground 4 of 3: falls back to 3
         Assert.StartsWith("g3", pitch());
-        ReplayManager.data = null;
     }
 
     [Fact]

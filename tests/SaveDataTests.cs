@@ -167,6 +167,8 @@ public class SaveDataTests : GameTest
         Assert.True(timed.useTimeExpire && !timed.expired);
         timed.startTime -= 86400;
         Assert.True(timed.expired);
+        vo.addItem(204); // an other item (celebration) never expires
+        Assert.Equal((204, false), (vo.boughtItems[2].item.id, vo.boughtItems[2].expired));
     }
 
     [Fact]

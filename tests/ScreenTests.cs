@@ -125,16 +125,16 @@ public class ScreenTests : GameTest
         Assert.Equal(n, rows.Length);
 
         rows[0].onClickRender();
-        Engine.Frame(0.1f);
-        Engine.Frame(0.1f);
+        Engine.Wait(0.3f);
         ContractMoreView more = ContractMoreView.instance;
         Assert.Same(rows[0].data, more.currentView.pvo);
         Assert.Equal(TeamsConfigProxy.instance.getTeamVOByID((rows[0].data as PendingContractVO).team).name, UiTests.text(more.currentView, "Panel/teamTxt"));
         Assert.Equal("1/" + n, UiTests.text(more, "Panel/Text"));
         Assert.False(list.GetComponent<Canvas>().enabled);
 
+        Engine.Wait(1f); // a turn within 0.8 s of the last (the clock's start counts) is ignored
         more.onNext();
-        more.onNext(); // within 0.8 s: ignored
+        more.onNext();
         Engine.Wait(1f);
         Assert.Same(rows[1].data, more.currentView.pvo);
         Assert.Equal("2/" + n, UiTests.text(more, "Panel/Text"));
@@ -242,7 +242,7 @@ public class ScreenTests : GameTest
         Assert.Equal(204, vo.celeAni);
         others.First(p => (p.data as OtherItemVO).id == 205).onClickBuy();
         saved();
-        Assert.Equal(65, vo.gems);
+        Assert.Equal(3400 - OtherItemConProxy.instance.itemList.Find(p => p.id == 205).coins, vo.coin);
         Assert.Equal(205, vo.celeAni);
         others.First(p => (p.data as OtherItemVO).id == 204).onToggleUsing();
         Assert.Equal(204, vo.celeAni);

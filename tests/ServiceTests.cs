@@ -23,6 +23,12 @@ public class ServiceTests : GameTest
         UnityPurchasing.payNextPurchase = false;
     }
 
+    public override void Dispose()
+    {
+        typeof(MyMatchResultView).GetField("_watchAdRound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -2);
+        base.Dispose();
+    }
+
     static T make<T>(string prefab) where T : Component
     {
         return UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab)).GetComponent<T>();

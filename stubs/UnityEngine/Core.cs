@@ -106,7 +106,8 @@ namespace UnityEngine
                 if (c != null) return (T)(object)c;
                 if (g.placeholder) top = g;
             }
-            return (T)(object)top.Find(typeof(T), true);
+            // a placeholder's root holds the engine's own parts (Canvas, GraphicRaycaster, ScrollRect) it lacks
+            return (T)(object)top.Find(typeof(T), typeof(T).Assembly == typeof(Engine).Assembly);
         }
 
         public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)

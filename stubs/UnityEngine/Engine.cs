@@ -360,7 +360,7 @@ namespace UnityEngine
                     if (f.DeclaringType.Assembly == typeof(Engine).Assembly || !typeof(Object).IsAssignableFrom(f.FieldType) || !(f.GetValue(c) is null)) continue;
                     var ft = f.FieldType;
                     if (ft == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
-                    else if (typeof(Component).IsAssignableFrom(ft)) { if (Addable(ft) || ft == typeof(Transform)) f.SetValue(c, Child(c.gameObject, f.Name).Find(ft, true)); }
+                    else if (typeof(Component).IsAssignableFrom(ft)) { if (Addable(ft)) f.SetValue(c, Child(c.gameObject, f.Name).Find(ft, true)); }
                     else if (!ft.IsAbstract) f.SetValue(c, Blank(ft, f.Name));
                 }
             }
@@ -369,8 +369,7 @@ namespace UnityEngine
 
         internal static Object Blank(Type t, string name)
         {
-            var o = (Object)(t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t));
+            var o = (Object)Activator.CreateInstance(t, true);
             o.name = name;
             return o;
         }
@@ -381,10 +380,8 @@ namespace UnityEngine
         internal static double timeD, ut;
         public static float time => (float)timeD;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float unscaledTime => (float)ut;
+        internal static float unscaledDeltaTime;
         public static float realtimeSinceStartup => (float)ut;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
         internal static void Step(float dt)

@@ -31,11 +31,13 @@ namespace UnityEngine
         }
     }
 
+    // one file of key<TAB>value lines; a lock makes it safe from a worker thread
     public static class PlayerPrefs
     {
+        static readonly object gate = new object();
         static string path = Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS") ?? Path.Combine(Directory.GetCurrentDirectory(), "PlayerPrefs.txt");
         static Dictionary<string, string> store;
-        public static string filePath { get => path; set { path = value; store = null; } }
+        public static string filePath { get => path; set { lock (gate) { path = value; store = null; } } }
 
         static Dictionary<string, string> Store()
         {
@@ -61,18 +63,20 @@ namespace UnityEngine
             }
             return b.ToString();
         }
-        static void Set(string key, string v) { Store()[key] = v; Save(); }
-        static string Get(string key) => Store().TryGetValue(key, out var v) ? v : null;
+        static void Set(string key, string v) { lock (gate) { Store()[key] = v; Save(); } }
+        static string Get(string key) { lock (gate) return Store().TryGetValue(key, out var v) ? v : null; }
 
         public static void Save()
         {
-            if (store == null) return;
-            var dir = Path.GetDirectoryName(Path.GetFullPath(path));
-            Directory.CreateDirectory(dir);
-            File.WriteAllLines(path, store.Select(kv => Escape(kv.Key) + "\t" + Escape(kv.Value)));
+            lock (gate)
+            {
+                if (store == null) return;
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+                File.WriteAllLines(path, store.Select(kv => Escape(kv.Key) + "\t" + Escape(kv.Value)));
+            }
         }
-        public static bool HasKey(string key) => Store().ContainsKey(key);
-        public static void DeleteAll() { store = new Dictionary<string, string>(); Save(); }
+        public static bool HasKey(string key) { lock (gate) return Store().ContainsKey(key); }
+        public static void DeleteAll() { lock (gate) { store = new Dictionary<string, string>(); Save(); } }
         public static void SetInt(string key, int v) { Set(key, v.ToString()); }
         public static void SetString(string key, string v) { Set(key, v ?? ""); }
         public static int GetInt(string key, int d = 0) => int.TryParse(Get(key), out var v) ? v : d;

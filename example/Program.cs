@@ -33,9 +33,12 @@ public static class Program
             if (line.Length == 0 || line.StartsWith("#")) { continue; }
             Console.WriteLine("> " + line);
             if (line == "quit") { break; }
-            try { run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
+            try
+            {
+                run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+                Engine.Frame(FRAME);
+            }
             catch (Exception e) { Console.WriteLine("! " + (e.InnerException ?? e).GetType().Name + ": " + (e.InnerException ?? e).Message); }
-            Engine.Frame(FRAME);
         }
     }
 

@@ -29,6 +29,7 @@ public class ConfirmNextMatchView : MonoBehaviour
 			return;
 		}
 		new StartMatchCommand().excute();
+		LeagueSession.instance.onEnergyChange();
 		MatchSimulateView.create(LeagueSession.instance.evo);
 		Destroy(gameObject);
 	}

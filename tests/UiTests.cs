@@ -277,6 +277,42 @@ public class UiTests : GameTest
     }
 
     [Fact]
+    public void MatchResultRowsPopInOneByOneAndTheAdIsOfferedOncePerTwoWeeks()
+    {
+        LeagueStatusVO vo = start();
+        vo.totalWeeks = 100; // the last ad watched (a static) is then well over two weeks back
+        session();
+        MatchResult r = new MatchResult { team1 = vo.myTeam, team2 = 2, team1Goals = 1, playerGoals = 1 };
+        MyMatchResultView v = MyMatchResultView.create(r);
+        Engine.Frame(0.1f);
+        Transform row = v.transform.Find("Panel/content/match"); // a later row, still waiting its turn
+        Assert.Equal(Vector3.zero, row.localScale);
+        Engine.Wait(3f);
+        Assert.Equal(Vector3.one, row.localScale);
+        Assert.True(v.transform.Find("Panel/total/coin/adBtn").gameObject.activeSelf);
+        int total = int.Parse(text(v, "Panel/total/coin/Text"));
+        v.watchAD();
+        Engine.Wait(2f);
+        Assert.Equal(total + 100, int.Parse(text(v, "Panel/total/coin/Text")));
+
+        MyMatchResultView next = MyMatchResultView.create(r);
+        Engine.Wait(2f);
+        Assert.False(next.transform.Find("Panel/total/coin/adBtn").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PackViewRowsTakeTheirLinesWithoutData()
+    {
+        start();
+        PackView pack = PackView.create();
+        for (int i = 0; i < 6; i++) pack.transform.Find("Panel/content/r" + i).GetComponent<ARender>();
+        Engine.Frame(0.1f);
+        ARender[] rows = pack.transform.Find("Panel/content").GetComponentsInChildren<ARender>();
+        Assert.Null(rows[0].data);
+        Assert.Equal(LM.getText("coinsadd_", 5000), rows[1].GetComponentInChildren<Text>().text);
+    }
+
+    [Fact]
     public void LeagueSceneStartOpensTheHub()
     {
         start();

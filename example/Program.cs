@@ -63,19 +63,30 @@ public static class Program
         }
         else if (scene == "KickScene")
         {
-            GameObject cam = new GameObject("Main Camera");
-            cam.tag = "MainCamera";
-            cam.AddComponent<Camera>();
-            GameObject ball = new GameObject("ball");
-            ball.tag = "ball";
-            ball.AddComponent<Rigidbody>();
-            GameObject door = new GameObject("door");
-            door.tag = "door";
-            door.AddComponent<Door>();
-            new GameObject("DragBallDirection").AddComponent<DragBallDirtection>();
-            new GameObject("InitScene").AddComponent<InitScene>();
-            new GameObject("GameSession").AddComponent<GameSession>();
+            GameObject cam = sceneObject("Main Camera", "MainCamera");
+            cam.transform.position = new Vector3(0, 20, -20);
+            cam.transform.rotation = Quaternion.Euler(45, 0, 0);
+            cam.GetComponent<Camera>();
+            GameObject ground = sceneObject("ground", null);
+            ground.layer = LayerMask.NameToLayer("ground");
+            ground.GetComponent<BoxCollider>();
+            sceneObject("ball", "ball").GetComponent<Rigidbody>();
+            sceneObject("door", "door").GetComponent<Door>();
+            sceneObject("DragBallDirection", null).GetComponent<DragBallDirtection>();
+            sceneObject("UICamera", null).GetComponent<UICamera>();
+            sceneObject("CheckIsGameOver", null).GetComponent<CheckIsGameOver>();
+            sceneObject("InitScene", null).GetComponent<InitScene>();
+            sceneObject("GameSession", null).GetComponent<GameSession>();
         }
+    }
+
+    // A scene object is wired as a prefab instance is: a placeholder that holds what is asked of it.
+    static GameObject sceneObject(string name, string tag)
+    {
+        GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name));
+        go.name = name;
+        if (tag != null) { go.tag = tag; }
+        return go;
     }
 
     static void run(string[] w)
@@ -144,7 +155,7 @@ public static class Program
     static Component findLive(Type t)
     {
         if (t == null) { return null; }
-        return Engine.AllObjects().OfType<Component>().LastOrDefault(c => c != null && t.IsInstanceOfType(c));
+        return Engine.AllObjects().OfType<Component>().LastOrDefault(c => c != null && t.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
     }
 
     static void invoke(Type t, object target, string name, string[] args)

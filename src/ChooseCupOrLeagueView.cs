@@ -11,7 +11,6 @@ public class ChooseCupOrLeagueView : MonoBehaviour
 
 	void Start()
 	{
-		list.itemRender.GetComponent<CupOrLeagueRender>();
 		List<object> data = DataProviderUtil.getDataProvier(LeagueConfProxy.instance.getLeagueIndexList().ConvertAll(p => LeagueConfProxy.instance.getLeagueVOByIndex(p)));
 		data.AddRange(DataProviderUtil.getDataProvier(CupConfProxy.instance.cupList));
 		list.dataProvider = data;

@@ -25,9 +25,6 @@ public class ChooseLeagueAndTeamView : MonoBehaviour, IChooseLeagueOrTeam
 
 	void Start()
 	{
-		// The rows each list is made of.
-		leagueList.itemRender.GetComponent<TextRender>();
-		teamList.itemRender.GetComponent<TeamRenderWithStar>();
 		List<string> indexes = LeagueConfProxy.instance.getLeagueIndexList();
 		leagueList.dataProvider = DataProviderUtil.getDataProvier(indexes.ConvertAll(p => LeagueConfProxy.instance.getLeagueVOByIndex(p)));
 	}

@@ -26,7 +26,6 @@ public class HighLightsView : MonoBehaviour
 	void Start()
 	{
 		transform.Find("Panel/countTxt").GetComponent<Text>().text = _replays.Count.ToString();
-		list.itemRender.GetComponent<PlayerHighLightsRender>();
 		List<PlayerGoalAndAssitData> rows = new List<PlayerGoalAndAssitData>();
 		// A row needs a goal or an assist to show.
 		if (_result.playerGoals > 0 || _result.playerAssist > 0)

@@ -42,8 +42,6 @@ public class ItemView : MonoBehaviour
 
 	void Start()
 	{
-		itemList.itemRender.GetComponent<ItemRender>();
-		otherList.itemRender.GetComponent<OtherItemRender>();
 		showTab(_tab);
 		LeagueSession.instance.onItemViewShow();
 	}

@@ -168,7 +168,6 @@ public class CupTests : GameTest
         session(CupEncounterUtil.getEncounterVO(1, 1, cup));
         play(cup, 2);
         SimpleLeaderboardView view = SimpleLeaderboardView.create();
-        view.GetComponentInChildren<SimpleVList>().itemRender.AddComponent<SimpleLeaderBoardRender>(); // the prefab's row
         Engine.Frame(0.03f);
 
         Assert.Equal(LM.getText("group_", CupSimulator.getTeamGroupName(1, cup)), text(view, "Panel/title/info/Text"));

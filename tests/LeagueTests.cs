@@ -97,7 +97,6 @@ public class LeagueTests : GameTest
         play(vo, 3, 0);
         play(vo, 1, 1);
         LeagueLeaderboardView view = LeagueLeaderboardView.create();
-        view.transform.Find("mask/list").GetComponent<SimpleVList>().itemRender.AddComponent<LeagueLeaderBoardRender>();
         Engine.Frame(0.1f);
         List<LeagueLeaderBoardRender> rows = view.transform.Find("mask/list").GetComponentsInChildren<LeagueLeaderBoardRender>().Where(p => p.data != null).OrderBy(p => p.renderOrder).ToList();
         List<TeamStatusVO> sorted = StatisticsUtil.getSortedTeams("");
@@ -121,7 +120,6 @@ public class LeagueTests : GameTest
         s.evo = LeagueEncounterUtil.getEncounterVO(6, 1, vo.myLeagueIndex);
         play(vo, 4, 0, 2);
         SimpleLeaderboardView view = SimpleLeaderboardView.create();
-        view.GetComponentInChildren<SimpleVList>().itemRender.AddComponent<SimpleLeaderBoardRender>();
         Engine.Frame(0.1f);
         List<string> orders = view.GetComponentsInChildren<SimpleLeaderBoardRender>().Where(p => p.data != null).OrderBy(p => p.renderOrder).Select(p => text(p, "Panel/info/orderTxt")).ToList();
         int me = StatisticsUtil.teamOrder;

@@ -117,9 +117,8 @@ public class ScreenTests : GameTest
         UiTests.session();
         vo.round = 31;
         ContractListView list = ContractListView.create();
-        list.GetComponentInChildren<SimpleVList>().itemRender.GetComponent<ContractRender>();
         Engine.Frame(0.1f);
-        ContractRender[] rows = list.GetComponentsInChildren<ContractRender>();
+        ContractRenderWithOrder[] rows = list.GetComponentsInChildren<ContractRenderWithOrder>();
         int n = vo.pendingContracts.Count;
         Assert.True(n > 2);
         Assert.Equal(n, rows.Length);

@@ -124,7 +124,6 @@ public class UiTests : GameTest
         vo.teamsStatus[index].Find(p => p.id == 2).points = 3;
         vo.teamsStatus[index].Find(p => p.id == 2).win = 1;
         LeagueLeaderboardView board = LeagueLeaderboardView.create(index);
-        board.transform.Find("mask/list").GetComponent<SimpleVList>().itemRender.GetComponent<LeagueLeaderBoardRender>();
         Engine.Frame(0.1f);
         LeagueLeaderBoardRender[] r = board.transform.Find("mask/list").GetComponentsInChildren<LeagueLeaderBoardRender>();
         Assert.Equal(vo.teamsStatus[index].Count, r.Length);
@@ -143,7 +142,6 @@ public class UiTests : GameTest
         LeagueStatusVO vo = start();
         CupSimulator.initCup();
         LeagueAndCupInfoView info = LeagueAndCupInfoView.create();
-        info.chooser.list.itemRender.GetComponent<CupOrLeagueRender>();
         Engine.Frame(0.1f);
         CupOrLeagueRender[] r = info.GetComponentsInChildren<CupOrLeagueRender>();
         CupOrLeagueRender mine = r.First(p => p.data is LeagueVO && (p.data as LeagueVO).index == vo.myLeagueIndex);
@@ -205,7 +203,6 @@ public class UiTests : GameTest
         LeagueStatusVO vo = start();
         session().evo = new EncounterVO { team1 = 1, team2 = 2, myTeam = 1, isLeague = true };
         HighLightsView v = HighLightsView.create(new List<ReplaySimpleData> { new ReplaySimpleData() }, new MatchResult { playerGoals = 2, playerAssist = 1 });
-        v.list.itemRender.GetComponent<PlayerHighLightsRender>();
         Engine.Frame(0.1f);
         Engine.Frame(0.1f);
         Assert.Equal("1", text(v, "Panel/countTxt"));

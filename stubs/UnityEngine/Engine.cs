@@ -348,7 +348,8 @@ namespace UnityEngine
         }
 
         static readonly HashSet<Type> filling = new HashSet<Type>();
-        // fills each empty Object field of a component added on a placeholder, as the prefab would have held it
+        // fills each empty Object field of a component added on a placeholder, as the prefab would have held it;
+        // a child named after the field is reused (a prefab description may have made it)
         internal static void Fill(Component c)
         {
             var type = c.GetType();
@@ -359,8 +360,8 @@ namespace UnityEngine
                 {
                     if (f.DeclaringType.Assembly == typeof(Engine).Assembly || !typeof(Object).IsAssignableFrom(f.FieldType) || !(f.GetValue(c) is null)) continue;
                     var ft = f.FieldType;
-                    if (ft == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
-                    else if (typeof(Component).IsAssignableFrom(ft)) { if (Addable(ft)) f.SetValue(c, Child(c.gameObject, f.Name).Find(ft, true)); }
+                    if (ft == typeof(GameObject)) f.SetValue(c, c.transform.Lookup(f.Name, true).gameObject);
+                    else if (typeof(Component).IsAssignableFrom(ft)) { if (Addable(ft)) f.SetValue(c, c.transform.Lookup(f.Name, true).gameObject.Find(ft, true)); }
                     else if (!ft.IsAbstract) f.SetValue(c, Blank(ft, f.Name));
                 }
             }

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): Resources (text from the build output's Resources
 // folder, blank placeholders for prefabs and art), PlayerPrefs kept in one file, Input set by the
 // host, Screen, Application, Debug to standard output, WWW over HttpClient.
+// A prefab's placeholder reads its description Resources/<path>.prefab if there is one: lines
+// "child/path TypeName" (no path = the root; '#' starts a comment) put that component there.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +29,24 @@ namespace UnityEngine
                 return file == null ? null : new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
             if (cache.TryGetValue((type, path), out var o)) return o;
             string name = Path.GetFileName(path);
-            return cache[(type, path)] = type == typeof(GameObject) ? new GameObject(name, true, true) : Engine.Blank(type, name);
+            return cache[(type, path)] = type == typeof(GameObject) ? Prefab(path, name) : Engine.Blank(type, name);
+        }
+
+        // the asset (never awoken, never started): a placeholder holding the components its description names
+        static GameObject Prefab(string path, string name)
+        {
+            var g = new GameObject(name, true, true);
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab");
+            if (File.Exists(file))
+                foreach (var line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l != "" && !l.StartsWith("#")))
+                {
+                    int i = line.LastIndexOf(' ');
+                    string tn = line.Substring(i + 1);
+                    var t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(tn)).FirstOrDefault(x => x != null)
+                        ?? throw new TypeLoadException(file + ": no type " + tn);
+                    g.transform.Lookup(i < 0 ? "" : line.Substring(0, i), true).gameObject.Find(t, true);
+                }
+            return g;
         }
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -75,8 +76,12 @@ public static class Program
             sceneObject("DragBallDirection", null).GetComponent<DragBallDirtection>();
             sceneObject("UICamera", null).GetComponent<UICamera>();
             sceneObject("CheckIsGameOver", null).GetComponent<CheckIsGameOver>();
-            sceneObject("InitScene", null).GetComponent<InitScene>();
+            sceneObject("InitScene", null).GetComponent<InitScene>().enableCam = cam;
             sceneObject("GameSession", null).GetComponent<GameSession>();
+            // the pitch builder with its four ground prefabs (an inspector array)
+            sceneObject("PitchGround", null).GetComponent<PitchGround>().grounds = new[] { 1, 2, 3, 4 }.Select(i => Resources.Load<GameObject>("prefabs/ground" + i)).ToArray();
+            // the kick scene's league session (PauseBtn reads it): disabled, it opens no hub
+            new GameObject("LeagueSession").AddComponent<LeagueSession>().enabled = false;
         }
     }
 
@@ -107,7 +112,8 @@ public static class Program
                     break;
                 }
             case "add":
-                new GameObject(w[1]).AddComponent(game.GetType(w[1]));
+                // Held as a scene object: its inspector fields and the components beside it wired.
+                sceneObject(w[1], null).AddComponent(game.GetType(w[1]));
                 break;
             case "press": mouse(w, true); break;
             case "drag": mouse(w, true); break;
@@ -119,12 +125,16 @@ public static class Program
                 Input.SetKey(k, false);
                 break;
             case "wait":
-                Engine.Wait(float.Parse(w[1]));
+                // A frame also lets a millisecond pass, so the game's worker threads keep up.
+                for (float t = float.Parse(w[1]); t > 0; t -= FRAME) { Engine.Frame(FRAME); Thread.Sleep(1); }
                 break;
             case "screen":
+                // Looked up among live components: GetComponent on a placeholder would add one.
+                Dictionary<GameObject, string> texts = new Dictionary<GameObject, string>();
+                foreach (Text x in Engine.AllObjects().OfType<Text>().Where(x => x != null && !string.IsNullOrEmpty(x.text))) { texts[x.gameObject] = x.text; }
                 foreach (GameObject go in Engine.AllObjects().Select(o => o as GameObject).Where(g => g != null && g.transform.parent == null && g.activeInHierarchy))
                 {
-                    printTree(go.transform, go.name);
+                    printTree(go.transform, go.name, texts);
                 }
                 break;
             default:
@@ -139,16 +149,16 @@ public static class Program
         Input.SetMouseButton(0, held);
     }
 
-    static void printTree(Transform t, string path)
+    // Each active root, and each active object below it that shows a text.
+    static void printTree(Transform t, string path, Dictionary<GameObject, string> texts)
     {
         if (!t.gameObject.activeInHierarchy) { return; }
-        // Looked up among live components: GetComponent on a placeholder would add one.
-        Text text = Engine.AllObjects().OfType<Text>().FirstOrDefault(x => x != null && x.gameObject == t.gameObject);
-        Console.WriteLine("  " + path + (text != null && !string.IsNullOrEmpty(text.text) ? " \"" + text.text + "\"" : ""));
+        bool hasText = texts.TryGetValue(t.gameObject, out string text);
+        if (hasText || t.parent == null) { Console.WriteLine("  " + path + (hasText ? " \"" + text + "\"" : "")); }
         for (int i = 0; i < t.childCount; i++)
         {
             Transform c = t.GetChild(i);
-            printTree(c, path + "/" + c.name);
+            printTree(c, path + "/" + c.name, texts);
         }
     }
 

@@ -31,11 +31,13 @@ public class ChooseLeagueAndTeamView : MonoBehaviour, IChooseLeagueOrTeam
 
 	/// <summary>
 	/// A team shown in the team list is the choice; anything else is a league whose teams are
-	/// then listed, in table order.
+	/// then listed, in table order. A league index can read as a team id ("4"): then the team is
+	/// the choice only if its row is the one being confirmed (TeamRenderWithStar marks it selected).
 	/// </summary>
 	public void onSelectTeamOrLeague(string id)
 	{
-		if (_teams.Exists(p => p.id.ToString() == id))
+		if (_teams.Exists(p => p.id.ToString() == id) && (LeagueConfProxy.instance.getLeagueVOByIndex(id) == null
+			|| Array.Exists(teamList.GetComponentsInChildren<TeamRenderWithStar>(), r => (r.data as TeamVO).id.ToString() == id && r.transform.Find("Panel/selected").gameObject.activeSelf)))
 		{
 			close(id);
 			return;

@@ -100,12 +100,14 @@ public class InitTeamsForCup
             // Zone 0 admits every zone.
             var list = TeamsConfigProxy.instance.nationalTeamList.FindAll(p => CP.info.zone == 0 || NationConfProxy.instance.getNationByID(p.nationID).zone == CP.info.zone);
 
-            // Each comparison adds fresh 0–9 jitter, so close abilities can swap places. A gap of
-            // 10 or more always keeps the stronger team first.
+            // Each team gets a 0–9 jitter, drawn once so the sort stays consistent, so close
+            // abilities can swap places. A gap of 10 or more always keeps the stronger team first.
+            var jitter = list.ConvertAll(p => UnityEngine.Random.Range(0, 10));
+            var order = new List<TeamVO>(list);
             list.Sort((p1, p2) =>
             {
-                int j1 = UnityEngine.Random.Range(0, 10);
-                int j2 = UnityEngine.Random.Range(0, 10);
+                int j1 = jitter[order.IndexOf(p1)];
+                int j2 = jitter[order.IndexOf(p2)];
                 if(p1.ability + j1 > p2.ability + j2)
                 {
                     return -1;

@@ -101,6 +101,18 @@ public class CupTests : GameTest
     }
 
     [Fact]
+    public void WorldCupDrawAfter2018RanksByJitteredAbilityWithoutFailing()
+    {
+        start(1, 10042, 2022);
+        CupStatusVO wc = CupSimulator.getCupStatusVO(1);
+        for (int i = 0; i < 300; i++)
+        {
+            wc.teamsStatus.Clear();
+            Assert.Equal(32, InitTeamsForCup.setTeamsForNational(1).teamsStatus.Count);
+        }
+    }
+
+    [Fact]
     public void SkipMatchCompPlaysMyCupRoundAsAWin()
     {
         LeagueStatusVO vo = start();
@@ -150,9 +162,10 @@ public class CupTests : GameTest
         bool done = false;
         HandleEndOfCupRoundThread.run(result(e.team1, e.team2, 1, 1), 5, 1, () => done = true);
         Assert.NotNull(HandleEndOfCupRoundThread.instance);
-        for (int i = 0; i < 300 && !done; i++)
+        for (int i = 0; i < 3000 && !done; i++)
         {
             Engine.Frame(0.03f);
+            System.Threading.Thread.Sleep(1);
         }
         Assert.True(done);
         Assert.Null(HandleEndOfCupRoundThread.instance);
@@ -214,6 +227,18 @@ public class CupTests : GameTest
         Assert.Equal(LM.getText("orderAndPoints_", CupSimulator.getTeamOrderInGroupStage(1, cup), CupSimulator.myTeamStatus(5).points, 1), view.r1.text);
         string wdl = r.myTeamGoals > r.opponentGoals ? "1/0/0" : r.myTeamGoals == r.opponentGoals ? "0/1/0" : "0/0/1";
         Assert.Equal(LM.getText("winDrawLose_", wdl), view.r2.text);
+    }
+
+    [Fact]
+    public void TeamInfoViewAfterTheGroupStageHidesOnlyTheStandingsRow()
+    {
+        start();
+        CupStatusVO cup = CupSimulator.getCupStatusVO(5);
+        play(cup, cup.info.totalRoundsInGroupStage + 1, true);
+        TeamInfoView view = TeamInfoView.create(1, "", 5);
+        Engine.Frame(0.03f);
+        Assert.True(view.gameObject.activeSelf);
+        Assert.False(view.r1.transform.parent.gameObject.activeSelf);
     }
 
     [Fact]

@@ -127,6 +127,9 @@ public class LeagueTests : GameTest
         Assert.Equal(LM.getText("goals") + ":2", text(view, "Panel/bottom/goal/Text"));
         Assert.Equal(LM.getText("order") + ":" + StatisticsUtil.scorerOrder, text(view, "Panel/bottom/goal/Text2"));
         Assert.True(StatisticsUtil.scorerOrder > 0);
+        view.close();
+        Engine.Wait(1f);
+        Assert.True(view == null);
     }
 
     [Fact]
@@ -154,6 +157,7 @@ public class LeagueTests : GameTest
         Engine.Frame(0.1f);
         MatchSimulator sim = MatchSimulator.instance;
         sim.timeScale = 0.1f;
+        view.onContinue(); // the continue panel is hidden before half time
         Engine.Wait(4.7f);
         Assert.True(sim.isFirstHalf && sim.currentTime == 45);
         Assert.True(view.transform.Find("Panel/bottom/continue").gameObject.activeSelf);
@@ -163,6 +167,7 @@ public class LeagueTests : GameTest
         MatchResult r = sim.result;
         Assert.Equal(r.team1Goals.ToString(), text(view, "Panel/top/team1Icon/scoreTxt"));
         view.onContinue();
+        while (HandleEndOfLeagueRoundThread.instance != null) Engine.Frame(0.1f); // the round ends on its thread
         Engine.Wait(2.5f);
         Assert.Equal(2, vo.round);
         Assert.Equal(r.team1 == 6 ? r.team1Goals : r.team2Goals, vo.myTeamStatus.goals);
@@ -258,5 +263,18 @@ public class LeagueTests : GameTest
             Assert.Equal(t.win * 3 + t.draw, t.points);
         }
         Assert.Equal(1, vo.scorers.Find(p => p.name == "Hunter").goals);
+    }
+
+    [Fact]
+    public void NewsClosesAndGoesOnToTheSkills()
+    {
+        start();
+        UiTests.session();
+        LeagueNewsView view = LeagueNewsView.create();
+        Engine.Frame(0.1f);
+        view.close();
+        Engine.Wait(1f);
+        Assert.True(view == null);
+        Assert.NotNull(Object.FindObjectOfType<AssignSkillView>());
     }
 }

@@ -105,6 +105,16 @@ public class UiTests : GameTest
     }
 
     [Fact]
+    public void LeagueRowKeepsItsJoinedMarkAfterItStarts()
+    {
+        LeagueStatusVO vo = start();
+        LeagueAndCupInfoView v = LeagueAndCupInfoView.create();
+        Engine.Wait(0.2f);
+        CupOrLeagueRender mine = v.GetComponentsInChildren<CupOrLeagueRender>().First(p => (p.data as LeagueVO)?.index == vo.myLeagueIndex);
+        Assert.True(mine.transform.Find("joind").gameObject.activeSelf);
+    }
+
+    [Fact]
     public void CupHistoryRowShowsCupRankGoalsAndNAForNoRank()
     {
         start();
@@ -195,6 +205,23 @@ public class UiTests : GameTest
 
         ChooseLeagueAndTeamView.create(p => chosen = p).onCancel();
         Assert.Null(chosen);
+    }
+
+    [Fact]
+    public void TeamChooserTakesALeagueIndexThatIsAlsoAListedTeamIdAsTheLeague()
+    {
+        start();
+        session();
+        string chosen = "none";
+        ChooseLeagueAndTeamView v = ChooseLeagueAndTeamView.create(p => chosen = p);
+        Engine.Frame(0.1f);
+        TextRender[] leagues = v.leagueList.GetComponentsInChildren<TextRender>();
+        leagues.First(p => (p.data as LeagueVO).index == "1").onClickRender();
+        Engine.Frame(0.1f);
+        leagues.First(p => (p.data as LeagueVO).index == "4").onClickRender();
+        Engine.Frame(0.1f);
+        Assert.Equal("none", chosen);
+        Assert.Equal(StatisticsUtil.getSortedTeams("4")[0].id, (v.teamList.GetComponentsInChildren<TeamRenderWithStar>()[0].data as TeamVO).id);
     }
 
     [Fact]
@@ -302,7 +329,6 @@ public class UiTests : GameTest
     {
         start();
         PackView pack = PackView.create();
-        for (int i = 0; i < 6; i++) pack.transform.Find("Panel/content/r" + i).GetComponent<ARender>();
         Engine.Frame(0.1f);
         ARender[] rows = pack.transform.Find("Panel/content").GetComponentsInChildren<ARender>();
         Assert.Null(rows[0].data);

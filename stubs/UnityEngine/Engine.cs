@@ -360,13 +360,17 @@ namespace UnityEngine
                 {
                     if (f.DeclaringType.Assembly == typeof(Engine).Assembly || !typeof(Object).IsAssignableFrom(f.FieldType) || !(f.GetValue(c) is null)) continue;
                     var ft = f.FieldType;
-                    if (ft == typeof(GameObject)) f.SetValue(c, c.transform.Lookup(f.Name, true).gameObject);
-                    else if (typeof(Component).IsAssignableFrom(ft)) { if (Addable(ft)) f.SetValue(c, c.transform.Lookup(f.Name, true).gameObject.Find(ft, true)); }
+                    if (ft == typeof(GameObject)) f.SetValue(c, Slot(c, f.Name).gameObject);
+                    else if (typeof(Component).IsAssignableFrom(ft)) { if (Addable(ft)) f.SetValue(c, Slot(c, f.Name).gameObject.Find(ft, true)); }
                     else if (!ft.IsAbstract) f.SetValue(c, Blank(ft, f.Name));
                 }
             }
             finally { filling.Remove(type); }
         }
+
+        // the child named after a field: a direct one, else a deeper one (a description may nest it in a row), else a new one
+        static Transform Slot(Component c, string name) =>
+            c.transform.Lookup(name, false) ?? Tree(c.gameObject).Skip(1).FirstOrDefault(g => g.name == name)?.transform ?? c.transform.Lookup(name, true);
 
         internal static Object Blank(Type t, string name)
         {

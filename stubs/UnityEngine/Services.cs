@@ -2,7 +2,8 @@
 // folder, blank placeholders for prefabs and art), PlayerPrefs kept in one file, Input set by the
 // host, Screen, Application, Debug to standard output, WWW over HttpClient.
 // A prefab's placeholder reads its description Resources/<path>.prefab if there is one: lines
-// "child/path TypeName" (no path = the root; '#' starts a comment) put that component there.
+// "child/path TypeName" (no path = the root; '#' starts a comment) put that component there;
+// "child/path -" makes that child start inactive.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,6 +43,7 @@ namespace UnityEngine
                 {
                     int i = line.LastIndexOf(' ');
                     string tn = line.Substring(i + 1);
+                    if (tn == "-") { g.transform.Lookup(line.Substring(0, i), true).gameObject.self = false; continue; }
                     var t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(tn)).FirstOrDefault(x => x != null)
                         ?? throw new TypeLoadException(file + ": no type " + tn);
                     g.transform.Lookup(i < 0 ? "" : line.Substring(0, i), true).gameObject.Find(t, true);

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The next match (the league session's evo) before kick-off: start plays it, out of energy
-/// opens the energy shop instead; cancel goes back to the hub.
+/// opens the energy shop instead.
 /// </summary>
 public class ConfirmNextMatchView : MonoBehaviour
 {
@@ -32,11 +32,5 @@ public class ConfirmNextMatchView : MonoBehaviour
 		LeagueSession.instance.onEnergyChange();
 		MatchSimulateView.create(LeagueSession.instance.evo);
 		Destroy(gameObject);
-	}
-
-	public void onCancel()
-	{
-		Destroy(gameObject);
-		LeagueMainView.create();
 	}
 }

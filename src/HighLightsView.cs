@@ -39,10 +39,4 @@ public class HighLightsView : MonoBehaviour
 		}
 		list.dataProvider = DataProviderUtil.getDataProvier(rows);
 	}
-
-	public void close()
-	{
-		SoundManager.playSound(SoundManager.instance.btnClickSound);
-		Destroy(gameObject);
-	}
 }

@@ -3,7 +3,5 @@
 /// </summary>
 public class MailVO
 {
-	public string title;
-	public string content;
 	public bool readed;
 }

@@ -9,8 +9,6 @@ public class NationConfProxy
 
     private Dictionary<int, NationVO> _dic = new Dictionary<int, NationVO>();
 
-    public List<NationVO> nationList = new List<NationVO>();
-
     public NationConfProxy()
     {
         ConfUtil.items("conf/league/nations").ForEach(x =>
@@ -21,7 +19,6 @@ public class NationConfProxy
             vo.icon = "flags/" + vo.id;
             vo.zone = ConfUtil.num(x, "zone");
             _dic[vo.id] = vo;
-            nationList.Add(vo);
         });
     }
 

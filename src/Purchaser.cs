@@ -58,11 +58,6 @@ public class Purchaser : IStoreListener
         if (onInitHandler != null) onInitHandler();
     }
 
-    public void OnInitializeFailed(InitializationFailureReason error)
-    {
-        Debug.Log("Purchaser: init failed " + error);
-    }
-
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
     {
         string id = e.purchasedProduct.definition.id;

@@ -3,6 +3,4 @@
 /// </summary>
 public class ReplaySimpleData
 {
-	public string id;
-	public string name;
 }

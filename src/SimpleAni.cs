@@ -6,11 +6,9 @@ using UnityEngine;
 public class SimpleAni : MonoBehaviour
 {
     public string aniName;
-    public bool loop;
 
     public void playAni(string name, bool loop)
     {
         aniName = name;
-        this.loop = loop;
     }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The league scene's top bar: coins, gems and energy, with the buttons to buy more. Only one
+/// The league scene's top bar: coins, gems and energy. Only one
 /// lives at a time; hide takes it off screen until it is set active again.
 /// </summary>
 public class TopMainView : MonoBehaviour
@@ -42,21 +42,6 @@ public class TopMainView : MonoBehaviour
 	public void hide()
 	{
 		gameObject.SetActive(false);
-	}
-
-	public void onAddEnergy()
-	{
-		AddEnergyView.create();
-	}
-
-	public void onAddCoin()
-	{
-		new ShowBuyCoinViewCommand().excute(false);
-	}
-
-	public void onAddGem()
-	{
-		new ShowBuyCoinViewCommand().excute(false, true);
 	}
 
 	void OnDestroy()

@@ -5,11 +5,8 @@ using UnityEngine;
 /// </summary>
 public class TutoFinger : MonoBehaviour
 {
-    public int state;
-
     public void playAni(int state)
     {
-        this.state = state;
         GetComponent<Animator>().SetTrigger("state" + state);
     }
 }

@@ -66,7 +66,7 @@ public class ScreenTests : GameTest
         hub().onTeamInfo(true);
         Assert.NotNull(live<TeamInfoView>());
 
-        vo.mails.Add(new MailVO { title = "hi" });
+        vo.mails.Add(new MailVO());
         hub().onNextMatch();
         live<MailHintView>().onReadMail();
         Engine.Wait(1.2f);

@@ -170,10 +170,10 @@ public class UiTests : GameTest
     {
         LeagueStatusVO vo = start();
         ChooseNationView host = new GameObject("host").AddComponent<ChooseNationView>();
-        List<NationRender> r = rows<NationRender>(DataProviderUtil.getDataProvier(NationConfProxy.instance.nationList.Take(2).ToList()), host);
-        Assert.Equal(NationConfProxy.instance.nationList[1].name, text(r[1], "Text"));
+        List<NationRender> r = rows<NationRender>(DataProviderUtil.getDataProvier(new List<NationVO> { NationConfProxy.instance.getNationByID(10000), NationConfProxy.instance.getNationByID(10003) }), host);
+        Assert.Equal(NationConfProxy.instance.getNationByID(10003).name, text(r[1], "Text"));
         r[1].onClickRender();
-        Assert.Equal(NationConfProxy.instance.nationList[1].id, vo.myNation);
+        Assert.Equal(NationConfProxy.instance.getNationByID(10003).id, vo.myNation);
         Assert.True(r[1].transform.Find("selected").gameObject.activeSelf);
         r[0].onClickRender();
         Assert.False(r[1].transform.Find("selected").gameObject.activeSelf);

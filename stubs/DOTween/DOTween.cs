@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum LoopType { Restart, Yoyo }
     public enum Ease { Unset, Linear, OutQuad, InBack, OutBack }
 
     public static class DOTween
@@ -35,13 +34,13 @@ namespace DG.Tweening
         }
 
         /// Called once a frame by UnityEngine.Engine.Frame.
-        internal static void Step(float dt, float unscaledDt)
+        internal static void Step(float dt)
         {
             foreach (Tween t in tweens.ToArray())
             {
                 if (t.killed) continue;
                 if (t.target is UnityEngine.Object o && o == null) { t.killed = true; continue; }
-                t.Advance(t.unscaled ? unscaledDt : dt);
+                t.Advance(dt);
             }
             tweens.RemoveAll(t => t.killed);
         }
@@ -55,9 +54,8 @@ namespace DG.Tweening
         public object target;
         internal float duration, delay, elapsed;
         internal int loops = 1, doneLoops;
-        internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
-        internal bool unscaled, started, killed;
+        internal bool started, killed;
         internal TweenCallback onStart, onUpdate, onComplete;
 
         /// Sets the value at eased position p (0..1, may overshoot).
@@ -78,7 +76,6 @@ namespace DG.Tweening
                 if (duration <= 0) break;
             }
             float x = duration <= 0 ? 1 : elapsed / duration;
-            if (loopType == LoopType.Yoyo && (done ? doneLoops - 1 : doneLoops) % 2 == 1) x = 1 - x;
             Apply(Eases.Eval(ease, x));
             onUpdate?.Invoke();
             if (done) { onComplete?.Invoke(); Kill(); }
@@ -90,7 +87,7 @@ namespace DG.Tweening
             if (complete)
             {
                 if (!started) { started = true; Startup(); }
-                Apply(loopType == LoopType.Yoyo && loops > 0 && loops % 2 == 0 ? 0 : 1);
+                Apply(1);
                 onComplete?.Invoke();
             }
             killed = true;
@@ -125,8 +122,6 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease == Ease.Unset ? Ease.OutQuad : ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType type = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = type; return t; }
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T OnStart<T>(this T t, TweenCallback cb) where T : Tween { t.onStart = cb; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback cb) where T : Tween { t.onUpdate = cb; return t; }

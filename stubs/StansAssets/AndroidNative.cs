@@ -7,7 +7,7 @@ using UnityEngine;
 using SA.Common.Pattern;
 
 public enum AN_Permission { READ_PHONE_STATE, WRITE_EXTERNAL_STORAGE }
-public enum AN_PermissionState { GRANTED, DENIED }
+public enum AN_PermissionState { GRANTED }
 
 public class AN_GrantPermissionsResult
 {

@@ -42,7 +42,7 @@ namespace UnityEngine
                 if (!i.owner.dead) Call(i.owner, i.method);
             }
             foreach (var c in Behaviours()) if (c.started && c.on && !c.dead) Call(c, "LateUpdate");
-            DG.Tweening.DOTween.Step(Time.deltaTime, Time.unscaledDeltaTime);
+            DG.Tweening.DOTween.Step(Time.deltaTime);
             RunRoutines(true);
             comps.RemoveAll(c => c.dead);
             foreach (var rb in comps.OfType<Rigidbody>().ToArray())
@@ -82,12 +82,6 @@ namespace UnityEngine
             Time.Reset();
             SceneManager.active = "";
             DG.Tweening.DOTween.Reset();
-        }
-
-        /// Sends OnApplicationPause(paused) to every active behaviour, as the player does.
-        public static void Pause(bool paused)
-        {
-            foreach (var c in Behaviours()) if (c.on && !c.dead) Call(c, "OnApplicationPause", paused, true);
         }
 
         /// Every live GameObject followed by its components, in creation order.
@@ -385,16 +379,15 @@ namespace UnityEngine
         internal static double timeD, ut;
         public static float time => (float)timeD;
         public static float deltaTime { get; private set; }
-        internal static float unscaledDeltaTime;
         public static float realtimeSinceStartup => (float)ut;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
         internal static void Step(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt; ut += dt;
+            ut += dt;
             deltaTime = dt * timeScale; timeD += deltaTime;
         }
-        internal static void Reset() { timeD = ut = 0; deltaTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1; }
+        internal static void Reset() { timeD = ut = 0; deltaTime = 0; frameCount = 0; timeScale = 1; }
     }
 }

@@ -6,7 +6,7 @@ using System;
 namespace UnityEngine
 {
     [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64 }
+    public enum RigidbodyConstraints { FreezeRotationX = 16, FreezeRotationZ = 64 }
 
     public class Rigidbody : Component
     {
@@ -21,7 +21,6 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        public Vector3 point, normal;
         public Collider otherCollider;
     }
 

@@ -1,7 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.UI): widgets hold their values and draw nothing;
-// Button.onClick is a UnityEvent a host invokes as a tap would.
-using UnityEngine.Events;
-
+// Stand-in for the Unity engine (UnityEngine.UI): widgets hold their values and draw nothing.
 namespace UnityEngine.UI
 {
     public class Graphic : Behaviour { public Color color = Color.white; }
@@ -9,7 +6,7 @@ namespace UnityEngine.UI
     public class Image : Graphic { public Sprite sprite; }
 
     public class Selectable : Behaviour { public bool interactable = true; }
-    public class Button : Selectable { public UnityEvent onClick = new UnityEvent(); }
+    public class Button : Selectable { }
 
     public class Slider : Selectable
     {

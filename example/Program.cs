@@ -23,6 +23,8 @@ public static class Program
         {
             Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://config.example/league/=http://127.0.0.1:8090/");
         }
+        // A script's exception is logged and the game goes on, as in Unity.
+        Engine.onException = e => Console.WriteLine("! " + e.GetType().Name + ": " + e.Message);
         SceneManager.sceneLoaded += (scene, mode) => onSceneLoaded(scene.name);
         SceneManager.LoadScene("StartScene");
         Engine.Frame(FRAME);

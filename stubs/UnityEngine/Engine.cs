@@ -20,6 +20,10 @@ namespace UnityEngine
         internal static string pendingScene;
         static bool resetting;
 
+        /// Where a script's exception goes: unset, it leaves Frame (so a test sees it); a host that
+        /// sets it gets each one, and the frame goes on, as in Unity.
+        public static Action<Exception> onException;
+
         internal class Inv { public MonoBehaviour owner; public string method; public double at; public float rate; }
 
         /// Runs one frame of dt seconds: Starts, Update, coroutines, Invokes, LateUpdate, tweens,
@@ -183,7 +187,11 @@ namespace UnityEngine
             var f = Method(c.GetType(), name, hasArg || arg != null);
             if (f == null) return null;
             try { return f(c, arg); }
-            catch (Exception) when (resetting) { return null; }
+            catch (Exception e) when (resetting || onException != null)
+            {
+                if (!resetting) onException(e);
+                return null;
+            }
         }
 
         internal static bool Send(GameObject g, string method, object value)
@@ -208,7 +216,13 @@ namespace UnityEngine
             bool more;
             co.running = true;
             try { more = co.it.MoveNext(); }
-            catch { co.done = true; throw; }
+            catch (Exception x)
+            {
+                co.done = true;
+                if (onException == null) throw;
+                onException(x);
+                return;
+            }
             finally { co.running = false; }
             if (!more || co.done)
             {

@@ -24,7 +24,7 @@ public static class Program
             Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://config.example/league/=http://127.0.0.1:8090/");
         }
         // A script's exception is logged and the game goes on, as in Unity.
-        Engine.onException = e => Console.WriteLine("! " + e.GetType().Name + ": " + e.Message);
+        Engine.onException = report;
         SceneManager.sceneLoaded += (scene, mode) => onSceneLoaded(scene.name);
         SceneManager.LoadScene("StartScene");
         Engine.Frame(FRAME);
@@ -41,8 +41,13 @@ public static class Program
                 run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
                 Engine.Frame(FRAME);
             }
-            catch (Exception e) { Console.WriteLine("! " + (e.InnerException ?? e).GetType().Name + ": " + (e.InnerException ?? e).Message); }
+            catch (Exception e) { report(e.InnerException ?? e); }
         }
+    }
+
+    static void report(Exception e)
+    {
+        Console.WriteLine("! " + e.GetType().Name + ": " + e.Message);
     }
 
     // What each scene file would hold.
@@ -51,9 +56,9 @@ public static class Program
         Console.WriteLine("[scene " + scene + "]");
         if (scene == "StartScene")
         {
-            foreach (Type t in new[] { typeof(GPlayService), typeof(EventLoader), typeof(ADManager), typeof(UAManager), typeof(AM), typeof(SoundManager), typeof(Purchaser), typeof(GMTTimer) })
+            foreach (Type t in new[] { typeof(GPlayService), typeof(EventLoader), typeof(SoundManager) })
             {
-                if (!typeof(MonoBehaviour).IsAssignableFrom(t) || findLive(t) != null) { continue; }
+                if (findLive(t) != null) { continue; }
                 GameObject go = new GameObject(t.Name);
                 go.AddComponent(t);
                 UnityEngine.Object.DontDestroyOnLoad(go);
@@ -117,7 +122,7 @@ public static class Program
                 // Held as a scene object: its inspector fields and the components beside it wired.
                 sceneObject(w[1], null).AddComponent(game.GetType(w[1]));
                 break;
-            case "press": mouse(w, true); break;
+            case "press":
             case "drag": mouse(w, true); break;
             case "release": mouse(w, false); break;
             case "key":
@@ -133,8 +138,8 @@ public static class Program
             case "screen":
                 // Looked up among live components: GetComponent on a placeholder would add one.
                 Dictionary<GameObject, string> texts = new Dictionary<GameObject, string>();
-                foreach (Text x in Engine.AllObjects().OfType<Text>().Where(x => x != null && !string.IsNullOrEmpty(x.text))) { texts[x.gameObject] = x.text; }
-                foreach (GameObject go in Engine.AllObjects().Select(o => o as GameObject).Where(g => g != null && g.transform.parent == null && g.activeInHierarchy))
+                foreach (Text x in Engine.AllObjects().OfType<Text>().Where(x => !string.IsNullOrEmpty(x.text))) { texts[x.gameObject] = x.text; }
+                foreach (GameObject go in Engine.AllObjects().OfType<GameObject>().Where(g => g.transform.parent == null && g.activeInHierarchy))
                 {
                     printTree(go.transform, go.name, texts);
                 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Unset, Linear, OutQuad, InBack, OutBack }
+    public enum Ease { Linear, OutQuad, InBack, OutBack }
 
     public static class DOTween
     {
@@ -53,7 +53,6 @@ namespace DG.Tweening
     {
         public object target;
         internal float duration, delay, elapsed;
-        internal int loops = 1, doneLoops;
         internal Ease ease = Ease.OutQuad;
         internal bool started, killed;
         internal TweenCallback onStart, onUpdate, onComplete;
@@ -67,16 +66,9 @@ namespace DG.Tweening
             if (delay > 0) { delay -= d; if (delay > 0) return; d = -delay; delay = 0; }
             if (!started) { started = true; Startup(); onStart?.Invoke(); }
             elapsed += d;
-            bool done = false;
-            while (duration <= 0 || elapsed >= duration)
-            {
-                doneLoops++;
-                if (loops >= 0 && doneLoops >= loops) { done = true; elapsed = duration; break; }
-                elapsed = duration <= 0 ? 0 : elapsed - duration;
-                if (duration <= 0) break;
-            }
-            float x = duration <= 0 ? 1 : elapsed / duration;
-            Apply(Eases.Eval(ease, x));
+            bool done = duration <= 0 || elapsed >= duration;
+            if (done) elapsed = duration;
+            Apply(Eases.Eval(ease, duration <= 0 ? 1 : elapsed / duration));
             onUpdate?.Invoke();
             if (done) { onComplete?.Invoke(); Kill(); }
         }
@@ -96,7 +88,6 @@ namespace DG.Tweening
         public float ElapsedPercentage(bool includeLoops = true)
         {
             if (duration <= 0) return started ? 1 : 0;
-            if (includeLoops && loops > 0) return Math.Min(1, (doneLoops * duration + elapsed) / (loops * duration));
             return elapsed / duration;
         }
     }
@@ -120,7 +111,7 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease == Ease.Unset ? Ease.OutQuad : ease; return t; }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T OnStart<T>(this T t, TweenCallback cb) where T : Tween { t.onStart = cb; return t; }

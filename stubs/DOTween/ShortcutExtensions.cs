@@ -50,12 +50,7 @@ namespace DG.Tweening
             return DOTween.To(() => g.alpha, v => g.alpha = v, end, duration).SetTarget(g);
         }
 
-        public static Tweener DOFade(this Image g, float end, float duration)
-        {
-            return DOTween.To(() => g.color.a, v => { Color c = g.color; c.a = v; g.color = c; }, end, duration).SetTarget(g);
-        }
-
-        public static Tweener DOFade(this Text g, float end, float duration)
+        public static Tweener DOFade(this Graphic g, float end, float duration)
         {
             return DOTween.To(() => g.color.a, v => { Color c = g.color; c.a = v; g.color = c; }, end, duration).SetTarget(g);
         }

@@ -90,7 +90,9 @@ namespace UnityEngine.Purchasing
             listener.OnInitialized(store, store);
         }
 
-        /// Runs the action in the next frame, through the tween step of the frame loop.
+        /// Queues the action as a zero-length tween: it runs at the frame loop's next tween step, so
+        /// later in the same frame when called from Start, Update, a coroutine, an Invoke or LateUpdate,
+        /// and in the next frame only when called after that step (or between frames).
         internal static void NextFrame(Action a)
         {
             DOTween.Add(new Tweener(() => 0, v => { }, 0, 0)).OnComplete(() => a());

@@ -171,7 +171,7 @@ namespace UnityEngine
             return Engine.StartCo(this, routine);
         }
         public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-        public void StopAllCoroutines() { foreach (var c in Engine.routines) if (ReferenceEquals(c.owner, this)) c.done = true; }
+        public void StopAllCoroutines() { Engine.StopRoutines(this); }
         public void InvokeRepeating(string method, float time, float rate) { Engine.invokes.Add(new Engine.Inv { owner = this, method = method, at = Time.timeD + time, rate = rate }); }
     }
 

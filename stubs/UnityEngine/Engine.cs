@@ -114,7 +114,7 @@ namespace UnityEngine
                     bool want = g.activeInHierarchy && !c.dead && (!(c is Behaviour b) || b.enabled);
                     if (want && !c.on) { c.on = true; Call(c, "OnEnable"); }
                     else if (!want && c.on) { c.on = false; Call(c, "OnDisable"); }
-                    if (!g.activeInHierarchy) foreach (var r in routines) if (ReferenceEquals(r.owner, c)) r.done = true;
+                    if (!g.activeInHierarchy) StopRoutines(c);
                 }
         }
 
@@ -155,8 +155,14 @@ namespace UnityEngine
         static void Forget(Component c)
         {
             c.dead = true;
-            foreach (var r in routines) if (ReferenceEquals(r.owner, c)) r.done = true;
+            StopRoutines(c);
             invokes.RemoveAll(i => ReferenceEquals(i.owner, c));
+        }
+
+        /// Ends every coroutine the component runs.
+        internal static void StopRoutines(Component c)
+        {
+            foreach (var r in routines) if (ReferenceEquals(r.owner, c)) r.done = true;
         }
 
         // ---- messages by reflection (private methods too) ----
@@ -182,9 +188,9 @@ namespace UnityEngine
             return methods[(type, name, arg)] = f;
         }
 
-        internal static object Call(Component c, string name, object arg = null, bool hasArg = false)
+        internal static object Call(Component c, string name, object arg = null)
         {
-            var f = Method(c.GetType(), name, hasArg || arg != null);
+            var f = Method(c.GetType(), name, arg != null);
             if (f == null) return null;
             try { return f(c, arg); }
             catch (Exception e) when (resetting || onException != null)

@@ -25,19 +25,24 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         static Object Load(string path, Type type)
         {
-            string file = new[] { ".xml", ".txt", ".json", "" }.Select(x => Path.Combine(AppContext.BaseDirectory, "Resources", path + x)).FirstOrDefault(File.Exists);
-            if (type == typeof(TextAsset))
-                return file == null ? null : new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
-            if (cache.TryGetValue((type, path), out var o)) return o;
             string name = Path.GetFileName(path);
+            if (type == typeof(TextAsset))
+            {
+                string file = new[] { ".xml", ".txt", ".json", "" }.Select(x => Asset(path, x)).FirstOrDefault(File.Exists);
+                return file == null ? null : new TextAsset { name = name, text = File.ReadAllText(file) };
+            }
+            if (cache.TryGetValue((type, path), out var o)) return o;
             return cache[(type, path)] = type == typeof(GameObject) ? Prefab(path, name) : Engine.Blank(type, name);
         }
+
+        // the file Resources/<path><ext> in the build output
+        static string Asset(string path, string ext) => Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
 
         // the asset (never awoken, never started): a placeholder holding the components its description names
         static GameObject Prefab(string path, string name)
         {
             var g = new GameObject(name, true, true);
-            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab");
+            string file = Asset(path, ".prefab");
             if (File.Exists(file))
                 foreach (var line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l != "" && !l.StartsWith("#")))
                 {

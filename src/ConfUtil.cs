@@ -52,7 +52,8 @@ public static class ConfUtil
     public static void readItem(ItemVO vo, XMLNode x, int defaultType)
     {
         vo.id = num(x, "id");
-        vo.type = num(x, "type") == 0 ? defaultType : num(x, "type");
+        int type = num(x, "type");
+        vo.type = type == 0 ? defaultType : type;
         vo.name = str(x, "name");
         vo.icon = "items/" + vo.id;
         vo.productID = str(x, "productID");

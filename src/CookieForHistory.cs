@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text.Json;
-using UnityEngine;
 
 /// <summary>
 /// The finished seasons of each save slot, in PlayerPrefs.
@@ -9,15 +8,13 @@ public class CookieForHistory
 {
 	public static List<HistroyVO> getHistory(int saveSlotID)
 	{
-		string s = PlayerPrefs.GetString("history_" + saveSlotID, "");
-		return s == "" ? new List<HistroyVO>() : JsonSerializer.Deserialize<List<HistroyVO>>(s, CookieForLeague.json);
+		return CookieForLeague.read("history_" + saveSlotID, new List<HistroyVO>());
 	}
 
 	public static void addHistory(int saveSlotID, HistroyVO h)
 	{
 		List<HistroyVO> list = getHistory(saveSlotID);
 		list.Add(h);
-		PlayerPrefs.SetString("history_" + saveSlotID, JsonSerializer.Serialize(list, CookieForLeague.json));
-		PlayerPrefs.Save();
+		CookieForLeague.store("history_" + saveSlotID, JsonSerializer.Serialize(list, CookieForLeague.json));
 	}
 }

@@ -16,7 +16,8 @@ public class CookieForLeague
 		ReferenceHandler = ReferenceHandler.Preserve
 	};
 
-	static readonly object _lock = new object();
+	/// <summary>Held by every write; SaveLeagueThread holds it from taking a pending text until it is written.</summary>
+	internal static readonly object _lock = new object();
 
 	public static LeagueStatusVO currentLeagueData { get; private set; }
 
@@ -28,8 +29,7 @@ public class CookieForLeague
 
 	public static LeagueStatusVO getLeagueData(string name)
 	{
-		string s = PlayerPrefs.GetString("league_" + name, "");
-		return s == "" ? null : JsonSerializer.Deserialize<LeagueStatusVO>(s, json);
+		return read<LeagueStatusVO>("league_" + name, null);
 	}
 
 	public static void setCurrentLeauge(int slot)
@@ -55,18 +55,19 @@ public class CookieForLeague
 	public static void saveLeague(int slot, LeagueStatusVO vo)
 	{
 		vo.saveSlotID = slot;
-		write(vo.saveSlotID, JsonSerializer.Serialize(vo, json));
+		SaveLeagueThread.writeNow(vo.saveSlotID, JsonSerializer.Serialize(vo, json));
 	}
 
 	/// <summary>
-	/// force saves at once; otherwise the data is written by a SaveLeagueThread.
+	/// force saves at once (and drops an older background save still pending); otherwise the data
+	/// is written by the SaveLeagueThread.
 	/// </summary>
 	public static void saveCurrentLeague(bool force = false)
 	{
 		string s = JsonSerializer.Serialize(currentLeagueData, json);
 		if (force)
 		{
-			write(currentLeagueData.saveSlotID, s);
+			SaveLeagueThread.writeNow(currentLeagueData.saveSlotID, s);
 		}
 		else
 		{
@@ -76,9 +77,21 @@ public class CookieForLeague
 
 	public static void write(int slot, string data)
 	{
+		store("league_" + slot, data);
+	}
+
+	/// <summary>The JSON text under key, or empty when there is none.</summary>
+	internal static T read<T>(string key, T empty)
+	{
+		string s = PlayerPrefs.GetString(key, "");
+		return s == "" ? empty : JsonSerializer.Deserialize<T>(s, json);
+	}
+
+	internal static void store(string key, string data)
+	{
 		lock (_lock)
 		{
-			PlayerPrefs.SetString("league_" + slot, data);
+			PlayerPrefs.SetString(key, data);
 			PlayerPrefs.Save();
 		}
 	}

@@ -32,9 +32,11 @@ public class DelayCall : MonoBehaviour
 
 	void Update()
 	{
+		if (_calls.Count == 0) return;
 		float now = Time.realtimeSinceStartup;
+		if (!_calls.Exists(p => p.time <= now)) return;
 		List<Call> due = _calls.FindAll(p => p.time <= now);
-		_calls.RemoveAll(due.Contains);
+		_calls.RemoveAll(p => p.time <= now);
 		due.ForEach(p => p.cb(p.param));
 	}
 }

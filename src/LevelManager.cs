@@ -17,8 +17,9 @@ public class LevelManager
             d.level = ConfUtil.num(x, "id");
             d.page = ConfUtil.num(x, "page");
             d.tuto = ConfUtil.num(x, "tuto");
-            d.isPassOrDribble = ConfUtil.num(x, "kind") > 0;
-            d.isDribble = ConfUtil.num(x, "kind") == 2;
+            int kind = ConfUtil.num(x, "kind");
+            d.isPassOrDribble = kind > 0;
+            d.isDribble = kind == 2;
             d.groundID = ConfUtil.num(x, "ground");
             levelList.Add(d);
         });

@@ -35,20 +35,22 @@ public class NewsLangConfig
     public string getEnableNews(LeagueStatusVO vo)
     {
         int team = vo.myTeam;
+        string index = WorldSimulator.getTeamLeagueIndex(team);
+        List<TeamStatusVO> sorted = index == null ? null : StatisticsUtil.getSortedTeams(index);
         string key = "mid";
         if (vo.round == 1)
         {
             key = "first";
         }
-        else if (StatisticsUtil.getTeamOrder(team) == 1)
+        else if (StatisticsUtil.getTeamOrder(team, sorted) == 1)
         {
             key = "top";
         }
-        else if (StatisticsUtil.isInUpgrade(team))
+        else if (StatisticsUtil.isInUpgrade(team, sorted))
         {
             key = "up";
         }
-        else if (StatisticsUtil.isInDegrade(team))
+        else if (StatisticsUtil.isInDegrade(team, sorted))
         {
             key = "down";
         }
@@ -59,6 +61,6 @@ public class NewsLangConfig
         }
         return string.Format(text, TeamsConfigProxy.instance.getTeamVOByID(team).name,
             LeagueConfProxy.instance.getLeagueVOByIndex(vo.myLeagueIndex).name,
-            StatisticsUtil.getTeamOrder(team), vo.myPlayerName, vo.round - 1);
+            StatisticsUtil.getTeamOrder(team, sorted), vo.myPlayerName, vo.round - 1);
     }
 }

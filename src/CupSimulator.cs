@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 
 /// <summary>
 /// The cups of the season. Rounds are 1-based: 1..totalRoundsInGroupStage are the group stage
@@ -289,17 +288,10 @@ public class CupSimulator
             away1 += leg == 1 ? rec.myTeamGoals : 0;
             away2 += leg == 0 ? rec.opponentGoals : 0;
         }
-        if (goals1 != goals2)
+        int c = compareTie(goals1, goals2, away1, away2, rounds.Count == 2);
+        if (c != 0 || !penalties)
         {
-            return goals1 > goals2 ? -1 : 1;
-        }
-        if (rounds.Count == 2 && away1 != away2)
-        {
-            return away1 > away2 ? -1 : 1;
-        }
-        if (!penalties)
-        {
-            return 0;
+            return c;
         }
         int ability1 = TeamsConfigProxy.instance.getTeamVOByID(tie[0]).ability;
         int ability2 = TeamsConfigProxy.instance.getTeamVOByID(tie[1]).ability;
@@ -308,6 +300,23 @@ public class CupSimulator
             return ability1 > ability2 ? -1 : 1;
         }
         return tie[0] < tie[1] ? -1 : 1;
+    }
+
+    /// <summary>
+    /// A tie's rule before penalties: -1 side 1 goes through on aggregate goals (then, two-legged,
+    /// on away goals), 1 side 2, 0 still level.
+    /// </summary>
+    public static int compareTie(int goals1, int goals2, int away1, int away2, bool twoLegs)
+    {
+        if (goals1 != goals2)
+        {
+            return goals1 > goals2 ? -1 : 1;
+        }
+        if (twoLegs && away1 != away2)
+        {
+            return away1 > away2 ? -1 : 1;
+        }
+        return 0;
     }
 
     static SimpleRoundRecords record(CupStatusVO cup, int team, int round)
@@ -473,42 +482,19 @@ public class CupSimulator
     {
         addRecord(cup, round, r.team1, r.team2, r.team1Goals, r.team2Goals);
         addRecord(cup, round, r.team2, r.team1, r.team2Goals, r.team1Goals);
-        int me = getMyTeamByCup(cup);
-        UpdateLeagueStatusCommand.addScorers(cup.scorers, r.team1, r.team1Goals, r, r.team1 == me);
-        UpdateLeagueStatusCommand.addScorers(cup.scorers, r.team2, r.team2Goals, r, r.team2 == me);
+        UpdateLeagueStatusCommand.addScorers(cup.scorers, r, getMyTeamByCup(cup));
     }
 
     static void addRecord(CupStatusVO cup, int round, int team, int opponent, int goals, int beGoals)
     {
         TeamStatusVO ts = cup.teamsStatus.Find(p => p.id == team);
-        SimpleRoundRecords rec = new SimpleRoundRecords();
-        rec.round = round;
-        rec.myTeam = team;
-        rec.opponentTeam = opponent;
-        rec.myTeamGoals = goals;
-        rec.opponentGoals = beGoals;
-        ts.simpleRoundRecords.Add(rec);
+        UpdateLeagueStatusCommand.addRoundRecord(ts, round, opponent, goals, beGoals);
         // The table counts the group stage only, so it stays as the groups ended.
         if (round > cup.info.totalRoundsInGroupStage)
         {
             return;
         }
-        ts.goals += goals;
-        ts.beGoals += beGoals;
-        if (goals > beGoals)
-        {
-            ts.win++;
-            ts.points += 3;
-        }
-        else if (goals == beGoals)
-        {
-            ts.draw++;
-            ts.points++;
-        }
-        else
-        {
-            ts.lose++;
-        }
+        UpdateLeagueStatusCommand.addScore(ts, goals, beGoals);
     }
 
     /// <summary>
@@ -527,29 +513,23 @@ public class CupSimulator
     /// <summary>Scorers with a goal, best first.</summary>
     public static List<ScorerX> getTopScores(int cupID)
     {
-        return getCupStatusVO(cupID).scorers.FindAll(p => p.goals > 0).OrderByDescending(p => p.goals).ThenByDescending(p => p.assits).ToList();
+        return StatisticsUtil.rankScorers(getCupStatusVO(cupID).scorers, false);
     }
 
     public static List<ScorerX> getTopAssisters(int cupID)
     {
-        return getCupStatusVO(cupID).scorers.FindAll(p => p.assits > 0).OrderByDescending(p => p.assits).ThenByDescending(p => p.goals).ToList();
+        return StatisticsUtil.rankScorers(getCupStatusVO(cupID).scorers, true);
     }
 
     /// <summary>The player's place among the cup's scorers (playing for team), 0 = none.</summary>
     public static int scorerOrder(int cupID, int team)
     {
-        return playerOrder(getTopScores(cupID), team);
+        return StatisticsUtil.playerPlace(getTopScores(cupID), team);
     }
 
     public static int assistOrder(int cupID, int team)
     {
-        return playerOrder(getTopAssisters(cupID), team);
-    }
-
-    static int playerOrder(List<ScorerX> top, int team)
-    {
-        string name = CookieForLeague.currentLeagueData.myPlayerName;
-        return top.FindIndex(p => p.team == team && p.name == name) + 1;
+        return StatisticsUtil.playerPlace(getTopAssisters(cupID), team);
     }
 
     public static bool isTopScorer(int cupID)

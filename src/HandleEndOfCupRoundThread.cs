@@ -1,6 +1,4 @@
 using System;
-using System.Threading;
-using UnityEngine;
 
 /// <summary>
 /// Ends a cup round after the player's match: applies his result, quick-simulates the round's
@@ -8,37 +6,15 @@ using UnityEngine;
 /// (or at once when useThread is false); onDone is called on the main thread from Update, and
 /// instance stays set until then.
 /// </summary>
-public class HandleEndOfCupRoundThread : MonoBehaviour
+public class HandleEndOfCupRoundThread : HandleEndOfRoundThread
 {
     public static HandleEndOfCupRoundThread instance;
 
-    Action _onDone;
-    volatile bool _done;
-
     public static void run(MatchResult result, int cupID, int round, Action onDone, bool useThread = true)
     {
-        HandleEndOfCupRoundThread h = new GameObject("HandleEndOfCupRoundThread").AddComponent<HandleEndOfCupRoundThread>();
-        DontDestroyOnLoad(h.gameObject);
+        HandleEndOfCupRoundThread h = create<HandleEndOfCupRoundThread>(onDone);
         instance = h;
-        h._onDone = onDone;
-        if (!useThread)
-        {
-            handle(result, cupID, round);
-            h.finish();
-            return;
-        }
-        new Thread(() =>
-        {
-            try
-            {
-                handle(result, cupID, round);
-            }
-            catch (Exception e)
-            {
-                Debug.LogError(e.ToString());
-            }
-            h._done = true;
-        }).Start();
+        h.work(() => handle(result, cupID, round), useThread);
     }
 
     static void handle(MatchResult result, int cupID, int round)
@@ -49,16 +25,8 @@ public class HandleEndOfCupRoundThread : MonoBehaviour
         CupSimulator.handleEndOfRound(cup, false);
     }
 
-    void Update()
+    protected override void finished()
     {
-        if (_done) finish();
-    }
-
-    void finish()
-    {
-        _done = false;
         instance = null;
-        Destroy(gameObject);
-        if (_onDone != null) _onDone();
     }
 }

@@ -1,6 +1,4 @@
 using System;
-using System.Threading;
-using UnityEngine;
 
 /// <summary>
 /// Ends a league round after the player's match: applies his result (table, scorers, his goals,
@@ -8,43 +6,22 @@ using UnityEngine;
 /// the round on. The work runs on a worker thread (or at once when useThread is false); onDone is
 /// called on the main thread from Update, and instance stays set until then.
 /// </summary>
-public class HandleEndOfLeagueRoundThread : MonoBehaviour
+public class HandleEndOfLeagueRoundThread : HandleEndOfRoundThread
 {
 	public static HandleEndOfLeagueRoundThread instance;
 
-	Action _onDone;
 	bool _saveNow;
-	volatile bool _done;
 
 	/// <summary>
 	/// saveNow saves the league when done, for callers that show no result screen (which saves).
 	/// </summary>
 	public static void run(MatchResult result, int round, Action onDone, bool useThread = true, bool saveNow = false)
 	{
-		HandleEndOfLeagueRoundThread h = new GameObject("HandleEndOfLeagueRoundThread").AddComponent<HandleEndOfLeagueRoundThread>();
-		DontDestroyOnLoad(h.gameObject);
+		HandleEndOfLeagueRoundThread h = create<HandleEndOfLeagueRoundThread>(onDone);
 		instance = h;
-		h._onDone = onDone;
 		h._saveNow = saveNow;
 		LeagueStatusVO status = CookieForLeague.currentLeagueData;
-		if (!useThread)
-		{
-			handle(result, round, status);
-			h.finish();
-			return;
-		}
-		new Thread(() =>
-		{
-			try
-			{
-				handle(result, round, status);
-			}
-			catch (Exception e)
-			{
-				Debug.LogError(e.ToString());
-			}
-			h._done = true;
-		}).Start();
+		h.work(() => handle(result, round, status), useThread);
 	}
 
 	public static void handle(MatchResult result, int round, LeagueStatusVO status)
@@ -63,22 +40,12 @@ public class HandleEndOfLeagueRoundThread : MonoBehaviour
 		r.opponentGoals = home ? result.team2Goals : result.team1Goals;
 		r.points = r.myTeamGoals > r.opponentGoals ? 3 : r.myTeamGoals == r.opponentGoals ? 1 : 0;
 		status.roundRecords.Add(r);
-		WorldSimulator.simulateRound(round, status);
-		status.round = round + 1;
-		status.totalWeeks++;
+		WorldSimulator.endRound(round, status);
 	}
 
-	void Update()
+	protected override void finished()
 	{
-		if (_done) finish();
-	}
-
-	void finish()
-	{
-		_done = false;
 		instance = null;
-		Destroy(gameObject);
 		if (_saveNow) CookieForLeague.saveCurrentLeague(true);
-		if (_onDone != null) _onDone();
 	}
 }

@@ -100,19 +100,18 @@ public class InitTeamsForCup
             // Zone 0 admits every zone.
             var list = TeamsConfigProxy.instance.nationalTeamList.FindAll(p => CP.info.zone == 0 || NationConfProxy.instance.getNationByID(p.nationID).zone == CP.info.zone);
 
-            // Each team gets a 0–9 jitter, drawn once so the sort stays consistent, so close
-            // abilities can swap places. A gap of 10 or more always keeps the stronger team first.
-            var jitter = list.ConvertAll(p => UnityEngine.Random.Range(0, 10));
-            var order = new List<TeamVO>(list);
+            // Each team's key is its ability plus a 0–9 jitter, drawn once so the sort stays
+            // consistent; close abilities can swap places. A gap of 10 or more always keeps the
+            // stronger team first.
+            var key = new Dictionary<TeamVO, int>();
+            list.ForEach(p => key[p] = p.ability + UnityEngine.Random.Range(0, 10));
             list.Sort((p1, p2) =>
             {
-                int j1 = jitter[order.IndexOf(p1)];
-                int j2 = jitter[order.IndexOf(p2)];
-                if(p1.ability + j1 > p2.ability + j2)
+                if(key[p1] > key[p2])
                 {
                     return -1;
                 }
-                else if(p1.ability + j1 < p2.ability + j2)
+                else if(key[p1] < key[p2])
                 {
                     return 1;
                 }

@@ -33,7 +33,6 @@ public class LeagueStatusVO
 	public int myTeam;
 	public int myNationalTeam;
 	public int myNation;
-	public string myLeagueIndex;
 	public string myPlayerName;
 	public int playerGoals;
 	public int playerAssists;
@@ -69,15 +68,28 @@ public class LeagueStatusVO
 
 	public TeamStatusVO myTeamStatus
 	{
+		get { return getTeamStatus(myTeam); }
+	}
+
+	/// <summary>The league the player's club plays in this season (its table entry's), or null.</summary>
+	public string myLeagueIndex
+	{
 		get
 		{
-			foreach (List<TeamStatusVO> teams in teamsStatus.Values)
-			{
-				TeamStatusVO t = teams.Find(p => p.id == myTeam);
-				if (t != null) return t;
-			}
-			return null;
+			TeamStatusVO t = myTeamStatus;
+			return t == null ? null : t.leagueIndex;
 		}
+	}
+
+	/// <summary>The team's entry in its league table, or null for a team in no league.</summary>
+	public TeamStatusVO getTeamStatus(int team)
+	{
+		foreach (List<TeamStatusVO> teams in teamsStatus.Values)
+		{
+			TeamStatusVO t = teams.Find(p => p.id == team);
+			if (t != null) return t;
+		}
+		return null;
 	}
 
 	/// <summary>

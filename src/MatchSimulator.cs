@@ -113,10 +113,10 @@ public class MatchSimulator : MonoBehaviour
 		bool home = myTeam == team1;
 		int mine = home ? result.team1Goals : result.team2Goals;
 		int theirs = home ? result.team2Goals : result.team1Goals;
-		if (!second) return mine == theirs;
+		if (!second) return CupSimulator.compareTie(mine, theirs, 0, 0, false) == 0;
 		List<SimpleRoundRecords> legs = CupSimulator.myTeamStatus(evo.cupID).simpleRoundRecords;
 		SimpleRoundRecords first = legs[legs.Count - 1];
-		return mine + first.myTeamGoals == theirs + first.opponentGoals && (home ? first.myTeamGoals : mine) == (home ? theirs : first.opponentGoals);
+		return CupSimulator.compareTie(mine + first.myTeamGoals, theirs + first.opponentGoals, home ? first.myTeamGoals : mine, home ? theirs : first.opponentGoals, true) == 0;
 	}
 
 	void Update()

@@ -33,9 +33,7 @@ public class SkipNoMeRound : MonoBehaviour
 		}
 		else
 		{
-			WorldSimulator.simulateRound(vo.round, vo);
-			vo.round++;
-			vo.totalWeeks++;
+			WorldSimulator.endRound(vo.round, vo);
 		}
 		CookieForLeague.saveCurrentLeague(true);
 		instance = null;

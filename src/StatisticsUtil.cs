@@ -48,7 +48,14 @@ public class StatisticsUtil
 	/// </summary>
 	public static int getTeamOrder(int teamID, List<TeamStatusVO> sorted = null)
 	{
-		string index = WorldSimulator.getTeamLeagueIndex(teamID);
+		string index;
+		return getTeamOrder(teamID, sorted, out index);
+	}
+
+	/// <summary>getTeamOrder, also giving the team's league (null for a team in no league).</summary>
+	static int getTeamOrder(int teamID, List<TeamStatusVO> sorted, out string index)
+	{
+		index = WorldSimulator.getTeamLeagueIndex(teamID);
 		if (index == null) return 0;
 		if (sorted == null) sorted = getSortedTeams(index);
 		return sorted.FindIndex(p => p.id == teamID) + 1;
@@ -59,19 +66,18 @@ public class StatisticsUtil
 	/// </summary>
 	public static bool isInUpgrade(int teamID, List<TeamStatusVO> sorted = null)
 	{
-		string index = WorldSimulator.getTeamLeagueIndex(teamID);
-		if (index == null) return false;
+		string index;
+		int order = getTeamOrder(teamID, sorted, out index);
 		LeagueVO l = LeagueConfProxy.instance.getLeagueVOByIndex(index);
-		int order = getTeamOrder(teamID, sorted);
-		return !string.IsNullOrEmpty(l.upLeagueIndex) && order > 0 && order <= l.upNum;
+		return index != null && !string.IsNullOrEmpty(l.upLeagueIndex) && order > 0 && order <= l.upNum;
 	}
 
 	public static bool isInDegrade(int teamID, List<TeamStatusVO> sorted = null)
 	{
-		string index = WorldSimulator.getTeamLeagueIndex(teamID);
-		if (index == null) return false;
+		string index;
+		int order = getTeamOrder(teamID, sorted, out index);
 		LeagueVO l = LeagueConfProxy.instance.getLeagueVOByIndex(index);
-		return !string.IsNullOrEmpty(l.downLeagueIndex) && getTeamOrder(teamID, sorted) > vo.teamsStatus[index].Count - l.downNum;
+		return index != null && !string.IsNullOrEmpty(l.downLeagueIndex) && order > vo.teamsStatus[index].Count - l.downNum;
 	}
 
 	public static int teamOrder
@@ -84,16 +90,35 @@ public class StatisticsUtil
 	/// </summary>
 	public static List<ScorerX> getTopScores(string leagueIndex)
 	{
-		string index = leagueOf(leagueIndex);
-		return vo.scorers.FindAll(p => p.goals > 0 && WorldSimulator.getTeamLeagueIndex(p.team) == index)
-			.OrderByDescending(p => p.goals).ThenByDescending(p => p.assits).ToList();
+		return rankScorers(leagueScorers(leagueIndex), false);
 	}
 
 	public static List<ScorerX> getTopAssister(string leagueIndex)
 	{
-		string index = leagueOf(leagueIndex);
-		return vo.scorers.FindAll(p => p.assits > 0 && WorldSimulator.getTeamLeagueIndex(p.team) == index)
-			.OrderByDescending(p => p.assits).ThenByDescending(p => p.goals).ToList();
+		return rankScorers(leagueScorers(leagueIndex), true);
+	}
+
+	static List<ScorerX> leagueScorers(string leagueIndex)
+	{
+		List<TeamStatusVO> table = vo.teamsStatus[leagueOf(leagueIndex)];
+		return vo.scorers.FindAll(p => table.Exists(t => t.id == p.team));
+	}
+
+	/// <summary>
+	/// Those with a goal, most goals first, then most assists; by assists, those with an assist,
+	/// most assists first, then most goals. Equal players keep their order in scorers.
+	/// </summary>
+	public static List<ScorerX> rankScorers(List<ScorerX> scorers, bool byAssists)
+	{
+		if (byAssists) return scorers.FindAll(p => p.assits > 0).OrderByDescending(p => p.assits).ThenByDescending(p => p.goals).ToList();
+		return scorers.FindAll(p => p.goals > 0).OrderByDescending(p => p.goals).ThenByDescending(p => p.assits).ToList();
+	}
+
+	/// <summary>The player's 1-based place in ranked while playing for team; 0 when he is not in it.</summary>
+	public static int playerPlace(List<ScorerX> ranked, int team)
+	{
+		string name = vo.myPlayerName;
+		return ranked.FindIndex(p => p.team == team && p.name == name) + 1;
 	}
 
 	/// <summary>
@@ -101,17 +126,12 @@ public class StatisticsUtil
 	/// </summary>
 	public static int scorerOrder
 	{
-		get { return getTopScores("").FindIndex(isMe) + 1; }
+		get { return playerPlace(getTopScores(""), vo.myTeam); }
 	}
 
 	public static int assistOrder
 	{
-		get { return getTopAssister("").FindIndex(isMe) + 1; }
-	}
-
-	static bool isMe(ScorerX p)
-	{
-		return p.team == vo.myTeam && p.name == vo.myPlayerName;
+		get { return playerPlace(getTopAssister(""), vo.myTeam); }
 	}
 
 	public static bool isTopScorer
@@ -154,9 +174,9 @@ public class StatisticsUtil
 	public static TotalLeagueRecordInfo getTotalRecordInfo()
 	{
 		TotalLeagueRecordInfo info = new TotalLeagueRecordInfo();
-		List<HistroyVO> seasons = new List<HistroyVO>(CookieForHistory.getHistory(vo.saveSlotID));
-		seasons.Add(MakeHistroyVOUtil.make(vo));
-		seasons.ForEach(h =>
+		info.goals = vo.playerGoals;
+		info.assists = vo.playerAssists;
+		CookieForHistory.getHistory(vo.saveSlotID).ForEach(h =>
 		{
 			HistoryParser p = new HistoryParser(h);
 			info.goals += p.playerGoals;

@@ -9,24 +9,26 @@ public class UpdateLeagueStatusCommand
 {
 	public void excute(MatchResult result, LeagueStatusVO status)
 	{
-		string league = null;
-		foreach (KeyValuePair<string, List<TeamStatusVO>> kv in status.teamsStatus)
-		{
-			if (kv.Value.Exists(p => p.id == result.team1)) league = kv.Key;
-		}
+		string league = status.getTeamStatus(result.team1).leagueIndex;
 		ScheduleVO s = status.schedules[league].Find(p => !p.isDone && p.team1 == result.team1 && p.team2 == result.team2);
 		s.isDone = true;
 		s.team1Goals = result.team1Goals;
 		s.team2Goals = result.team2Goals;
 		apply(status.teamsStatus[league], s.round, result.team1, result.team2, result.team1Goals, result.team2Goals);
 		apply(status.teamsStatus[league], s.round, result.team2, result.team1, result.team2Goals, result.team1Goals);
-		addScorers(status.scorers, result.team1, result.team1Goals, result, result.team1 == status.myTeam);
-		addScorers(status.scorers, result.team2, result.team2Goals, result, result.team2 == status.myTeam);
+		addScorers(status.scorers, result, status.myTeam);
 	}
 
 	static void apply(List<TeamStatusVO> table, int round, int team, int opponent, int goals, int beGoals)
 	{
 		TeamStatusVO t = table.Find(p => p.id == team);
+		addScore(t, goals, beGoals);
+		addRoundRecord(t, round, opponent, goals, beGoals);
+	}
+
+	/// <summary>A match's goals, win/draw/lose and points (3/1/0) on the team's table row.</summary>
+	public static void addScore(TeamStatusVO t, int goals, int beGoals)
+	{
 		t.goals += goals;
 		t.beGoals += beGoals;
 		if (goals > beGoals)
@@ -43,13 +45,25 @@ public class UpdateLeagueStatusCommand
 		{
 			t.lose++;
 		}
+	}
+
+	/// <summary>The match, from the team's side, added to its row's SimpleRoundRecords.</summary>
+	public static void addRoundRecord(TeamStatusVO t, int round, int opponent, int goals, int beGoals)
+	{
 		SimpleRoundRecords r = new SimpleRoundRecords();
 		r.round = round;
-		r.myTeam = team;
+		r.myTeam = t.id;
 		r.opponentTeam = opponent;
 		r.myTeamGoals = goals;
 		r.opponentGoals = beGoals;
 		t.simpleRoundRecords.Add(r);
+	}
+
+	/// <summary>Both teams' goals of the result to scorers (addScorers); me is the player's team.</summary>
+	public static void addScorers(List<ScorerX> scorers, MatchResult result, int me)
+	{
+		addScorers(scorers, result.team1, result.team1Goals, result, result.team1 == me);
+		addScorers(scorers, result.team2, result.team2Goals, result, result.team2 == me);
 	}
 
 	/// <summary>

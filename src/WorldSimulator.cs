@@ -37,7 +37,6 @@ public class WorldSimulator
 			s.teamsStatus[t.initLeagueIndex].Add(ts);
 		});
 		makeSchedules(s);
-		s.myLeagueIndex = TeamsConfigProxy.instance.getTeamVOByID(teamID).initLeagueIndex;
 		s.myContract = new ContractGenerator().generate(teamID, s.myLeagueIndex);
 		CookieForLeague.saveLeague(slot, s);
 	}
@@ -47,11 +46,8 @@ public class WorldSimulator
 	/// </summary>
 	public static string getTeamLeagueIndex(int teamID)
 	{
-		foreach (KeyValuePair<string, List<TeamStatusVO>> kv in vo.teamsStatus)
-		{
-			if (kv.Value.Exists(p => p.id == teamID)) return kv.Key;
-		}
-		return null;
+		TeamStatusVO t = vo.getTeamStatus(teamID);
+		return t == null ? null : t.leagueIndex;
 	}
 
 	public static void resetTeamStatusVO(TeamStatusVO t)
@@ -102,6 +98,16 @@ public class WorldSimulator
 	}
 
 	/// <summary>
+	/// Quick-simulates what is left of the round in status and moves the calendar to the next round.
+	/// </summary>
+	public static void endRound(int round, LeagueStatusVO status)
+	{
+		simulateRound(round, status);
+		status.round = round + 1;
+		status.totalWeeks++;
+	}
+
+	/// <summary>
 	/// Closes the season: stores its history, moves the player to his next contract's team, starts
 	/// the next season and year and draws its cups from the finished tables, then moves each
 	/// league's promotion places up and relegation places down (StatisticsUtil.isInUpgrade /
@@ -145,7 +151,6 @@ public class WorldSimulator
 		});
 		foreach (List<TeamStatusVO> l in s.teamsStatus.Values) l.ForEach(resetTeamStatusVO);
 		makeSchedules(s);
-		s.myLeagueIndex = getTeamLeagueIndex(s.myTeam);
 		s.round = 1;
 		s.playerGoals = 0;
 		s.playerAssists = 0;

@@ -30,19 +30,20 @@ public class Alert2 : MonoBehaviour
 
 	public void onBtn1()
 	{
-		Destroy(gameObject);
-		if (_onBtn1 != null)
-		{
-			_onBtn1();
-		}
+		close(_onBtn1);
 	}
 
 	public void onBtn2()
 	{
+		close(_onBtn2);
+	}
+
+	private void close(Action action)
+	{
 		Destroy(gameObject);
-		if (_onBtn2 != null)
+		if (action != null)
 		{
-			_onBtn2();
+			action();
 		}
 	}
 }

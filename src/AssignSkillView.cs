@@ -36,20 +36,31 @@ public class AssignSkillView : MonoBehaviour
 	public void addSkill(int index)
 	{
 		PlayerSkillVO skill = CookieForLeague.currentLeagueData.skill;
-		int[] values = { skill.power, skill.spin, skill.drop, skill.volly, skill.dribble };
-		if (StatisticsUtil.enableSkills <= 0 || values[index] >= 100)
+		if (StatisticsUtil.enableSkills <= 0 || skillAt(skill, index) >= 100)
 		{
 			SoundManager.playSound(SoundManager.instance.error);
 			return;
 		}
-		if (index == 0) skill.power++;
-		if (index == 1) skill.spin++;
-		if (index == 2) skill.drop++;
-		if (index == 3) skill.volly++;
-		if (index == 4) skill.dribble++;
+		skillAt(skill, index)++;
 		CookieForLeague.saveCurrentLeague();
 		SoundManager.playSound(SoundManager.instance.selectSomething);
 		refreshView();
+	}
+
+	/// <summary>
+	/// The skill at index (0 power .. 4 dribble), to read or to add to.
+	/// </summary>
+	private static ref int skillAt(PlayerSkillVO skill, int index)
+	{
+		switch (index)
+		{
+			case 0: return ref skill.power;
+			case 1: return ref skill.spin;
+			case 2: return ref skill.drop;
+			case 3: return ref skill.volly;
+			case 4: return ref skill.dribble;
+			default: throw new System.IndexOutOfRangeException();
+		}
 	}
 
 	public void close()

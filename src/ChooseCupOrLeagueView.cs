@@ -11,7 +11,7 @@ public class ChooseCupOrLeagueView : MonoBehaviour
 
 	void Start()
 	{
-		List<object> data = DataProviderUtil.getDataProvier(LeagueConfProxy.instance.getLeagueIndexList().ConvertAll(p => LeagueConfProxy.instance.getLeagueVOByIndex(p)));
+		List<object> data = DataProviderUtil.getDataProvier(LeagueConfProxy.instance.leagueList);
 		data.AddRange(DataProviderUtil.getDataProvier(CupConfProxy.instance.cupList));
 		list.dataProvider = data;
 	}
@@ -26,11 +26,10 @@ public class ChooseCupOrLeagueView : MonoBehaviour
 	/// </summary>
 	public void onSelectCup(int cupID)
 	{
-		CupStatusVO cvo = CupSimulator.getCupStatusVO(cupID);
-		int team = CupSimulator.getMyTeamByCup(cvo);
-		if (CupSimulator.isTeamJoinedCup(team, cvo))
+		CupStatusVO cvo = CupSimulator.myCupStatus(cupID);
+		if (cvo != null)
 		{
-			TeamInfoView.create(team, string.Empty, cupID);
+			TeamInfoView.create(CupSimulator.getMyTeamByCup(cvo), string.Empty, cupID);
 		}
 	}
 }

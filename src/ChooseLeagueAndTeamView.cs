@@ -25,8 +25,7 @@ public class ChooseLeagueAndTeamView : MonoBehaviour, IChooseLeagueOrTeam
 
 	void Start()
 	{
-		List<string> indexes = LeagueConfProxy.instance.getLeagueIndexList();
-		leagueList.dataProvider = DataProviderUtil.getDataProvier(indexes.ConvertAll(p => LeagueConfProxy.instance.getLeagueVOByIndex(p)));
+		leagueList.dataProvider = DataProviderUtil.getDataProvier(LeagueConfProxy.instance.leagueList);
 	}
 
 	/// <summary>

@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class LeagueAndCupInfoView : MonoBehaviour
 {
-	public ChooseCupOrLeagueView chooser;
-
 	public static LeagueAndCupInfoView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/LeagueAndCupInfoView");

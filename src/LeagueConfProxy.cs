@@ -9,7 +9,8 @@ public class LeagueConfProxy
 
     private Dictionary<string, LeagueVO> _dic = new Dictionary<string, LeagueVO>();
 
-    private List<string> _indexList = new List<string>();
+    /// <summary>Every league, in file order.</summary>
+    public List<LeagueVO> leagueList = new List<LeagueVO>();
 
     public int maxDifficulty;
 
@@ -28,7 +29,7 @@ public class LeagueConfProxy
             vo.upNum = ConfUtil.num(x, "upNum");
             vo.downNum = ConfUtil.num(x, "downNum");
             _dic[vo.index] = vo;
-            _indexList.Add(vo.index);
+            leagueList.Add(vo);
             if (vo.difficulty > maxDifficulty)
             {
                 maxDifficulty = vo.difficulty;
@@ -59,6 +60,6 @@ public class LeagueConfProxy
     /// <summary>A new list of every league index, in file order.</summary>
     public List<string> getLeagueIndexList()
     {
-        return new List<string>(_indexList);
+        return leagueList.ConvertAll(p => p.index);
     }
 }

@@ -13,7 +13,6 @@ public class SimpleVList : MonoBehaviour
 	public GameObject itemRender;
 
 	private List<ARender> _renders = new List<ARender>();
-	private List<object> _data;
 	private int _drawnFrame = -1;
 
 	void Awake()
@@ -41,7 +40,6 @@ public class SimpleVList : MonoBehaviour
 				render.data = value[i];
 				_renders.Add(render);
 			}
-			_data = value;
 			_drawnFrame = Time.frameCount;
 		}
 	}
@@ -59,7 +57,7 @@ public class SimpleVList : MonoBehaviour
 		_drawnFrame = -1;
 		for (int i = 0; i < _renders.Count; i++)
 		{
-			_renders[i].data = _data[i];
+			_renders[i].data = _renders[i].data;
 		}
 	}
 

@@ -36,7 +36,7 @@ public class TopMainView : MonoBehaviour
 	{
 		transform.Find("Panel/coin/Text").GetComponent<Text>().text = CoinUtil.coin.ToString();
 		transform.Find("Panel/gem/Text").GetComponent<Text>().text = GemsUtil.gems.ToString();
-		transform.Find("Panel/energy/Text").GetComponent<Text>().text = EnergyControler.instance.currentEnergy + "/6";
+		transform.Find("Panel/energy/Text").GetComponent<Text>().text = EnergyControler.instance.currentEnergy + "/" + EnergyControler.MAX_ENERGY;
 	}
 
 	public void hide()

@@ -30,15 +30,10 @@ public class UISlideEffect : MonoBehaviour
 		transform.DOLocalMove(_orgPos, duration).SetEase(Ease.OutBack);
 	}
 
-	public void hide()
-	{
-		hide(true);
-	}
-
 	/// <summary>
 	/// Slides back to where the show started.
 	/// </summary>
-	public void hide(bool destroy)
+	public void hide(bool destroy = true)
 	{
 		slideTo(_orgPos + offset(showEffect), destroy);
 	}

@@ -10,7 +10,6 @@ public class PlayerPosForPass
     public const int COLS = 9;
     public const int ROWS = 16;
 
-    public LevelData data;
     public PosGrid bGrid;
     public List<PosGrid> grids = new List<PosGrid>();
     public List<PosGrid> friendGrids = new List<PosGrid>();
@@ -21,7 +20,6 @@ public class PlayerPosForPass
 
     public PlayerPosForPass(int friendNum, int enemeyNum, LevelData data, int minDis)
     {
-        this.data = data;
         _minDis = minDis;
         for (int z = 0; z < ROWS; z++)
         {

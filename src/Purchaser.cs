@@ -30,17 +30,25 @@ public class Purchaser : IStoreListener
     }
 
     /// <summary>
+    /// Null until the store is ready or for a product it does not know.
+    /// </summary>
+    private Product product(string id)
+    {
+        return IsInitialized() ? _controller.products.WithID(id) : null;
+    }
+
+    /// <summary>
     /// Empty until the store is ready or for a product it does not know.
     /// </summary>
     public string getLocalPrice(string productID)
     {
-        Product p = IsInitialized() ? _controller.products.WithID(productID) : null;
+        Product p = product(productID);
         return p == null ? string.Empty : p.metadata.localizedPriceString;
     }
 
     public void BuyProductID(string productID)
     {
-        Product p = IsInitialized() ? _controller.products.WithID(productID) : null;
+        Product p = product(productID);
         if (p != null && p.availableToPurchase)
         {
             _controller.InitiatePurchase(p);

@@ -5,12 +5,6 @@ using Xunit;
 /// Config proxies and their data files, through the first commit's callers.
 public class ConfigTests : GameTest
 {
-    static void newCareer(int team, int nationalTeam)
-    {
-        WorldSimulator.initLeague(0, team, nationalTeam, "Hunter");
-        CookieForLeague.setCurrentLeauge(0);
-    }
-
     [Fact]
     public void ItemConfProxy_finds_shoes_and_boosts_and_lists_every_product()
     {
@@ -52,8 +46,7 @@ public class ConfigTests : GameTest
     [Fact]
     public void ContractUtil_lists_the_teams_that_may_offer_a_contract()
     {
-        newCareer(40, 10003);
-        LeagueStatusVO vo = CookieForLeague.currentLeagueData;
+        LeagueStatusVO vo = start(40, 10003);
         vo.exp = ExpUtil.getExp(6);
         int mine = LeagueConfProxy.instance.getLeagueVOByIndex(vo.myLeagueIndex).difficulty;
 
@@ -73,9 +66,8 @@ public class ConfigTests : GameTest
     {
         var sim = new GameObject("sim").AddComponent<MatchSimulator>();
         sim.enemeyTeam = enemy;
-        var player = Object.Instantiate(Resources.Load<GameObject>("prefabs/Player"));
-        var ai = player.GetComponent<EnemeyPlayerAI>();
-        var dribbler = player.GetComponent<DribblingAI>();
+        var ai = make<EnemeyPlayerAI>("prefabs/Player");
+        var dribbler = ai.GetComponent<DribblingAI>();
         Engine.Frame(0.03f);
         Object.DestroyImmediate(sim.gameObject);
         return new[] { ai.reactTime, ai.maxSpd, ai.slideTackeRatio, dribbler.dSliderGoodRatio };
@@ -84,7 +76,7 @@ public class ConfigTests : GameTest
     [Fact]
     public void Match_AI_difficulty_follows_the_opponents_ability()
     {
-        newCareer(40, 10003);
+        start(40, 10003);
         CookieForLeague.currentLeagueData.round = 10;
         GameSession.mode = GameMode.LEAGUE;
 
@@ -109,7 +101,7 @@ public class ConfigTests : GameTest
     [Fact]
     public void Every_cup_of_2018_draws_its_full_field()
     {
-        newCareer(22, 10000);
+        start(22, 10000);
         CupSimulator.initCup();
 
         List<CupStatusVO> cups = CookieForLeague.currentLeagueData.cupStatus;
@@ -125,7 +117,7 @@ public class ConfigTests : GameTest
     [Fact]
     public void CustomTeamView_shows_the_custom_names()
     {
-        newCareer(40, 10003);
+        start(40, 10003);
         CustomTeamVO custom = CookieForLeague.currentLeagueData.customTeamVO;
         custom.teamID = 40;
         custom.name = "Hunter FC";

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class CupTests : GameTest
@@ -9,9 +8,7 @@ public class CupTests : GameTest
     // Team 1 (Ardon, ability 92) is in the Champions Cup (5) by the entry rules; team 32 is in no cup.
     static LeagueStatusVO start(int team = 1, int national = 10000, int year = 2018)
     {
-        WorldSimulator.initLeague(0, team, national, "Hunter");
-        CookieForLeague.setCurrentLeauge(0);
-        LeagueStatusVO vo = CookieForLeague.currentLeagueData;
+        LeagueStatusVO vo = GameTest.start(team, national);
         vo.year = year;
         CupSimulator.initCup();
         return vo;
@@ -41,18 +38,6 @@ public class CupTests : GameTest
             CupSimulator.handleRestTeamsResults(cup.round, cup.cupID);
             CupSimulator.handleEndOfRound(cup, e == null);
         }
-    }
-
-    static void session(EncounterVO evo)
-    {
-        LeagueSession s = new GameObject("LeagueSession").AddComponent<LeagueSession>();
-        s.enabled = false; // its Start would open the league hub
-        s.evo = evo;
-    }
-
-    static string text(Component view, string path)
-    {
-        return view.transform.Find(path).GetComponentInChildren<Text>().text;
     }
 
     static int ability(int team)
@@ -162,12 +147,7 @@ public class CupTests : GameTest
         bool done = false;
         HandleEndOfCupRoundThread.run(result(e.team1, e.team2, 1, 1), 5, 1, () => done = true);
         Assert.NotNull(HandleEndOfCupRoundThread.instance);
-        for (int i = 0; i < 3000 && !done; i++)
-        {
-            Engine.Frame(0.03f);
-            System.Threading.Thread.Sleep(1);
-        }
-        Assert.True(done);
+        until(() => done);
         Assert.Null(HandleEndOfCupRoundThread.instance);
         Assert.Equal(2, cup.round);
         Assert.All(cup.teamsStatus, p => Assert.Single(p.simpleRoundRecords));
@@ -178,7 +158,7 @@ public class CupTests : GameTest
     {
         start();
         CupStatusVO cup = CupSimulator.getCupStatusVO(5);
-        session(CupEncounterUtil.getEncounterVO(1, 1, cup));
+        session().evo = CupEncounterUtil.getEncounterVO(1, 1, cup);
         play(cup, 2);
         SimpleLeaderboardView view = SimpleLeaderboardView.create();
         Engine.Frame(0.03f);
@@ -198,7 +178,7 @@ public class CupTests : GameTest
         CupStatusVO cup = CupSimulator.getCupStatusVO(5);
         play(cup, 9); // quarter-finals (rounds 7 and 8) played
         EncounterVO e = CupEncounterUtil.getEncounterList(8, cup)[0];
-        session(e);
+        session().evo = e;
         SimpleLeaderboardView view = SimpleLeaderboardView.create();
         Engine.Frame(0.03f);
 
@@ -247,7 +227,7 @@ public class CupTests : GameTest
         LeagueStatusVO vo = start();
         play(CupSimulator.getCupStatusVO(5), 99, true);
         CupHistoryVO h = MakeHistroyVOUtil.make(vo).cupRecords.Find(p => p.cupID == 5);
-        CupHistoryRender render = Object.Instantiate(Resources.Load<GameObject>("ui/league/CupHistoryRender")).GetComponent<CupHistoryRender>();
+        CupHistoryRender render = make<CupHistoryRender>("ui/league/CupHistoryRender");
         render.data = h;
 
         Assert.Equal(1, h.order);
@@ -262,7 +242,7 @@ public class CupTests : GameTest
         start();
         CupStatusVO cup = CupSimulator.getCupStatusVO(5);
         play(cup, 99, true);
-        session(CupEncounterUtil.getEncounterList(cup.info.totalRounds, cup)[0]);
+        session().evo = CupEncounterUtil.getEncounterList(cup.info.totalRounds, cup)[0];
         LeagueOrCupEndView view = LeagueOrCupEndView.create();
         Engine.Frame(0.03f);
 

@@ -10,10 +10,9 @@ public class LeagueTests : GameTest
     // A career in slot 0 at club 6 (league 1, 16 teams, 30 rounds), national team 10000, with its cups.
     static LeagueStatusVO start()
     {
-        WorldSimulator.initLeague(0, 6, 10000, "Hunter");
-        CookieForLeague.setCurrentLeauge(0);
+        LeagueStatusVO vo = start(6);
         CupSimulator.initCup();
-        return CookieForLeague.currentLeagueData;
+        return vo;
     }
 
     // Ends the round with the player's match scored mine:theirs, his goals among mine.
@@ -37,11 +36,6 @@ public class LeagueTests : GameTest
         {
             if (vo.round % 2 == 1) play(vo, 2, 0, 1); else play(vo, 0, 1);
         }
-    }
-
-    static string text(Component c, string path)
-    {
-        return UiTests.text(c, path);
     }
 
     [Fact]
@@ -116,7 +110,7 @@ public class LeagueTests : GameTest
     public void AfterRoundStandingsShowFiveRowsAroundMyTeam()
     {
         LeagueStatusVO vo = start();
-        LeagueSession s = UiTests.session();
+        LeagueSession s = session();
         s.evo = LeagueEncounterUtil.getEncounterVO(6, 1, vo.myLeagueIndex);
         play(vo, 4, 0, 2);
         SimpleLeaderboardView view = SimpleLeaderboardView.create();
@@ -151,7 +145,7 @@ public class LeagueTests : GameTest
     public void LiveMatchRunsBothHalvesThenTheResultViewPaysTheRewards()
     {
         LeagueStatusVO vo = start();
-        LeagueSession s = UiTests.session();
+        LeagueSession s = session();
         s.evo = LeagueEncounterUtil.getEncounterVO(6, 1, vo.myLeagueIndex);
         MatchSimulateView view = MatchSimulateView.create(s.evo);
         Engine.Frame(0.1f);
@@ -167,7 +161,7 @@ public class LeagueTests : GameTest
         MatchResult r = sim.result;
         Assert.Equal(r.team1Goals.ToString(), text(view, "Panel/top/team1Icon/scoreTxt"));
         view.onContinue();
-        while (HandleEndOfLeagueRoundThread.instance != null) Engine.Frame(0.1f); // the round ends on its thread
+        until(() => HandleEndOfLeagueRoundThread.instance == null); // the round ends on its thread
         Engine.Wait(2.5f);
         Assert.Equal(2, vo.round);
         Assert.Equal(r.team1 == 6 ? r.team1Goals : r.team2Goals, vo.myTeamStatus.goals);
@@ -269,7 +263,7 @@ public class LeagueTests : GameTest
     public void NewsClosesAndGoesOnToTheSkills()
     {
         start();
-        UiTests.session();
+        session();
         LeagueNewsView view = LeagueNewsView.create();
         Engine.Frame(0.1f);
         view.close();

@@ -7,23 +7,6 @@ using Xunit;
 
 public class MatchTests : GameTest
 {
-    const float DT = 1 / 30f;
-
-    public override void Dispose()
-    {
-        GameSession.mode = GameMode.LEAGUE;
-        GameSession.level = 1;
-        GameSession.isReplay = false;
-        ReplayManager.data = null;
-        base.Dispose();
-    }
-
-    // What the prefab would hold: a placeholder instance with T on it.
-    static T make<T>(string prefab) where T : Component
-    {
-        return Object.Instantiate(Resources.Load<GameObject>(prefab)).GetComponent<T>();
-    }
-
     static GameObject at(string name, Vector3 pos, string tag = null)
     {
         GameObject g = new GameObject(name);

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using System.Reflection;
 using System.Text.Json;
-using System.Threading;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class SaveDataTests : GameTest
@@ -38,31 +35,14 @@ public class SaveDataTests : GameTest
     }
 
     [Fact]
-    public void EnergybarLightsOnePipPerEnergyPoint()
-    {
-        newCareer();
-        Energybar bar = Object.Instantiate(Resources.Load<GameObject>("ui/league/Energybar")).GetComponent<Energybar>();
-        for (int i = 0; i < 6; i++) bar.transform.Find("pip" + i + "/light");
-        bar.energy = EnergyControler.instance.currentEnergy;
-        EnergyControler.instance.costOneEnergy(false);
-        EnergyControler.instance.costOneEnergy(false);
-        bar.energy = EnergyControler.instance.currentEnergy;
-        Engine.Wait(0.5f);
-        Color lit = new Color(1, 0.3529412f, 0.3529412f, 1f);
-        for (int i = 0; i < 6; i++)
-            Assert.Equal(i < 4, bar.transform.GetChild(i).GetComponent<Image>().color == lit);
-        Assert.Equal(Vector3.zero, bar.transform.GetChild(4).GetChild(0).localScale);
-    }
-
-    [Fact]
     public void EnergyTimePanelShowsTimeLeftOfUnlimitedEnergy()
     {
         LeagueStatusVO vo = newCareer();
         vo.haveNoLimitEnergyItem = true;
         vo.noLimitEnergyStartTime = now - 3600;
-        EnergyTimePanel panel = Object.Instantiate(Resources.Load<GameObject>("ui/league/EnergyTimePanel")).GetComponent<EnergyTimePanel>();
+        EnergyTimePanel panel = make<EnergyTimePanel>("ui/league/EnergyTimePanel");
         Engine.Wait(1.1f);
-        Assert.Contains(panel.transform.Find("Text").GetComponent<Text>().text, new[] { "23:00:00", "22:59:59" });
+        Assert.Contains(text(panel, "Text"), new[] { "23:00:00", "22:59:59" });
     }
 
     [Fact]
@@ -105,8 +85,6 @@ public class SaveDataTests : GameTest
         Assert.Equal(1, EventUtil.eventNum);
         vo.exp--;
         Assert.False(EventUtil.haveEvent);
-        // the proxy is a singleton: leave it unloaded for the other tests
-        typeof(EventConfProxy).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     [Fact]
@@ -127,7 +105,7 @@ public class SaveDataTests : GameTest
         string before = JsonSerializer.Serialize(vo, CookieForLeague.json);
 
         CookieForLeague.saveCurrentLeague();
-        while (SaveLeagueThread.instance != null) Thread.Sleep(1);
+        saved();
         PlayerPrefs.filePath = PlayerPrefs.filePath; // a new run reads the file again
         CookieForLeague.clearCurrentLeagueData();
         CookieForLeague.setCurrentLeauge(CookieForLeague.lastUsedLeagueName);

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -8,16 +7,6 @@ using Xunit;
 /// Issue 8: the screens the first commit opens, reached through its own buttons.
 public class ScreenTests : GameTest
 {
-    static LeagueStatusVO start(int team = 1)
-    {
-        return UiTests.start(team);
-    }
-
-    static T live<T>() where T : Object
-    {
-        return Object.FindObjectOfType<T>();
-    }
-
     // The hub, once the previous one has gone (a screen may have opened it again already: a second
     // copy would destroy itself and clear instance on the way).
     static LeagueMainView hub()
@@ -28,17 +17,11 @@ public class ScreenTests : GameTest
         return LeagueMainView.instance;
     }
 
-    // Lets a background save finish, as a player waits between taps.
-    static void saved()
-    {
-        while (SaveLeagueThread.instance != null) Thread.Sleep(5);
-    }
-
     [Fact]
     public void EveryHubButtonReachesItsScreen()
     {
         LeagueStatusVO vo = start();
-        UiTests.session();
+        session();
         hub().onMore();
         Engine.Wait(1.2f);
         Assert.NotNull(live<MoreView>());
@@ -90,7 +73,7 @@ public class ScreenTests : GameTest
     public void ConfirmedMatchCostsEnergyAndStartsTheSimulation()
     {
         LeagueStatusVO vo = start();
-        UiTests.session().evo = AllEncounterUtil.getEncounterVO(vo.myTeam, vo.round, vo.myLeagueIndex);
+        session().evo = AllEncounterUtil.getEncounterVO(vo.myTeam, vo.round, vo.myLeagueIndex);
         vo.energyTime = GMTTimer.instance.nowLocalSeconds;
         vo.energy = 1;
         ConfirmNextMatchView.create(0);
@@ -114,7 +97,7 @@ public class ScreenTests : GameTest
     public void ContractListOpensTheOfferAndThePagerTurnsAndWraps()
     {
         LeagueStatusVO vo = start(910); // in the lowest league, where a level 1 player gets offers
-        UiTests.session();
+        session();
         vo.round = 31;
         ContractListView list = ContractListView.create();
         Engine.Frame(0.1f);
@@ -127,8 +110,8 @@ public class ScreenTests : GameTest
         Engine.Wait(0.3f);
         ContractMoreView more = ContractMoreView.instance;
         Assert.Same(rows[0].data, more.currentView.pvo);
-        Assert.Equal(TeamsConfigProxy.instance.getTeamVOByID((rows[0].data as PendingContractVO).team).name, UiTests.text(more.currentView, "Panel/teamTxt"));
-        Assert.Equal("1/" + n, UiTests.text(more, "Panel/Text"));
+        Assert.Equal(TeamsConfigProxy.instance.getTeamVOByID((rows[0].data as PendingContractVO).team).name, text(more.currentView, "Panel/teamTxt"));
+        Assert.Equal("1/" + n, text(more, "Panel/Text"));
         Assert.False(list.GetComponent<Canvas>().enabled);
 
         Engine.Wait(1f); // a turn within 0.8 s of the last (the clock's start counts) is ignored
@@ -136,7 +119,7 @@ public class ScreenTests : GameTest
         more.onNext();
         Engine.Wait(1f);
         Assert.Same(rows[1].data, more.currentView.pvo);
-        Assert.Equal("2/" + n, UiTests.text(more, "Panel/Text"));
+        Assert.Equal("2/" + n, text(more, "Panel/Text"));
         Assert.Single(Object.FindObjectsOfType<ContractDetailView>().Where(p => p.pvo != null));
         more.onPrev();
         Engine.Wait(1f);
@@ -156,7 +139,7 @@ public class ScreenTests : GameTest
     public void ExpectedTeamChosenAddsItsOfferAndCancelShowsTheListAgain()
     {
         LeagueStatusVO vo = start(910);
-        UiTests.session();
+        session();
         vo.round = 31;
         ContractListView list = ContractListView.create();
         Engine.Frame(0.1f);
@@ -180,7 +163,7 @@ public class ScreenTests : GameTest
     public void CustomTeamTakesTheKitChosenAndKeepsItWhenSaved()
     {
         LeagueStatusVO vo = start();
-        UiTests.session();
+        session();
         CustomTeamView view = CustomTeamView.create();
         Engine.Frame(0.1f);
         Assert.Equal(TeamsConfigProxy.instance.getTeamVOByID(1).name, view.teamNameTxt.text);
@@ -205,14 +188,14 @@ public class ScreenTests : GameTest
     public void ShopRowsBuyByCoinsAndGemsThenEquip()
     {
         LeagueStatusVO vo = start();
-        UiTests.session();
+        session();
         vo.coin = 5000;
         vo.gems = 100;
         ItemView shop = ItemView.create(ItemView.SHOES_TAB);
         Engine.Frame(0.1f);
         ItemRender[] rows = shop.GetComponentsInChildren<ItemRender>();
         ItemRender byCoins = rows.First(p => (p.data as ItemVO).id == 1), byGems = rows.First(p => (p.data as ItemVO).id == 4);
-        Assert.Equal("600", byCoins.buyBtn.transform.Find("coins/price/Text").GetComponent<Text>().text);
+        Assert.Equal("600", text(byCoins.buyBtn, "coins/price/Text"));
 
         byCoins.onClickBuy();
         saved();
@@ -251,7 +234,7 @@ public class ScreenTests : GameTest
     public void SkillViewHidesForTheShopAndShowsTheShoesBoost()
     {
         LeagueStatusVO vo = start();
-        UiTests.session();
+        session();
         vo.skill.power = 40;
         SkillView skill = SkillView.create(true);
         Engine.Wait(2f);
@@ -278,14 +261,14 @@ public class ScreenTests : GameTest
     public void AssignSkillSpendsOnePointAtATimeUntilNoneIsLeft()
     {
         LeagueStatusVO vo = start();
-        UiTests.session();
+        session();
         AssignSkillView view = AssignSkillView.create();
         Engine.Frame(0.1f);
         int points = StatisticsUtil.enableSkills;
         Assert.True(points > 0);
         view.addSkill(2);
         Assert.Equal(1, vo.skill.drop);
-        Assert.Equal((points - 1).ToString(), UiTests.text(view, "Panel/pointsTxt"));
+        Assert.Equal((points - 1).ToString(), text(view, "Panel/pointsTxt"));
         for (int i = 0; i < points + 2; i++) view.addSkill(4);
         Assert.Equal(points - 1, vo.skill.dribble);
         Assert.Equal(0, StatisticsUtil.enableSkills);
@@ -300,7 +283,7 @@ public class ScreenTests : GameTest
     public void EnergyAndReplayShopsWithTooFewCoinsLeadToTheCoinShop()
     {
         LeagueStatusVO vo = start();
-        UiTests.session();
+        session();
         vo.coin = 10;
         vo.energyTime = GMTTimer.instance.nowLocalSeconds;
         vo.energy = 2;

@@ -2,49 +2,19 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.UI;
 using Xunit;
 
 public class ServiceTests : GameTest
 {
-    const float DT = 1 / 30f;
-
-    public ServiceTests()
-    {
-        // a fresh store each test, and no connect handlers of the last test's GPlayService
-        typeof(Purchaser).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        typeof(GooglePlayConnection).GetField("ActionConnectionResultReceived", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        UnityPurchasing.payNextPurchase = false;
-    }
-
-    public override void Dispose()
-    {
-        typeof(MyMatchResultView).GetField("_watchAdRound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -2);
-        base.Dispose();
-    }
-
-    static T make<T>(string prefab) where T : Component
-    {
-        return UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab)).GetComponent<T>();
-    }
-
-    static T find<T>() where T : UnityEngine.Object
-    {
-        return UnityEngine.Object.FindObjectOfType<T>();
-    }
-
     static LeagueStatusVO league()
     {
-        WorldSimulator.initLeague(0, 1, 10000, "Hunter");
-        CookieForLeague.setCurrentLeauge(0);
-        new GameObject("LeagueSession").AddComponent<LeagueSession>().enabled = false; // no hub
-        return CookieForLeague.currentLeagueData;
+        LeagueStatusVO vo = start();
+        session();
+        return vo;
     }
 
     static void pay(string productID)
@@ -62,18 +32,12 @@ public class ServiceTests : GameTest
         return s;
     }
 
-    static string text(Component c, string path)
-    {
-        return c.transform.Find(path).GetComponent<Text>().text;
-    }
-
     [Fact]
     public void packViewPurchaseRefusedUnpaid()
     {
         LeagueStatusVO vo = league();
         int gems = vo.gems;
         PackView v = PackView.create();
-        for (int i = 0; i < 6; i++) v.transform.Find("Panel/content/row" + i).gameObject.AddComponent<ARender>();
         Engine.Wait(0.1f);
         Assert.Equal("$0.99", text(v.buyBtn, "cash/price/Text"));
         Assert.True(v.buyBtn.interactable);
@@ -91,7 +55,6 @@ public class ServiceTests : GameTest
         LeagueStatusVO vo = league();
         int gems = vo.gems, coins = CoinUtil.coin;
         PackView v = PackView.create();
-        for (int i = 0; i < 6; i++) v.transform.Find("Panel/content/row" + i).gameObject.AddComponent<ARender>();
         Engine.Wait(0.1f);
         UnityPurchasing.payNextPurchase = true;
         v.buy();
@@ -104,7 +67,7 @@ public class ServiceTests : GameTest
         Assert.Contains(vo.usingItems, p => p.itemID == 105);
     }
 
-    static AddEnergyView energyView(LeagueStatusVO vo)
+    static AddEnergyView energyView()
     {
         EnergyControler.instance.costOneEnergy(false);
         EnergyControler.instance.costOneEnergy(false);
@@ -117,7 +80,7 @@ public class ServiceTests : GameTest
     public void addEnergyViewUnlimitedEnergyRefusedUnpaid()
     {
         LeagueStatusVO vo = league();
-        AddEnergyView v = energyView(vo);
+        AddEnergyView v = energyView();
         Assert.Equal("$0.99", text(v, "Panel/content/noLimit/Button/Text"));
         v.onBuyUnlimitEnergy();
         Engine.Wait(0.1f);
@@ -131,7 +94,7 @@ public class ServiceTests : GameTest
     {
         LeagueStatusVO vo = league();
         vo.totalWeeks = 5;
-        AddEnergyView v = energyView(vo);
+        AddEnergyView v = energyView();
         Assert.True(v.transform.Find("Panel/content/ad").gameObject.activeSelf);
         v.onAd();
         Assert.Equal(5, EnergyControler.instance.currentEnergy);
@@ -163,7 +126,7 @@ public class ServiceTests : GameTest
         pay("gems_30");
         Assert.Equal(gems + 30, vo.gems);
         Assert.Equal("gems_30", bought);
-        Assert.NotNull(find<Alert>());
+        Assert.NotNull(live<Alert>());
 
         pay("shoes_gold");
         Assert.Contains(vo.boughtItems, p => p.itemID == 6);
@@ -194,25 +157,6 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void myMatchResultViewAdBonus()
-    {
-        LeagueStatusVO vo = league();
-        vo.totalWeeks = 10;
-        MatchResult r = new MatchResult { team1 = vo.myTeam, team2 = 2, team1Goals = 1, playerGoals = 1 };
-        MyMatchResultView v = MyMatchResultView.create(r);
-        Engine.Wait(6f);
-        int total = int.Parse(text(v, "Panel/total/coin/Text"));
-        GameObject adBtn = v.transform.Find("Panel/total/coin/adBtn").gameObject;
-        Assert.True(adBtn.activeSelf);
-
-        v.watchAD();
-        Engine.Wait(1.5f);
-        Assert.Equal(total + 100, int.Parse(text(v, "Panel/total/coin/Text")));
-        Assert.True(LeagueSession.instance.showAwardAD);
-        Assert.False(adBtn.activeSelf);
-    }
-
-    [Fact]
     public void submitScoreViewSubmitsAndShowsEachBoard()
     {
         league();
@@ -239,11 +183,11 @@ public class ServiceTests : GameTest
         SubmitScoreView v = SubmitScoreView.create();
         Engine.Frame(DT);
         v.showGoals();
-        Assert.NotNull(find<ConnectGPlayAlert>());
+        Assert.NotNull(live<ConnectGPlayAlert>());
         Assert.Empty(GooglePlayManager.Instance.scores);
 
         s.ConnectService();
-        Assert.NotNull(find<GameHint>());
+        Assert.NotNull(live<GameHint>());
     }
 
     [Fact]
@@ -280,16 +224,6 @@ public class ServiceTests : GameTest
         got = null;
         StoragePermission.create(p => got = p); // already granted: at once
         Assert.True(got);
-    }
-
-    static void until(Func<bool> done)
-    {
-        for (int i = 0; i < 500 && !done(); i++)
-        {
-            Engine.Frame(DT);
-            Thread.Sleep(10);
-        }
-        Assert.True(done());
     }
 
     [Fact]

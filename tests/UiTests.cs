@@ -7,36 +7,10 @@ using Xunit;
 /// Issue 7: the list rows in a SimpleVList, the effects and the small widgets of the league scene.
 public class UiTests : GameTest
 {
-    // A career in slot 0 at team 1 (Ardon, league 1), national team 10000.
-    internal static LeagueStatusVO start(int team = 1)
-    {
-        WorldSimulator.initLeague(0, team, 10000, "Hunter");
-        CookieForLeague.setCurrentLeauge(0);
-        return CookieForLeague.currentLeagueData;
-    }
-
-    // The league scene's session, without the hub its Start opens unless hub.
-    internal static LeagueSession session(bool hub = false)
-    {
-        LeagueSession s = new GameObject("LeagueSession").AddComponent<LeagueSession>();
-        s.enabled = hub; // a disabled session never starts, so opens no hub
-        return s;
-    }
-
-    internal static T view<T>(string path) where T : Component
-    {
-        return Object.Instantiate(Resources.Load<GameObject>(path)).GetComponent<T>();
-    }
-
-    internal static string text(Component c, string path)
-    {
-        return c.transform.Find(path).GetComponent<Text>().text;
-    }
-
     // A list as its prefab holds it (the row template carries the render T), filled with data under host.
     static List<T> rows<T>(List<object> data, Component host = null) where T : ARender
     {
-        SimpleVList list = view<SimpleVList>("ui/league/List");
+        SimpleVList list = make<SimpleVList>("ui/league/List");
         if (host != null) list.transform.SetParent(host.transform, false);
         list.itemRender.GetComponent<T>();
         list.dataProvider = data;
@@ -63,7 +37,7 @@ public class UiTests : GameTest
     public void ListMakesOneRowPerItemInOrderAndNullClearsIt()
     {
         start();
-        SimpleVList list = view<SimpleVList>("ui/league/List");
+        SimpleVList list = make<SimpleVList>("ui/league/List");
         list.itemRender.GetComponent<TextRender>();
         list.dataProvider = DataProviderUtil.getDataProvier(new List<TeamVO> { TeamsConfigProxy.instance.getTeamVOByID(3), TeamsConfigProxy.instance.getTeamVOByID(1) });
         Engine.Frame(0.1f);
@@ -105,16 +79,6 @@ public class UiTests : GameTest
     }
 
     [Fact]
-    public void LeagueRowKeepsItsJoinedMarkAfterItStarts()
-    {
-        LeagueStatusVO vo = start();
-        LeagueAndCupInfoView v = LeagueAndCupInfoView.create();
-        Engine.Wait(0.2f);
-        CupOrLeagueRender mine = v.GetComponentsInChildren<CupOrLeagueRender>().First(p => (p.data as LeagueVO)?.index == vo.myLeagueIndex);
-        Assert.True(mine.transform.Find("joind").gameObject.activeSelf);
-    }
-
-    [Fact]
     public void CupHistoryRowShowsCupRankGoalsAndNAForNoRank()
     {
         start();
@@ -152,7 +116,7 @@ public class UiTests : GameTest
         LeagueStatusVO vo = start();
         CupSimulator.initCup();
         LeagueAndCupInfoView info = LeagueAndCupInfoView.create();
-        Engine.Frame(0.1f);
+        Engine.Wait(0.2f); // past the rows' Start
         CupOrLeagueRender[] r = info.GetComponentsInChildren<CupOrLeagueRender>();
         CupOrLeagueRender mine = r.First(p => p.data is LeagueVO && (p.data as LeagueVO).index == vo.myLeagueIndex);
         Assert.True(mine.transform.Find("joind").gameObject.activeSelf);
@@ -265,13 +229,21 @@ public class UiTests : GameTest
     [Fact]
     public void EnergybarColoursPipsAndAnimatesOnlyChanges()
     {
-        Energybar bar = view<Energybar>("ui/league/Energybar");
+        start();
+        Energybar bar = make<Energybar>("ui/league/Energybar");
         for (int i = 0; i < 6; i++) bar.transform.Find("pip" + i + "/light");
         bar.energy = 2;
         Engine.Wait(0.5f);
         Assert.Equal(Vector3.one, bar.transform.GetChild(4).GetChild(0).localScale);
-        bar.energy = 4;
+        bar.energy = EnergyControler.instance.currentEnergy;
+        EnergyControler.instance.costOneEnergy(false);
+        EnergyControler.instance.costOneEnergy(false);
+        bar.energy = EnergyControler.instance.currentEnergy;
         Engine.Wait(0.5f);
+        Color lit = new Color(1, 0.3529412f, 0.3529412f, 1f);
+        for (int i = 0; i < 6; i++)
+            Assert.Equal(i < 4, bar.transform.GetChild(i).GetComponent<Image>().color == lit);
+        Assert.Equal(Vector3.zero, bar.transform.GetChild(4).GetChild(0).localScale);
         Image[] pips = Enumerable.Range(0, 6).Select(i => bar.transform.GetChild(i).GetComponent<Image>()).ToArray();
         Assert.Equal(pips[0].color, pips[3].color);
         Assert.NotEqual(pips[0].color, pips[4].color);
@@ -304,7 +276,6 @@ public class UiTests : GameTest
     public void MatchResultRowsPopInOneByOneAndTheAdIsOfferedOncePerTwoWeeks()
     {
         LeagueStatusVO vo = start();
-        vo.totalWeeks = 100; // the last ad watched (a static) is then well over two weeks back
         session();
         MatchResult r = new MatchResult { team1 = vo.myTeam, team2 = 2, team1Goals = 1, playerGoals = 1 };
         MyMatchResultView v = MyMatchResultView.create(r);
@@ -313,11 +284,14 @@ public class UiTests : GameTest
         Assert.Equal(Vector3.zero, row.localScale);
         Engine.Wait(3f);
         Assert.Equal(Vector3.one, row.localScale);
-        Assert.True(v.transform.Find("Panel/total/coin/adBtn").gameObject.activeSelf);
+        GameObject adBtn = v.transform.Find("Panel/total/coin/adBtn").gameObject;
+        Assert.True(adBtn.activeSelf);
         int total = int.Parse(text(v, "Panel/total/coin/Text"));
         v.watchAD();
         Engine.Wait(2f);
         Assert.Equal(total + 100, int.Parse(text(v, "Panel/total/coin/Text")));
+        Assert.True(LeagueSession.instance.showAwardAD);
+        Assert.False(adBtn.activeSelf);
 
         MyMatchResultView next = MyMatchResultView.create(r);
         Engine.Wait(2f);

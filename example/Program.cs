@@ -107,7 +107,9 @@ public static class Program
         {
             case "tap":
                 {
-                    Component c = findLive(game.GetType(w[1]));
+                    // View@text: the live View that shows the text (a row of a list)
+                    string[] v = w[1].Split('@');
+                    Component c = findLive(game.GetType(v[0]), v.Length > 1 ? v[1] : null);
                     if (c == null) { Console.WriteLine("! no live " + w[1]); return; }
                     invoke(c.GetType(), c, w[2], w.Skip(3).ToArray());
                     break;
@@ -169,10 +171,11 @@ public static class Program
         }
     }
 
-    static Component findLive(Type t)
+    static Component findLive(Type t, string text = null)
     {
         if (t == null) { return null; }
-        return Engine.AllObjects().OfType<Component>().LastOrDefault(c => c != null && t.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
+        return Engine.AllObjects().OfType<Component>().LastOrDefault(c => c != null && t.IsInstanceOfType(c) && c.gameObject.activeInHierarchy
+            && (text == null || c.GetComponentsInChildren<Text>().Any(x => x.text.Contains(text))));
     }
 
     static void invoke(Type t, object target, string name, string[] args)

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The league scene's session: the current match and boosts, and the change events the screens
 /// listen to (fields, so any screen may raise them). Its Start is the scene's start: it opens
-/// the league hub.
+/// the league hub, or the career set-up when there is no career.
 /// </summary>
 public class LeagueSession : MonoBehaviour
 {
@@ -42,6 +42,12 @@ public class LeagueSession : MonoBehaviour
 
 	void Start()
 	{
+		// With no current career (a new one: PauseView.go clears it) the career set-up starts.
+		if (CookieForLeague.currentLeagueData == null)
+		{
+			ChooseDataSlotView.create(false);
+			return;
+		}
 		LeagueMainView.create();
 	}
 

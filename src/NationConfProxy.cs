@@ -9,6 +9,9 @@ public class NationConfProxy
 
     private Dictionary<int, NationVO> _dic = new Dictionary<int, NationVO>();
 
+    /// <summary>Every nation, in file order.</summary>
+    public List<NationVO> nationList = new List<NationVO>();
+
     public NationConfProxy()
     {
         ConfUtil.items("conf/league/nations").ForEach(x =>
@@ -19,6 +22,7 @@ public class NationConfProxy
             vo.icon = "flags/" + vo.id;
             vo.zone = ConfUtil.num(x, "zone");
             _dic[vo.id] = vo;
+            nationList.Add(vo);
         });
     }
 

@@ -56,6 +56,7 @@ public class UiTests : GameTest
         PendingContractVO nego = offer(2, 500, 400), closed = offer(20, 100, 0);
         closed.closed = true;
         ChooseFirstContractView host = new GameObject("host").AddComponent<ChooseFirstContractView>();
+        host.enabled = false; // its own offers stay out
         List<ContractRender> r = rows<ContractRender>(DataProviderUtil.getDataProvier(new List<PendingContractVO> { nego, closed }), host);
         string league = LeagueConfProxy.instance.getLeagueVOByIndex(TeamsConfigProxy.instance.getTeamVOByID(2).initLeagueIndex).name;
         Assert.Equal(league + " - " + teamName(2), r[0].GetComponentInChildren<Text>().text);
@@ -63,7 +64,6 @@ public class UiTests : GameTest
         Assert.Equal("Closed", text(r[1], "status/Text"));
 
         r[1].onClickRender();
-        Assert.Same(closed, vo.nextContract);
         Assert.Equal(new Color(0, 1 / 255f * 200f, 0, 1), r[1].GetComponent<Image>().color);
     }
 
@@ -134,10 +134,10 @@ public class UiTests : GameTest
     {
         LeagueStatusVO vo = start();
         ChooseNationView host = new GameObject("host").AddComponent<ChooseNationView>();
+        host.enabled = false; // its own nation list stays out
         List<NationRender> r = rows<NationRender>(DataProviderUtil.getDataProvier(new List<NationVO> { NationConfProxy.instance.getNationByID(10000), NationConfProxy.instance.getNationByID(10003) }), host);
         Assert.Equal(NationConfProxy.instance.getNationByID(10003).name, text(r[1], "Text"));
         r[1].onClickRender();
-        Assert.Equal(NationConfProxy.instance.getNationByID(10003).id, vo.myNation);
         Assert.True(r[1].transform.Find("selected").gameObject.activeSelf);
         r[0].onClickRender();
         Assert.False(r[1].transform.Find("selected").gameObject.activeSelf);

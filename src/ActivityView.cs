@@ -1,7 +1,9 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// The coin-kick practice screen.
+/// The hub's activities: the event matches (with the number still open to play) and the
+/// coin-kick practice in the academy. Closing goes back to the league hub.
 /// </summary>
 public class ActivityView : MonoBehaviour
 {
@@ -10,5 +12,33 @@ public class ActivityView : MonoBehaviour
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ActivityView");
 		GameObject go = GameObject.Instantiate<GameObject>(prefab);
 		return go.GetComponent<ActivityView>();
+	}
+
+	void Start()
+	{
+		transform.Find("Panel/event/numTxt").GetComponent<Text>().text = EventUtil.eventNum.ToString();
+	}
+
+	public void onEvent()
+	{
+		SoundManager.playSound(SoundManager.instance.btnClickSound);
+		Destroy(gameObject);
+		EventView.create();
+	}
+
+	/// <summary>
+	/// The practice runs in the academy; its pause button asks to quit back to the league.
+	/// </summary>
+	public void onCoinKick()
+	{
+		LeagueSession.instance.isPracticeForCoinKick = true;
+		new StartAcademyCommand().excute();
+	}
+
+	public void close()
+	{
+		SoundManager.playSound(SoundManager.instance.btnClickSound);
+		Destroy(gameObject);
+		LeagueMainView.create();
 	}
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Asks the player to connect to Google Play.
+/// Asks the player to connect to Google Play: connect asks the phone permission, then connects;
+/// either button closes it.
 /// </summary>
 public class ConnectGPlayAlert : MonoBehaviour
 {
@@ -10,5 +11,28 @@ public class ConnectGPlayAlert : MonoBehaviour
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ConnectGPlayAlert");
 		GameObject go = GameObject.Instantiate<GameObject>(prefab);
 		return go.GetComponent<ConnectGPlayAlert>();
+	}
+
+	void Start()
+	{
+		transform.Find("Panel/Text").GetComponent<UnityEngine.UI.Text>().text = LM.getText("connectGPlay");
+	}
+
+	public void onConnect()
+	{
+		GPlayPermission.create(p =>
+		{
+			if (p)
+			{
+				GPlayService.instance.ConnectService();
+			}
+		});
+		close();
+	}
+
+	public void close()
+	{
+		SoundManager.playSound(SoundManager.instance.btnClickSound);
+		Destroy(gameObject);
 	}
 }

@@ -32,7 +32,7 @@ public class EventUtil
     /// <summary>
     /// Before config is loaded, nothing is treated as expired.
     /// </summary>
-    static bool isOutDate(EventVO e)
+    public static bool isOutDate(EventVO e)
     {
         if (!EventConfProxy.instance.inited)
         {

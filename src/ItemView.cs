@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The shop: shoes, boosts (ItemRender rows) and other items (OtherItemRender rows) by tab, and
-/// the coin and gem tabs. While it is open the league session's onItemViewShow has fired; its
+/// the coin and gem tabs: the gem products (GemsItemRender rows) and, on both, the legend pack
+/// (PackView), the one offer that gives coins. While it is open the league session's onItemViewShow has fired; its
 /// onItemViewHide fires when it goes. Only one is open at a time.
 /// </summary>
 public class ItemView : MonoBehaviour
@@ -17,6 +18,7 @@ public class ItemView : MonoBehaviour
 
 	public SimpleVList itemList;
 	public SimpleVList otherList;
+	public SimpleVList gemsList;
 	/// <summary>Closing returns to the skill screen, which shows itself again on onItemViewHide.</summary>
 	public bool isBackToSkillView;
 	/// <summary>Closing opens the league hub again.</summary>
@@ -62,7 +64,16 @@ public class ItemView : MonoBehaviour
 			itemList.dataProvider = null;
 		}
 		otherList.dataProvider = tab == OTHERS_TAB ? DataProviderUtil.getDataProvier(OtherItemConProxy.instance.itemList) : null;
+		gemsList.dataProvider = tab == GEMS_TAB ? DataProviderUtil.getDataProvier(GemsItemProxy.instance.itemList) : null;
+		transform.Find("pack").gameObject.SetActive(tab == COINS_TAB || tab == GEMS_TAB);
+		transform.Find("pack/Text").GetComponent<UnityEngine.UI.Text>().text = LM.getText("legend_pack");
 		SoundManager.playSound(SoundManager.instance.tab);
+	}
+
+	public void onPack()
+	{
+		SoundManager.playSound(SoundManager.instance.btnClickSound);
+		PackView.create();
 	}
 
 	/// <summary>

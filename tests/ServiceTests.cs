@@ -14,6 +14,8 @@ public class ServiceTests : GameTest
     {
         LeagueStatusVO vo = start();
         session();
+        Purchaser.instance.IsInitialized(); // the store, ready a frame later as a real one is
+        Engine.Frame(DT);
         return vo;
     }
 
@@ -284,7 +286,7 @@ public class ServiceTests : GameTest
         t.unlockAchive();
         t.showAchive();
         t.getReplays();
-        Assert.Equal("start\nbuy fail gems_30\nlogin gp success Player|local|\n" +
+        Assert.Equal("start\ngoogle store init success\nbuy fail gems_30\nlogin gp success Player|local|\n" +
             "submit score :True\nget replays True\n", t.txt.text);
         Assert.Contains("ACHIEVEMENT_ID_PLACEHOLDER_1", GooglePlayManager.Instance.achievements);
     }

@@ -1,6 +1,7 @@
 // Stands in for Unity IAP (UnityEngine.Purchasing). No store here: UnityPurchasing.Initialize
-// initializes at once with the products asked for (placeholder price "$0.99"); every purchase is
-// answered unpaid one frame later (OnPurchaseFailed, PaymentDeclined).
+// initializes on a later frame (as the real store answers later) with the products asked for
+// (placeholder price "$0.99"); every purchase is answered unpaid one frame later (OnPurchaseFailed,
+// PaymentDeclined).
 // Test hook: UnityPurchasing.payNextPurchase — only tests set it; when set, the next purchase is
 // paid (ProcessPurchase) and the flag drops back. Nothing in src/ or example/ sets it.
 using System;
@@ -87,7 +88,7 @@ namespace UnityEngine.Purchasing
             var store = new Store(listener);
             foreach (ProductDefinition d in builder.products)
                 store.products.list.Add(new Product { definition = d, metadata = new ProductMetadata() });
-            listener.OnInitialized(store, store);
+            NextFrame(() => listener.OnInitialized(store, store));
         }
 
         /// Queues the action as a zero-length tween: it runs at the frame loop's next tween step, so

@@ -1,6 +1,6 @@
 // Stands in for Stan's Assets Android Native's Google Play Games part (GooglePlayConnection,
 // GooglePlayManager and their result types): connecting succeeds at once for a local player,
-// submitted scores and unlocked achievements are kept in memory, the "show" calls write a line.
+// a board's best submitted score and unlocked achievements are kept in memory, the "show" calls write a line.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -57,7 +57,8 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 
     public void SubmitScoreById(string leaderboardId, long score, string tag = "")
     {
-        scores[leaderboardId] = score;
+        // a board keeps the player's best score
+        if (!scores.TryGetValue(leaderboardId, out long best) || score > best) scores[leaderboardId] = score;
         ActionScoreSubmited?.Invoke(new GP_LeaderboardResult { Leaderboard = new GPLeaderBoard { Id = leaderboardId } });
     }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Asks the player to connect to Google Play: connect asks the phone permission, then connects;
@@ -15,7 +16,7 @@ public class ConnectGPlayAlert : MonoBehaviour
 
 	void Start()
 	{
-		transform.Find("Panel/Text").GetComponent<UnityEngine.UI.Text>().text = LM.getText("connectGPlay");
+		transform.Find("Panel/Text").GetComponent<Text>().text = LM.getText("connectGPlay");
 	}
 
 	public void onConnect()

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The shop: shoes, boosts (ItemRender rows) and other items (OtherItemRender rows) by tab, and
@@ -66,7 +67,7 @@ public class ItemView : MonoBehaviour
 		otherList.dataProvider = tab == OTHERS_TAB ? DataProviderUtil.getDataProvier(OtherItemConProxy.instance.itemList) : null;
 		gemsList.dataProvider = tab == GEMS_TAB ? DataProviderUtil.getDataProvier(GemsItemProxy.instance.itemList) : null;
 		transform.Find("pack").gameObject.SetActive(tab == COINS_TAB || tab == GEMS_TAB);
-		transform.Find("pack/Text").GetComponent<UnityEngine.UI.Text>().text = LM.getText("legend_pack");
+		transform.Find("pack/Text").GetComponent<Text>().text = LM.getText("legend_pack");
 		SoundManager.playSound(SoundManager.instance.tab);
 	}
 

@@ -274,6 +274,7 @@ public class ScreenTests : GameTest
         Assert.Equal(0, StatisticsUtil.enableSkills);
 
         view.backToEventView = true;
+        EventConfProxy.instance.initData(Resources.Load<TextAsset>("conf/events/events").text); // loaded at launch
         view.close();
         Engine.Frame(0.1f);
         Assert.NotNull(live<EventView>());

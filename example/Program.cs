@@ -78,9 +78,10 @@ public static class Program
             GameObject ground = sceneObject("ground", null);
             ground.layer = LayerMask.NameToLayer("ground");
             ground.GetComponent<BoxCollider>();
-            sceneObject("ball", "ball").GetComponent<Rigidbody>();
+            GameObject ball = sceneObject("ball", "ball");
+            ball.GetComponent<Rigidbody>();
             sceneObject("door", "door").GetComponent<Door>();
-            sceneObject("DragBallDirection", null).GetComponent<DragBallDirtection>();
+            sceneObject("DragBallDirection", null).GetComponent<DragBallDirtection>().ball = ball;
             sceneObject("UICamera", null).GetComponent<UICamera>();
             sceneObject("CheckIsGameOver", null).GetComponent<CheckIsGameOver>();
             sceneObject("InitScene", null).GetComponent<InitScene>().enableCam = cam;
@@ -143,6 +144,10 @@ public static class Program
                 {
                     printTree(go.transform, go.name, texts);
                 }
+                break;
+            case "pos":
+                // where each active moving body stands (the ball, the players)
+                foreach (Rigidbody rb in Engine.AllObjects().OfType<Rigidbody>().Where(r => r.gameObject.activeInHierarchy)) { Console.WriteLine("  " + rb.name + " " + rb.transform.position); }
                 break;
             default:
                 Console.WriteLine("! unknown command " + w[0]);

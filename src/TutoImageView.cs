@@ -11,4 +11,9 @@ public class TutoImageView : MonoBehaviour
         go.transform.Find("Panel/tuto" + index).gameObject.SetActive(true);
         return go.GetComponent<TutoImageView>();
     }
+
+    public void close()
+    {
+        Destroy(gameObject);
+    }
 }

@@ -66,6 +66,7 @@ public class ConfigTests : GameTest
     {
         var sim = new GameObject("sim").AddComponent<MatchSimulator>();
         sim.enemeyTeam = enemy;
+        new GameObject("GameSession").AddComponent<GameSession>().enabled = false; // no level set-up
         var ai = make<EnemeyPlayerAI>("prefabs/Player");
         var dribbler = ai.GetComponent<DribblingAI>();
         Engine.Frame(0.03f);

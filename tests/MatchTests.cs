@@ -30,7 +30,11 @@ public class MatchTests : GameTest
         new GameObject("InitScene").AddComponent<InitScene>();
         new GameObject("UICamera").AddComponent<UICamera>();
         new GameObject("CheckIsGameOver").AddComponent<CheckIsGameOver>();
-        return new GameObject("GameSession").AddComponent<GameSession>();
+        // the session without its level set-up: each test places its own players
+        GameSession s = new GameObject("GameSession").AddComponent<GameSession>();
+        s.enabled = false;
+        s.isFirstBallReady = true;
+        return s;
     }
 
     static void mouse(float x, float y, bool held)

@@ -257,6 +257,7 @@ public class UiTests : GameTest
     public void GetPassRangeFollowsItsTargetShrinksAfterTheShotAndGoesWithIt()
     {
         GameSession game = new GameObject("GameSession").AddComponent<GameSession>();
+        game.enabled = false; // without its level set-up
         GameObject target = new GameObject("mate");
         GetPassRange range = GetPassRange.create(target);
         target.transform.position = new Vector3(3, 0, 5);

@@ -155,6 +155,8 @@ public class LeagueMainView : MonoBehaviour {
 		if (_isHide) {
 			return;
 		}
+		// the cups are looked at: CupHint stops pointing at them
+		Cookie.cupHint = true;
 
 		DelayCall.call((p) => {
 			LeagueAndCupInfoView.create();

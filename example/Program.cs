@@ -80,7 +80,8 @@ public static class Program
             ground.GetComponent<BoxCollider>();
             GameObject ball = sceneObject("ball", "ball");
             ball.GetComponent<Rigidbody>();
-            sceneObject("door", "door").GetComponent<Door>();
+            GameObject door = sceneObject("door", "door");
+            door.GetComponent<Door>();
             sceneObject("DragBallDirection", null).GetComponent<DragBallDirtection>().ball = ball;
             sceneObject("UICamera", null).GetComponent<UICamera>();
             sceneObject("CheckIsGameOver", null).GetComponent<CheckIsGameOver>();
@@ -88,8 +89,21 @@ public static class Program
             sceneObject("GameSession", null).GetComponent<GameSession>();
             // the pitch builder with its four ground prefabs (an inspector array)
             sceneObject("PitchGround", null).GetComponent<PitchGround>().grounds = new[] { 1, 2, 3, 4 }.Select(i => Resources.Load<GameObject>("prefabs/ground" + i)).ToArray();
-            // the kick scene's league session (PauseBtn reads it): disabled, it opens no hub
-            new GameObject("LeagueSession").AddComponent<LeagueSession>().enabled = false;
+            // the pause button, the distance label, the tutorials' finger, text and images, the drag camera
+            sceneObject("PauseBtn", null).GetComponent<PauseBtn>();
+            DisTxt dis = sceneObject("DisTxt", null).GetComponent<DisTxt>();
+            dis.ball = ball;
+            dis.door = door;
+            sceneObject("DragBallTuto", null).GetComponent<DragBallTuto>();
+            sceneObject("DragTutoUI", null).GetComponent<DragTutoUI>();
+            sceneObject("ImageTutoActivator", null).GetComponent<ImageTutoActivator>();
+            sceneObject("DragDirectionCam", null).GetComponent<DragDirectionCam>();
+            // the kick scene's league session (PauseBtn reads it), unless a practice kept the league's:
+            // disabled, it opens no hub
+            if (LeagueSession.instance == null)
+            {
+                new GameObject("LeagueSession").AddComponent<LeagueSession>().enabled = false;
+            }
         }
     }
 

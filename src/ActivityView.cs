@@ -32,6 +32,8 @@ public class ActivityView : MonoBehaviour
 	public void onCoinKick()
 	{
 		LeagueSession.instance.isPracticeForCoinKick = true;
+		// the session goes on into the KickScene, where the pause button reads the flag
+		DontDestroyOnLoad(LeagueSession.instance.gameObject);
 		new StartAcademyCommand().excute();
 	}
 

@@ -37,6 +37,11 @@ public class LeagueSession : MonoBehaviour
 
 	void Awake()
 	{
+		// a practice's session, kept through the KickScene, ends with the next league scene
+		if (instance != null && instance.isPracticeForCoinKick)
+		{
+			Destroy(instance.gameObject);
+		}
 		instance = this;
 	}
 

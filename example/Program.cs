@@ -119,9 +119,14 @@ public static class Program
                     break;
                 }
             case "add":
-                // Held as a scene object: its inspector fields and the components beside it wired.
-                sceneObject(w[1], null).AddComponent(game.GetType(w[1]));
-                break;
+                {
+                    // Held as a scene object: its inspector fields and the components beside it wired;
+                    // or put beside a live component (add DebugLeague LeagueMainView: on the hub's object).
+                    Component host = w.Length > 2 ? findLive(game.GetType(w[2])) : null;
+                    if (w.Length > 2 && host == null) { Console.WriteLine("! no live " + w[2]); return; }
+                    (host != null ? host.gameObject : sceneObject(w[1], null)).AddComponent(game.GetType(w[1]));
+                    break;
+                }
             case "press":
             case "drag": mouse(w, true); break;
             case "release": mouse(w, false); break;
@@ -138,7 +143,9 @@ public static class Program
             case "screen":
                 // Looked up among live components: GetComponent on a placeholder would add one.
                 Dictionary<GameObject, string> texts = new Dictionary<GameObject, string>();
-                foreach (Text x in Engine.AllObjects().OfType<Text>().Where(x => !string.IsNullOrEmpty(x.text))) { texts[x.gameObject] = x.text; }
+                foreach (Text x in Engine.AllObjects().OfType<Text>().Where(x => !string.IsNullOrEmpty(x.text))) { texts[x.gameObject] = "\"" + x.text + "\""; }
+                // an image the code coloured (the energy bar's pips) shows its colour
+                foreach (Image x in Engine.AllObjects().OfType<Image>().Where(x => !x.color.Equals(Color.white))) { texts.TryAdd(x.gameObject, $"#{(int)(x.color.r * 255):X2}{(int)(x.color.g * 255):X2}{(int)(x.color.b * 255):X2}"); }
                 foreach (GameObject go in Engine.AllObjects().OfType<GameObject>().Where(g => g.transform.parent == null && g.activeInHierarchy))
                 {
                     printTree(go.transform, go.name, texts);
@@ -156,12 +163,12 @@ public static class Program
         Input.SetMouseButton(0, held);
     }
 
-    // Each active root, and each active object below it that shows a text.
+    // Each active root, and each active object below it that shows a text or a colour.
     static void printTree(Transform t, string path, Dictionary<GameObject, string> texts)
     {
         if (!t.gameObject.activeInHierarchy) { return; }
         bool hasText = texts.TryGetValue(t.gameObject, out string text);
-        if (hasText || t.parent == null) { Console.WriteLine("  " + path + (hasText ? " \"" + text + "\"" : "")); }
+        if (hasText || t.parent == null) { Console.WriteLine("  " + path + (hasText ? " " + text : "")); }
         for (int i = 0; i < t.childCount; i++)
         {
             Transform c = t.GetChild(i);

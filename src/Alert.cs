@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Message popup: OK runs onOk, cancel (shown only when showCancel) runs onCancel; either closes it.
+/// Message popup: OK runs onOk, cancel (shown when showCancel or given onCancel) runs onCancel; either closes it.
 /// </summary>
 public class Alert : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class Alert : MonoBehaviour
 		view._onOk = onOk;
 		view._onCancel = onCancel;
 		view.transform.Find("Panel/Text").GetComponent<Text>().text = msg;
-		view.transform.Find("Panel/cancelBtn").gameObject.SetActive(showCancel);
+		view.transform.Find("Panel/cancelBtn").gameObject.SetActive(showCancel || onCancel != null);
 		return view;
 	}
 

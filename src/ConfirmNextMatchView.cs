@@ -3,15 +3,19 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The next match (the league session's evo) before kick-off: start plays it, out of energy
-/// opens the energy shop instead.
+/// opens the energy shop instead; back returns to the screen index names (0: the hub).
 /// </summary>
 public class ConfirmNextMatchView : MonoBehaviour
 {
+	public int index;
+
 	public static ConfirmNextMatchView create(int index)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ConfirmNextMatchView");
 		GameObject go = GameObject.Instantiate<GameObject>(prefab);
-		return go.GetComponent<ConfirmNextMatchView>();
+		ConfirmNextMatchView view = go.GetComponent<ConfirmNextMatchView>();
+		view.index = index;
+		return view;
 	}
 
 	void Start()
@@ -32,5 +36,14 @@ public class ConfirmNextMatchView : MonoBehaviour
 		LeagueSession.instance.onEnergyChange();
 		MatchSimulateView.create(LeagueSession.instance.evo);
 		Destroy(gameObject);
+	}
+
+	public void onBack()
+	{
+		Destroy(gameObject);
+		if (index == 0)
+		{
+			LeagueMainView.create();
+		}
 	}
 }

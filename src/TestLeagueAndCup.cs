@@ -95,6 +95,7 @@ public class TestLeagueAndCup : MonoBehaviour
 		if (WorldSimulator.isMySeasonEnd && CupSimulator.isAllCupEnd && vo.isAllSeasonEnd)
 		{
 			Debug.Log ("all end");
+			return;
 		}
 		EncounterVO evo = AllEncounterUtil.getEncounterVO (vo.myTeam, vo.round, vo.myTeamStatus.leagueIndex);
 		if (evo == null)

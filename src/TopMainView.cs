@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The league scene's top bar: coins, gems and energy. Only one
+/// The league scene's top bar: coins, gems, the energy bar and, while unlimited energy runs, its
+/// time left. Only one
 /// lives at a time; hide takes it off screen until it is set active again.
 /// </summary>
 public class TopMainView : MonoBehaviour
@@ -29,6 +30,7 @@ public class TopMainView : MonoBehaviour
 		LeagueSession.instance.onCoinChange += refreshView;
 		LeagueSession.instance.onGemChange += refreshView;
 		LeagueSession.instance.onEnergyChange += refreshView;
+		LeagueSession.instance.onItemAdd += refreshView;
 		refreshView();
 	}
 
@@ -36,7 +38,8 @@ public class TopMainView : MonoBehaviour
 	{
 		transform.Find("Panel/coin/Text").GetComponent<Text>().text = CoinUtil.coin.ToString();
 		transform.Find("Panel/gem/Text").GetComponent<Text>().text = GemsUtil.gems.ToString();
-		transform.Find("Panel/energy/Text").GetComponent<Text>().text = EnergyControler.instance.currentEnergy + "/" + EnergyControler.MAX_ENERGY;
+		transform.Find("Panel/energy").GetComponent<Energybar>().energy = EnergyControler.instance.currentEnergy;
+		transform.Find("Panel/energyTime").gameObject.SetActive(CookieForLeague.currentLeagueData.haveNoLimitEnergyItem);
 	}
 
 	public void hide()
@@ -52,6 +55,7 @@ public class TopMainView : MonoBehaviour
 			LeagueSession.instance.onCoinChange -= refreshView;
 			LeagueSession.instance.onGemChange -= refreshView;
 			LeagueSession.instance.onEnergyChange -= refreshView;
+			LeagueSession.instance.onItemAdd -= refreshView;
 		}
 	}
 }

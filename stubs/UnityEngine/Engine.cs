@@ -69,8 +69,7 @@ namespace UnityEngine
         /// Runs frames of 1/30 s until the given seconds have passed.
         public static void Wait(float seconds)
         {
-            double end = Time.ut + seconds - 1e-4;
-            while (Time.ut < end) Frame(1 / 30f);
+            for (double left = seconds - 1e-4; left > 0; left -= 1 / 30.0) Frame(1 / 30f);
         }
 
         /// Destroys every object at once and clears timers, coroutines, tweens, input, time and the scene.
@@ -374,6 +373,8 @@ namespace UnityEngine
                 {
                     if (f.DeclaringType.Assembly == typeof(Engine).Assembly || !typeof(Object).IsAssignableFrom(f.FieldType) || !(f.GetValue(c) is null)) continue;
                     var ft = f.FieldType;
+                    // a field holding another screen (a type with its own create) is set by code
+                    if (ft.GetMethods(BindingFlags.Public | BindingFlags.Static).Any(m => m.Name == "create" && m.ReturnType == ft)) continue;
                     if (ft == typeof(GameObject)) f.SetValue(c, Slot(c, f.Name).gameObject);
                     else if (typeof(Component).IsAssignableFrom(ft)) { if (Addable(ft)) f.SetValue(c, Slot(c, f.Name).gameObject.Find(ft, true)); }
                     else if (!ft.IsAbstract) f.SetValue(c, Blank(ft, f.Name));
@@ -396,18 +397,22 @@ namespace UnityEngine
 
     public static class Time
     {
+        // real time: a frame lasts its step, or longer when more real time has gone by since the
+        // last one, and the time within a frame runs on
         internal static double timeD, ut;
+        static readonly System.Diagnostics.Stopwatch sinceFrame = System.Diagnostics.Stopwatch.StartNew();
         public static float time => (float)timeD;
         public static float deltaTime { get; private set; }
-        public static float realtimeSinceStartup => (float)ut;
+        public static float realtimeSinceStartup => (float)(ut + sinceFrame.Elapsed.TotalSeconds);
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
         internal static void Step(float dt)
         {
             frameCount++;
-            ut += dt;
+            ut += Math.Max(dt, sinceFrame.Elapsed.TotalSeconds);
+            sinceFrame.Restart();
             deltaTime = dt * timeScale; timeD += deltaTime;
         }
-        internal static void Reset() { timeD = ut = 0; deltaTime = 0; frameCount = 0; timeScale = 1; }
+        internal static void Reset() { timeD = ut = 0; deltaTime = 0; frameCount = 0; timeScale = 1; sinceFrame.Restart(); }
     }
 }

@@ -45,11 +45,6 @@ public class LeagueMainView : MonoBehaviour {
 		// standings are current.
 		new SimulateNoMeCupsBeforeRoundCommand().excute(true);
 		refreshView();
-		// The season's contract review, once the season and the cups are over; it pays the award once.
-		LeagueStatusVO lvo = CookieForLeague.currentLeagueData;
-		if (lvo.isAllSeasonEnd && CupSimulator.isAllCupEnd && !lvo.finalAwardGot) {
-			ContractResultView.create(lvo.myContract);
-		}
 	}
 
 	public void refreshView() {

@@ -42,7 +42,11 @@ public class LeagueSession : MonoBehaviour
 
 	void Start()
 	{
-		LeagueMainView.create();
+		// Once the season and the cups are over, the season's contract review (its continue opens
+		// the hub) comes first until its award is got.
+		LeagueStatusVO vo = CookieForLeague.currentLeagueData;
+		if (vo.isAllSeasonEnd && CupSimulator.isAllCupEnd && !vo.finalAwardGot) ContractResultView.create(vo.myContract);
+		else LeagueMainView.create();
 	}
 
 	void Update()

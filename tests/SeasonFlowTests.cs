@@ -83,21 +83,20 @@ public class SeasonFlowTests : GameTest
     }
 
     [Fact]
-    public void SeasonEndHubOpensTheContractReviewWhichPaysItsAwardOnce()
+    public void SeasonEndSceneOpensTheContractReviewWhichPaysItsAwardOnce()
     {
         LeagueStatusVO vo = start();
-        session();
-        LeagueMainView.create();
+        session(true);
         Engine.Frame(0.1f);
         Assert.Null(live<ContractResultView>()); // not before the season's end
+        Assert.NotNull(LeagueMainView.instance);
 
-        LeagueMainView.instance.onClose();
-        Engine.Wait(1f);
+        Engine.Reset();
         while (!vo.isAllSeasonEnd) WorldSimulator.endRound(vo.round, vo);
-        LeagueMainView.create();
+        session(true);
         Engine.Frame(0.1f);
         ContractResultView review = live<ContractResultView>();
-        Assert.NotNull(review);
+        Assert.Null(LeagueMainView.instance);
         Engine.Wait(5f);
         int award = int.Parse(text(review, "Panel/expection/award/Panel/coin/Text"));
         Assert.True(award > 0);
@@ -106,14 +105,13 @@ public class SeasonFlowTests : GameTest
         Engine.Wait(1.5f);
         Assert.True(review == null);
         Assert.Equal(award, CoinUtil.coin);
-        Assert.True(vo.finalAwardGot);
-        Assert.NotNull(LeagueMainView.instance); // the hub it was opened over stays
+        Assert.Equal(award.ToString(), text(TopMainView.instance, "Panel/coin/Text"));
 
-        LeagueMainView.instance.onClose();
-        Engine.Wait(1f);
-        LeagueMainView.create();
+        Engine.Reset();
+        session(true);
         Engine.Frame(0.1f);
         Assert.Null(live<ContractResultView>());
+        Assert.NotNull(LeagueMainView.instance);
         Assert.Equal(award, CoinUtil.coin);
     }
 

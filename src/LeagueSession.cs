@@ -47,13 +47,17 @@ public class LeagueSession : MonoBehaviour
 
 	void Start()
 	{
+		LeagueStatusVO vo = CookieForLeague.currentLeagueData;
 		// With no current career (a new one: PauseView.go clears it) the career set-up starts.
-		if (CookieForLeague.currentLeagueData == null)
+		if (vo == null)
 		{
 			ChooseDataSlotView.create(false);
 			return;
 		}
-		LeagueMainView.create();
+		// Once the season and the cups are over, the season's contract review (its continue opens
+		// the hub) comes first until its award is got.
+		if (vo.isAllSeasonEnd && CupSimulator.isAllCupEnd && !vo.finalAwardGot) ContractResultView.create(vo.myContract);
+		else LeagueMainView.create();
 	}
 
 	void Update()

@@ -111,6 +111,11 @@ public class HubScreensTests : GameTest
         Engine.Frame(DT);
         Assert.Equal(GameMode.ACADEMY, GameSession.mode);
         Assert.Equal("KickScene", SceneManager.GetActiveScene().name);
+        // the session went on into the KickScene: its pause button asks to quit the practice
+        Assert.True(LeagueSession.instance.isPracticeForCoinKick);
+        new GameObject("GameSession").AddComponent<GameSession>().enabled = false;
+        new GameObject("PauseBtn").AddComponent<PauseBtn>().onClick();
+        Assert.Equal(LM.getText("quitConfirmAlert"), text(live<Alert>(), "Panel/Text"));
     }
 
     [Fact]

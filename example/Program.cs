@@ -32,7 +32,9 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            line = line.Trim();
+            // a note after a command begins with " #"
+            int note = line.IndexOf(" #");
+            line = (note < 0 ? line : line.Substring(0, note)).Trim();
             if (line.Length == 0 || line.StartsWith("#")) { continue; }
             Console.WriteLine("> " + line);
             if (line == "quit") { break; }

@@ -216,6 +216,7 @@ public class GameSession : MonoBehaviour
         _ballRig.velocity = Vector3.zero;
         _ball.transform.position = to.transform.position + Vector3.forward * 0.7f;
         HoldingBallTeamMate = to;
+        _keeper.GetComponent<PlayerMove>().stopMoveNow();
         shooted = false;
         powerAndDirSelected = false;
         GameObject cam = InitScene.instance.enableCam;

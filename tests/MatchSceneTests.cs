@@ -115,7 +115,9 @@ public class MatchSceneTests : GameTest
         GameSession s = kickScene(7);
         Assert.Equal(2, Object.FindObjectsOfType<GetPassRange>().Length);
         s.enemeys.ForEach(e => e.transform.position = new Vector3(-30, 0, 0)); // no marker in the way
+        s.teamMates[2].transform.position = new Vector3(30, 0, 0); // nor the other teammate
         GameObject mate = s.teamMates[1];
+        mate.transform.position = ball.transform.position + new Vector3(8, 0, 8); // the keeper runs to cover it
         s.shootDir = mate.transform.position - ball.transform.position;
         s.powerPercent = 0.5f;
         s.powerAndDirSelected = true; // as DragBallDirtection commits it
@@ -123,6 +125,10 @@ public class MatchSceneTests : GameTest
         Assert.Equal(mate, s.HoldingBallTeamMate);
         Assert.False(s.shooted || s.isEnd);
         Assert.NotNull(Camera.main.GetComponent<TopCam>());
+        Vector3 keeper = live<BaseKeeper>().transform.position;
+        Engine.Wait(1);
+        Assert.Equal(keeper, live<BaseKeeper>().transform.position); // still, in his goal
+        Assert.InRange(keeper.x, -Door.doorW / 2, Door.doorW / 2);
         s.teamMates.FindAll(m => m != mate).ForEach(m => m.transform.position = new Vector3(30, 0, 0));
         shoot(640, 200);
         Engine.Wait(3);

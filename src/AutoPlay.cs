@@ -117,12 +117,12 @@ public class AutoPlay : MonoBehaviour
 			leagueOrder = 0;
 		}
 		// Adds the usual invitations first, then forces one from a random team in the chosen
-		// league, which becomes the newest pending contract.
+		// league (an offer it already made stays), and that team's offer is taken.
 		new AddTeamInvitationCommand ().exucte ();
 		TeamStatusVO target = vo.teamsStatus [leagueIndex] [UnityEngine.Random.Range (0, vo.teamsStatus [leagueIndex].Count)];
 		new AddTeamInvitationCommand ().addContract (vo, TeamsConfigProxy.instance.getTeamVOByID (target.id));
 
-		vo.nextContract = vo.pendingContracts [vo.pendingContracts.Count - 1];
+		vo.nextContract = vo.pendingContracts.Find (p => p.team == target.id);
 
 		// There is a 65% chance of staying with the current team. If the player's team has no
 		// pending contract, the next contract is null and the log below throws.

@@ -55,14 +55,13 @@ public class ContractListView : MonoBehaviour {
 		
 		//-- 将期待的球队合同排到最前
 		List<PendingContractVO> dataSource = new List<PendingContractVO>(statusVO.pendingContracts.ToArray());
-		// The comparer puts an offer first whenever p1 is preferred, even if p2 is too, so it is
-		// not symmetric and the order among preferred offers is not fixed.
+		// A preferred offer goes before one that is not; two of the same kind compare equal.
 		dataSource.Sort((PendingContractVO p1,PendingContractVO p2)=>{
-			if(statusVO.expectTeams.FindIndex((int p)=>{return p == p1.team;}) >= 0)
+			if(statusVO.expectTeams.FindIndex((int p)=>{return p == p1.team;}) >= 0 && statusVO.expectTeams.FindIndex((int p)=>{return p == p2.team;}) < 0)
 			{
 				return -1;
 			}
-			else if(statusVO.expectTeams.FindIndex((int p)=>{return p == p2.team;}) >= 0)
+			else if(statusVO.expectTeams.FindIndex((int p)=>{return p == p2.team;}) >= 0 && statusVO.expectTeams.FindIndex((int p)=>{return p == p1.team;}) < 0)
 			{
 				return 1;
 			}

@@ -163,11 +163,11 @@ public class ContractMoreView : MonoBehaviour {
 			// This uses the same order as the contract list, so the index matches what the list
 			// shows.
 			ps.Sort((PendingContractVO p1,PendingContractVO p2)=>{
-				if(statusVO.expectTeams.FindIndex((int p)=>{return p == p1.team;}) >= 0)
+				if(statusVO.expectTeams.FindIndex((int p)=>{return p == p1.team;}) >= 0 && statusVO.expectTeams.FindIndex((int p)=>{return p == p2.team;}) < 0)
 				{
 					return -1;
 				}
-				else if(statusVO.expectTeams.FindIndex((int p)=>{return p == p2.team;}) >= 0)
+				else if(statusVO.expectTeams.FindIndex((int p)=>{return p == p2.team;}) >= 0 && statusVO.expectTeams.FindIndex((int p)=>{return p == p1.team;}) < 0)
 				{
 					return 1;
 				}

@@ -201,6 +201,7 @@ public class ContractResultView : MonoBehaviour {
 		transform.Find("Panel/expection/award/Panel/gem").gameObject.SetActive(false);
 		
 		DelayCall.call(p=>{
+			transform.Find("Panel/status").gameObject.SetActive(true);
 			transform.Find("Panel/bottom").GetComponentInChildren<Button>().interactable = true;
 			SoundManager.playSound(SoundManager.instance.tab);
 			if(onBtnEnableCallBack != null)

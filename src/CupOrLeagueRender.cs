@@ -65,7 +65,7 @@ public class CupOrLeagueRender : ARender
 		}
 	}
 
-	void Start ()
+	void Awake ()
 	{
 		transform.Find ("selected").gameObject.SetActive (false);
 		transform.Find ("joind").gameObject.SetActive (false);

@@ -203,12 +203,13 @@ public class CustomTeamView : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called when the kit chooser closes. It refreshes to show the new kit and fades the view back
-	/// in from transparent.
+	/// Called when the kit chooser closes. It shows the new kit, keeping what was typed, and fades
+	/// the view back in from transparent.
 	/// </summary>
 	private void avg ()
 	{
-		refreshView ();
+		int kitIndex = CookieForLeague.currentLeagueData.customTeamVO.kit;
+		kitIcon.sprite = Resources.Load<Sprite> ("kits/" + (kitIndex > 0 ? kitIndex : TeamsConfigProxy.instance.getTeamVOByID (CookieForLeague.currentLeagueData.myTeam).kit));
 		GetComponent<Canvas> ().enabled = true;
 		this.GetComponent<CanvasGroup> ().alpha = 0f;
 		GetComponent<CanvasGroup> ().DOFade (1f, 0.65f);

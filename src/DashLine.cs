@@ -46,4 +46,10 @@ public class DashLine : MonoBehaviour
 		float d = tangle / 90f;
 		lineRenderMat.mainTextureScale = new Vector2(dis * scaleSize * 0.5f * (1 + d), 1);
 	}
+
+	// The material copy made in Awake belongs to this line alone.
+	void OnDestroy()
+	{
+		Destroy(lineRenderMat);
+	}
 }

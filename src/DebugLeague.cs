@@ -81,7 +81,10 @@ public class DebugLeague : MonoBehaviour
 
 			LeagueStatusVO vo = CookieForLeague.currentLeagueData;
 			if (vo == null)
+			{
+				_skipAllCor = null;
 				yield break;
+			}
 
 			if (vo.round > totalRounds)
 			{

@@ -362,9 +362,8 @@ public class DragBallDirtection : MonoBehaviour
 
     void updateLineColor()
     {
-        // Reads the session's power, which still holds the previous value when this drag has zero
-        // power.
-        float p = GameSession.instance.powerPercent;
+        // This drag's power, set just before the call.
+        float p = powerPercent;
         if (_dragTooLong == false)
         {
             // sharedMaterial changes the material asset itself, so every renderer using it takes

@@ -58,8 +58,6 @@ public class DragBallTuto : MonoBehaviour
     {
         // Clears any previous demo drag so that each loop draws from scratch.
         _dragDirection.reset();
-        // This local _startTime hides the field, so each loop times its own 2 s animation.
-        float _startTime = Time.time;
         Vector3 startPos = getDownPos(startDragPos);
         _finger.transform.position = startPos;
         _finger.GetComponent<TutoFinger>().playAni(1);
@@ -70,6 +68,9 @@ public class DragBallTuto : MonoBehaviour
         // A non-real drag stops Update from following the mouse while the finger animates the
         // drag.
         _dragDirection.onStartDrag(startPos, false);
+        // This local _startTime hides the field, so each loop times its own 2 s animation from the
+        // start of the drag.
+        float _startTime = Time.time;
         while (Time.time - _startTime < 2.0f)
         {
             float p = (Time.time - _startTime) / 2f;

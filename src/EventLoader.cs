@@ -58,7 +58,9 @@ public class EventLoader : MonoBehaviour {
         yield return www;
         if (string.IsNullOrEmpty(www.error))
         {
-            onLoaded(www.text);
+            // A list that fails to parse is logged like a failed load, so the callback still runs.
+            try { onLoaded(www.text); }
+            catch (Exception e) { Debug.Log(e.Message); }
         }
         else
         {

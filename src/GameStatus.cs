@@ -120,8 +120,8 @@ public class GameStatus : MonoBehaviour {
      /// Projects the ball flat along its ground velocity for as long as a target at the current
      /// distance would take in distance units, then measures that target's gap to the projected
      /// spot. Example: ball at origin moving 5 along x, target at (10,0,0): time 2, projected point
-     /// (10,0,0), result 0. A ball at rest gives a zero divisor and a NaN or infinite result, which
-     /// leaves the sort order unreliable.
+     /// (10,0,0), result 0. A ball at rest stays where it is, so the result is the target's gap to
+     /// the ball.
      /// </summary>
      private float getForecastDis(Transform target)
      {
@@ -130,7 +130,7 @@ public class GameStatus : MonoBehaviour {
           ballSpeed.y = 0;
 
           float dist = (target.position - ballTrans.position).magnitude;
-          float time = dist / ballSpeed.magnitude;
+          float time = ballSpeed.magnitude > 0 ? dist / ballSpeed.magnitude : 0;
 
           Vector3 pos = ballTrans.position + ballSpeed * time;
 

@@ -38,6 +38,7 @@ public class HandlePurchaseSuccessCommand
                if (vo.energyRecoverFast)
                {
                     CookieForLeague.currentLeagueData.energyRecoverFast = true;
+                    CookieForLeague.saveCurrentLeague(true);
                }
 
                if (vo.noEnergyLimit)

@@ -133,7 +133,7 @@ public class InitTeamsForCup
         // myNationalTeam 0 means the user has no national team.
         if (forceMyTeamIn && statusVO.myNationalTeam != 0)
         {
-            if(CP.info.zone == 0 || CP.info.zone == NationConfProxy.instance.getNationByID(statusVO.myNationalTeam).zone)
+            if(CP.info.zone == 0 || CP.info.zone == NationConfProxy.instance.getNationByID(TeamsConfigProxy.instance.getTeamVOByID(statusVO.myNationalTeam).nationID).zone)
             {
                 bool hasTeam = CP.teamsStatus.Find(p => p.id == statusVO.myNationalTeam) != null;
                 if (!hasTeam)

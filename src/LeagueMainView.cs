@@ -311,10 +311,12 @@ public class LeagueMainView : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Clearing instance lets the next create() pass the singleton check in Awake.
+	/// Clearing instance lets the next create() pass the singleton check in Awake; a duplicate
+	/// destroyed there leaves the live hub's instance alone.
 	/// </summary>
 	void OnDestroy() {
-		instance = null;
+		if (instance == this)
+			instance = null;
 	}
 
 	int totalRounds {

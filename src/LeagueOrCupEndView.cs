@@ -162,8 +162,8 @@ public class LeagueOrCupEndView : MonoBehaviour {
 			CupStatusVO vo = CupSimulator.getCupStatusVO(LeagueSession.instance.evo.cupID);
 			int teamID = CupSimulator.getMyTeamByCup(vo);
 			int order = CupSimulator.getOrder(teamID, vo);
-			// Unlike the summary, top scorer here does not check that the cup has ended.
-			bool isTopScorer = CupSimulator.isTopScorer(vo.cupID);
+			// As in the summary, top scorer also needs the cup to be over.
+			bool isTopScorer = CupSimulator.isTopScorer(vo.cupID) && vo.isCupEnd;
 			string cupName = vo.info.name;
 			if (order == 1) {
 				str = LM.getText("isChampionShare", TeamsConfigProxy.instance.getTeamVOByID(teamID).name, cupName);

@@ -65,13 +65,13 @@ public class OtherItemRender : ARender
 			setBought(Cookie.noAds);
 		}
 
+		// Stops any earlier countdown, also one a reused row ran for another item, so repeated
+		// refreshes never run two tick loops on the same label.
+		StopAllCoroutines();
 		if (pvo.noEnergyLimit)
 		{
 			setBought(league.haveNoLimitEnergyItem);
 			
-			// Stops any earlier countdown so repeated refreshes never run two tick loops on the
-			// same label.
-			StopAllCoroutines();
 			StartCoroutine(tickEnergy());
 		}
 
@@ -107,7 +107,7 @@ public class OtherItemRender : ARender
 			{
 				equipBtn.GetComponentInChildren<Text>().text = LM.getText("unequip");
 				equipBtn.GetComponentInChildren<Text>().color = Color.black;
-				equipBtn.GetComponent<Image>().color = new Color(255/255f, 103/255f, 103/225f, 255/255f);
+				equipBtn.GetComponent<Image>().color = new Color(255/255f, 103/255f, 103/255f, 255/255f);
 
 				transform.Find("Panel/mask").gameObject.SetActive(true);
 			}
@@ -115,7 +115,7 @@ public class OtherItemRender : ARender
 			{
 				equipBtn.GetComponentInChildren<Text>().text = LM.getText("equip");
 				equipBtn.GetComponentInChildren<Text>().color = Color.white;
-				equipBtn.GetComponent<Image>().color = new Color(40/225f, 176/255f, 0/255f, 255/255f);
+				equipBtn.GetComponent<Image>().color = new Color(40/255f, 176/255f, 0/255f, 255/255f);
 			}
 		}
 	}

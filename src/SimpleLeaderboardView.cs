@@ -24,11 +24,11 @@ public class SimpleLeaderboardView : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns null when _instance is set; this method only reads _instance and never assigns it.
+    /// Returns null while a popup is open (instance is set in Awake and cleared in OnDestroy).
     /// </summary>
     public static SimpleLeaderboardView create()
     {
-        if (_instance != null)
+        if (instance != null)
         {
             return null;
         }
@@ -72,9 +72,8 @@ public class SimpleLeaderboardView : MonoBehaviour
         {
             int num4 = sortedTeams.IndexOf(list[0]) - 1;
             int num5 = sortedTeams.IndexOf(list[list.Count - 1]) + 1;
-            // Appends below only while the next index is below the last slot, so the final team is
-            // reached by inserting above instead.
-            if (num5 < (sortedTeams.Count - 1))
+            // Appends below while there is a team below, and inserts above once the last team is in.
+            if (num5 < sortedTeams.Count)
             {
                 list.Add(sortedTeams[num5]);
             }

@@ -20,7 +20,9 @@ public class SimpleShadow : MonoBehaviour
 	{
 		if(GameConfig.useDynamicShadow)
 		{
-			// Removes only this component; the object itself is kept.
+			// Removes only this component; the object itself is kept. Disabled first, so no
+			// LateUpdate runs before the destroy takes effect.
+			enabled = false;
 			Destroy(this);
 			return;
 		}

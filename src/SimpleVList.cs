@@ -13,7 +13,6 @@ public class SimpleVList : MonoBehaviour
 	public GameObject itemRender;
 
 	private List<ARender> _renders = new List<ARender>();
-	private int _drawnFrame = -1;
 
 	void Awake()
 	{
@@ -40,24 +39,6 @@ public class SimpleVList : MonoBehaviour
 				render.data = value[i];
 				_renders.Add(render);
 			}
-			_drawnFrame = Time.frameCount;
-		}
-	}
-
-	/// <summary>
-	/// A row's Start resets its marks (CupOrLeagueRender's joined mark, TextRender's icon), so the
-	/// rows are drawn again once they have started.
-	/// </summary>
-	void LateUpdate()
-	{
-		if (_drawnFrame < 0 || Time.frameCount <= _drawnFrame)
-		{
-			return;
-		}
-		_drawnFrame = -1;
-		for (int i = 0; i < _renders.Count; i++)
-		{
-			_renders[i].data = _renders[i].data;
 		}
 	}
 

@@ -10,19 +10,22 @@ using System.Collections.Generic;
 public class SkipMatchComp : MonoBehaviour
 {
     Action _callBack;
+    bool _pending;
 
     /// <summary>
     /// Returns false and does nothing while a round end, loading overlay or round skip is still in
-    /// progress, so two simulations never overlap.
+    /// progress, or a skip asked for has not started yet, so two simulations never overlap.
     /// </summary>
     public bool simNextMatch(Action callBack)
     {
+        if (_pending) { return false; }
         if (HandleEndOfLeagueRoundThread.instance != null) { return false; }
         if (HandleEndOfCupRoundThread.instance != null) { return false; }
         if (StageLoading.instance != null) { return false; }
         if (SkipNoMeRound.instance != null) { return false; }
 
         _callBack = callBack;
+        _pending = true;
         StartCoroutine(handle());
 
         return true;
@@ -32,6 +35,7 @@ public class SkipMatchComp : MonoBehaviour
     {
         // Waits one frame before reading league data.
         yield return null;
+        _pending = false;
         LeagueStatusVO vo = CookieForLeague.currentLeagueData;
 
         // Nothing is left to play once every league season and every cup has ended.

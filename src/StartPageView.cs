@@ -55,6 +55,8 @@ public class StartPageView : MonoBehaviour
         }
         else
         {
+            // Continue stays disabled unless the save is found and its team is in the team config.
+            continueBtn.interactable = false;
             LeagueStatusVO currentLeagueVO = CookieForLeague.getLeagueData(CookieForLeague.lastUsedLeagueName);
             if (currentLeagueVO != null)
             {
@@ -63,6 +65,7 @@ public class StartPageView : MonoBehaviour
                 // A save whose team is not in the team config is shown like no save.
                 if (teamVO != null)
                 {
+                    continueBtn.interactable = true;
                     //then located playyer game
                     continueBtn.transform.Find("Text").gameObject.SetActive(false);
                     continueBtn.transform.Find("Panel").gameObject.SetActive(true);

@@ -76,8 +76,9 @@ public class StoragePermission : MonoBehaviour
 			
 			if (PermissionAsker.hasPermission(AN_Permission.WRITE_EXTERNAL_STORAGE))
 			{
-				// This path calls back without destroying the object, unlike the grant branch.
+				// As in the grant branch, the object goes once it has called back.
 				callBack(true);
+				Destroy(gameObject);
 			}
 			else
 			{

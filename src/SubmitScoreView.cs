@@ -170,7 +170,8 @@ public class SubmitScoreView : MonoBehaviour
     void OnDestroy()
     {
         // Removes the connect handler in case the view is closed before connecting.
-        GPlayService.instance.OnConnectSuccessHandler -= this.OnGPlayConnected;
+        if (GPlayService.instance != null)
+            GPlayService.instance.OnConnectSuccessHandler -= this.OnGPlayConnected;
         _destroyed = true;
     }
 

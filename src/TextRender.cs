@@ -29,10 +29,10 @@ public class TextRender : ARender
 
 	}
 
-	void Start()
+	void Awake()
 	{
-		// The icon starts hidden and only national teams turn it on. Start may run after the first
-		// refreshView.
+		// The icon starts hidden and only national teams turn it on. Awake runs before any data is
+		// set, so the first refreshView comes after it.
 		transform.Find("icon").gameObject.SetActive(false);
 		transform.Find("selected").gameObject.SetActive(false);
 	}

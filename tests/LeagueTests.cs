@@ -124,6 +124,13 @@ public class LeagueTests : GameTest
         view.close();
         Engine.Wait(1f);
         Assert.True(view == null);
+
+        // a table of five, with me on top: the whole table, in order
+        vo.teamsStatus[vo.myLeagueIndex] = StatisticsUtil.getSortedTeams(vo.myLeagueIndex).Skip(12).Prepend(vo.myTeamStatus).ToList();
+        Assert.Equal(1, StatisticsUtil.teamOrder);
+        view = SimpleLeaderboardView.create();
+        Engine.Frame(0.1f);
+        Assert.Equal(new[] { "1", "2", "3", "4", "5" }, view.GetComponentsInChildren<SimpleLeaderBoardRender>().Where(p => p.data != null).OrderBy(p => p.renderOrder).Select(p => text(p, "Panel/info/orderTxt")));
     }
 
     [Fact]

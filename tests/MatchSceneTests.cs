@@ -51,7 +51,7 @@ public class MatchSceneTests : GameTest
         Assert.Equal(19.5f, live<BaseKeeper>().transform.position.z);
         Assert.Equal(3, s.enemeys.Count(e => e.GetComponents<EnemeyPlayerAI>().Length == 1 && e.transform.position.z == 9));
         Assert.Equal(s.HoldingBallTeamMate, Assert.Single(s.teamMates));
-        Assert.Equal(s.HoldingBallTeamMate, GameStatus.instance.getFollowTarget(s.enemeys[0]));
+        Assert.Equal(s.HoldingBallTeamMate, GameStatus.instance.getFollowTarget(GameStatus.instance.enemeys[0].gameObject));
     }
 
     [Fact]

@@ -64,6 +64,18 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void gameStatusOrdersOpponentsByTheirGapToABallAtRest()
+    {
+        GameSession s = scene();
+        at("ball", Vector3.zero, "ball").AddComponent<Rigidbody>();
+        s.teamMates.Add(at("f1", new Vector3(0, 0, 1)));
+        s.enemeys.AddRange(new[] { at("e1", new Vector3(0, 0, 9)), at("e2", new Vector3(3, 0, 5)), at("e3", new Vector3(-1, 0, 2)) });
+        GameStatus gs = new GameObject("GameStatus").AddComponent<GameStatus>();
+        Engine.Wait(0.2f);
+        Assert.Equal(new[] { 2, 1, 0 }, s.enemeys.Select(e => gs.getNearBallEnemeyOrder(e)));
+    }
+
+    [Fact]
     public void gameStatusLoneOpponentFollowsTheBall()
     {
         GameSession s = scene();

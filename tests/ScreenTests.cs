@@ -157,6 +157,24 @@ public class ScreenTests : GameTest
         live<ChooseLeagueAndTeamView>().onSelectTeamOrLeague(team.ToString());
         Assert.Equal(new[] { team }, vo.expectTeams);
         Assert.Equal(n + 1, vo.pendingContracts.Count);
+
+        // more than 16 offers, several from preferred teams: those come first, and the pager
+        // shows the offer of the row tapped
+        foreach (int t in StatisticsUtil.getSortedTeams("3").Select(p => p.id).Where(t => vo.pendingContracts.All(p => p.team != t)).Take(18 - vo.pendingContracts.Count).ToList())
+        {
+            list.onSet();
+            Engine.Frame(0.1f);
+            live<ChooseLeagueAndTeamView>().onSelectTeamOrLeague("3");
+            live<ChooseLeagueAndTeamView>().onSelectTeamOrLeague(t.ToString());
+        }
+        Engine.Frame(0.1f);
+        ContractRenderWithOrder[] rows = list.GetComponentsInChildren<ContractRenderWithOrder>();
+        Assert.Equal(18, rows.Length);
+        Assert.All(rows.Take(vo.expectTeams.Count), r => Assert.Contains((r.data as PendingContractVO).team, vo.expectTeams));
+        rows[17].onClickRender();
+        Engine.Wait(0.3f);
+        Assert.Same(rows[17].data, ContractMoreView.instance.currentView.pvo);
+        Assert.Equal("18/18", text(ContractMoreView.instance, "Panel/Text"));
     }
 
     [Fact]
@@ -167,14 +185,15 @@ public class ScreenTests : GameTest
         CustomTeamView view = CustomTeamView.create();
         Engine.Frame(0.1f);
         Assert.Equal(TeamsConfigProxy.instance.getTeamVOByID(1).name, view.teamNameTxt.text);
+        view.teamNameTxt.text = "Hunters"; // typed before the kit is chosen, and kept
         view.onEditKit();
         Assert.False(view.GetComponent<Canvas>().enabled);
         live<ChooseKitView>().onSelectKit(7);
         Assert.Equal(7, vo.customTeamVO.kit);
         Assert.True(view.GetComponent<Canvas>().enabled);
         Assert.Equal("7", view.kitIcon.sprite.name);
+        Assert.Equal("Hunters", view.teamNameTxt.text);
 
-        view.teamNameTxt.text = "Hunters";
         view.onOk();
         Engine.Wait(1.5f);
         Assert.True(view == null);

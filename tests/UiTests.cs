@@ -39,11 +39,13 @@ public class UiTests : GameTest
         start();
         SimpleVList list = make<SimpleVList>("ui/league/List");
         list.itemRender.GetComponent<TextRender>();
-        list.dataProvider = DataProviderUtil.getDataProvier(new List<TeamVO> { TeamsConfigProxy.instance.getTeamVOByID(3), TeamsConfigProxy.instance.getTeamVOByID(1) });
+        list.dataProvider = DataProviderUtil.getDataProvier(new List<TeamVO> { TeamsConfigProxy.instance.getTeamVOByID(3), TeamsConfigProxy.instance.getTeamVOByID(1), TeamsConfigProxy.instance.getTeamVOByID(10000) });
         Engine.Frame(0.1f);
         TextRender[] r = list.GetComponentsInChildren<TextRender>();
-        Assert.Equal(new[] { teamName(3), teamName(1) }, r.Select(p => p.GetComponentInChildren<Text>().text));
-        Assert.Equal(new[] { 0, 1 }, r.Select(p => p.renderOrder));
+        Assert.Equal(new[] { teamName(3), teamName(1), teamName(10000) }, r.Select(p => p.GetComponentInChildren<Text>().text));
+        Assert.Equal(new[] { 0, 1, 2 }, r.Select(p => p.renderOrder));
+        // only the national team shows its nation's icon
+        Assert.Equal(new[] { false, false, true }, r.Select(p => p.transform.Find("icon").gameObject.activeSelf));
         list.dataProvider = null;
         Engine.Frame(0.1f);
         Assert.Empty(list.GetComponentsInChildren<TextRender>());

@@ -88,7 +88,12 @@ namespace UnityEngine.Purchasing
             var store = new Store(listener);
             foreach (ProductDefinition d in builder.products)
                 store.products.list.Add(new Product { definition = d, metadata = new ProductMetadata() });
-            NextFrame(() => listener.OnInitialized(store, store));
+            // not in the frame it was asked in: a list row that asks in its list's Start still
+            // starts (and listens) before the store answers
+            int asked = Time.frameCount;
+            Action ready = null;
+            ready = () => { if (Time.frameCount > asked) listener.OnInitialized(store, store); else NextFrame(ready); };
+            NextFrame(ready);
         }
 
         /// Queues the action as a zero-length tween: it runs at the frame loop's next tween step, so

@@ -160,11 +160,11 @@ public class ScreenTests : GameTest
 
         // more than 16 offers, several from preferred teams: those come first, and the pager
         // shows the offer of the row tapped
-        foreach (int t in StatisticsUtil.getSortedTeams("3").Select(p => p.id).Where(t => vo.pendingContracts.All(p => p.team != t)).Take(18 - vo.pendingContracts.Count).ToList())
+        foreach (var (league, t) in new[] { "3", "2" }.SelectMany(l => StatisticsUtil.getSortedTeams(l).Select(p => (l, p.id))).Where(x => vo.pendingContracts.All(p => p.team != x.id)).Take(18 - vo.pendingContracts.Count).ToList())
         {
             list.onSet();
             Engine.Frame(0.1f);
-            live<ChooseLeagueAndTeamView>().onSelectTeamOrLeague("3");
+            live<ChooseLeagueAndTeamView>().onSelectTeamOrLeague(league);
             live<ChooseLeagueAndTeamView>().onSelectTeamOrLeague(t.ToString());
         }
         Engine.Frame(0.1f);

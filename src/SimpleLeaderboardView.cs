@@ -10,7 +10,6 @@ using UnityEngine.UI;
 /// </summary>
 public class SimpleLeaderboardView : MonoBehaviour
 {
-    private static SimpleLeaderboardView _instance;
     private bool _hiding = false;
     public static SimpleLeaderboardView instance;
 

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// Issue 14: a new career from the league scene with no career: the slot, the nation and name, the
+/// A new career from the league scene with no career: the slot, the nation and name, the
 /// first club, then the hub; the slots to load.
 public class CareerSetupTests : GameTest
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// Config proxies and their data files, through the first commit's callers.
+/// Config proxies and their data files, through their callers.
 public class ConfigTests : GameTest
 {
     [Fact]

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// Issue 16: the hub's other screens (more, mail, replays, activities and events, the shop's gems,
+/// The hub's other screens (more, mail, replays, activities and events, the shop's gems,
 /// the pack, signing in), reached through their own buttons.
 public class HubScreensTests : GameTest
 {

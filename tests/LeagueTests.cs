@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// Issue 5: the league season (world, fixtures, quick results, tables, round and season ends).
+/// The league season (world, fixtures, quick results, tables, round and season ends).
 public class LeagueTests : GameTest
 {
     // A career in slot 0 at club 6 (league 1, 16 teams, 30 rounds), national team 10000, with its cups.

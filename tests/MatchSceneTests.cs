@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// Issue 17: the KickScene's session plays a level, from its set-up to its result.
+/// The KickScene's session plays a level, from its set-up to its result.
 public class MatchSceneTests : GameTest
 {
     // What the KickScene holds (as the example builds it), its session started on the given level.

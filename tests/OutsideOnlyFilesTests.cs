@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// The first-commit files that need only outside code, each doing its job through the frame loop.
+/// The game's files that need only outside code, each doing its job through the frame loop.
 public class OutsideOnlyFilesTests : GameTest
 {
     static T Make<T>(params System.Type[] before) where T : Component

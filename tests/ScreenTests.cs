@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// Issue 8: the screens the first commit opens, reached through its own buttons.
+/// The screens the game opens, reached through its own buttons.
 public class ScreenTests : GameTest
 {
     // The hub, once the previous one has gone (a screen may have opened it again already: a second

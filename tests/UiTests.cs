@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// Issue 7: the list rows in a SimpleVList, the effects and the small widgets of the league scene.
+/// The list rows in a SimpleVList, the effects and the small widgets of the league scene.
 public class UiTests : GameTest
 {
     // A list as its prefab holds it (the row template carries the render T), filled with data under host.

@@ -24,10 +24,10 @@ public partial class GetPassRange : MonoBehaviour
      /// </summary>
      public static GetPassRange create(GameObject target)
      {
-          var obj = Resources.Load<GameObject>("prefabs/GetPassRange");
-          var obj2 = GameObject.Instantiate(obj) as GameObject;
+          var prefab = Resources.Load<GameObject>("prefabs/GetPassRange");
+          var go = GameObject.Instantiate(prefab);
 
-          var res = obj2.GetComponent<GetPassRange>();
+          var res = go.GetComponent<GetPassRange>();
           res.target = target;
           return res;
      }

@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class SimpleLeaderBoardRender : ARender
 {
-    public SimpleLeaderBoardRender()
-    {
-    }
-
     /// <summary>
     /// An empty or null leagueIndex is treated as a cup row, so a league team with no index set
     /// will be drawn from cup data.
@@ -32,17 +28,17 @@ public class SimpleLeaderBoardRender : ARender
     {
         base.refreshView();
         TeamStatusVO vo = this.data as TeamStatusVO;
-        CupStatusVO vo2 = CupSimulator.getCupStatusVO(vo.cupID);
-        int myTeamByCup = CupSimulator.getMyTeamByCup(vo2);
+        CupStatusVO cupStatus = CupSimulator.getCupStatusVO(vo.cupID);
+        int myTeamByCup = CupSimulator.getMyTeamByCup(cupStatus);
         // Cup rows show their list position plus one as the rank, because the group list arrives
         // already in table order.
         base.transform.Find("Panel/info/orderTxt").GetComponent<UnityEngine.UI.Text>().text = (this.renderOrder + 1).ToString();
         base.transform.Find("Panel/info/nameTxt").GetComponent<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(vo.id).nick;
-        int totalRounds = vo2.info.totalRounds;
+        int totalRounds = cupStatus.info.totalRounds;
         // Matches played is the last finished round, capped at the season length, so a finished
         // competition whose round counter has passed the end still shows the full count: with 6
         // rounds and round 8 the cell shows 6.
-        base.transform.Find("Panel/pTxt").GetComponent<UnityEngine.UI.Text>().text = Mathf.Min(totalRounds, vo2.round - 1).ToString();
+        base.transform.Find("Panel/pTxt").GetComponent<UnityEngine.UI.Text>().text = Mathf.Min(totalRounds, cupStatus.round - 1).ToString();
         base.transform.Find("Panel/wTxt").GetComponent<UnityEngine.UI.Text>().text = vo.win.ToString();
         base.transform.Find("Panel/dTxt").GetComponent<UnityEngine.UI.Text>().text = vo.draw.ToString();
         base.transform.Find("Panel/lTxt").GetComponent<UnityEngine.UI.Text>().text = vo.lose.ToString();
@@ -56,19 +52,19 @@ public class SimpleLeaderBoardRender : ARender
     {
         base.refreshView();
         LeagueStatusVO currentLeagueData = CookieForLeague.currentLeagueData;
-        TeamStatusVO vo2 = this.data as TeamStatusVO;
+        TeamStatusVO vo = this.data as TeamStatusVO;
         // League rank comes from the statistics ordering, not from the row's list position,
         // because the list only shows a window of the table.
-        base.transform.Find("Panel/info/orderTxt").GetComponent<UnityEngine.UI.Text>().text = StatisticsUtil.getTeamOrder(vo2.id, null).ToString();
-        base.transform.Find("Panel/info/nameTxt").GetComponent<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(vo2.id).nick;
-        int totalRounds = LeagueConfProxy.instance.getLeagueVOByIndex(vo2.leagueIndex).totalRounds;
+        base.transform.Find("Panel/info/orderTxt").GetComponent<UnityEngine.UI.Text>().text = StatisticsUtil.getTeamOrder(vo.id, null).ToString();
+        base.transform.Find("Panel/info/nameTxt").GetComponent<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(vo.id).nick;
+        int totalRounds = LeagueConfProxy.instance.getLeagueVOByIndex(vo.leagueIndex).totalRounds;
         base.transform.Find("Panel/pTxt").GetComponent<UnityEngine.UI.Text>().text = Mathf.Min(totalRounds, currentLeagueData.round - 1).ToString();
-        base.transform.Find("Panel/wTxt").GetComponent<UnityEngine.UI.Text>().text = vo2.win.ToString();
-        base.transform.Find("Panel/dTxt").GetComponent<UnityEngine.UI.Text>().text = vo2.draw.ToString();
-        base.transform.Find("Panel/lTxt").GetComponent<UnityEngine.UI.Text>().text = vo2.lose.ToString();
-        base.transform.Find("Panel/ptsTxt").GetComponent<UnityEngine.UI.Text>().text = vo2.points.ToString();
+        base.transform.Find("Panel/wTxt").GetComponent<UnityEngine.UI.Text>().text = vo.win.ToString();
+        base.transform.Find("Panel/dTxt").GetComponent<UnityEngine.UI.Text>().text = vo.draw.ToString();
+        base.transform.Find("Panel/lTxt").GetComponent<UnityEngine.UI.Text>().text = vo.lose.ToString();
+        base.transform.Find("Panel/ptsTxt").GetComponent<UnityEngine.UI.Text>().text = vo.points.ToString();
         // In the league, the player's team is read from the saved league data instead of from the
         // cup.
-        base.transform.Find("Panel").GetComponent<UnityEngine.UI.Image>().color = vo2.id == currentLeagueData.myTeam ? new Color(0.18039216f, 0.9137255f, 0f, 1f) : UnityEngine.Color.white;
+        base.transform.Find("Panel").GetComponent<UnityEngine.UI.Image>().color = vo.id == currentLeagueData.myTeam ? new Color(0.18039216f, 0.9137255f, 0f, 1f) : UnityEngine.Color.white;
     }
 }

@@ -13,10 +13,6 @@ public class SimpleLeaderboardView : MonoBehaviour
     private bool _hiding = false;
     public static SimpleLeaderboardView instance;
 
-    public SimpleLeaderboardView()
-    {
-    }
-
     private void Awake()
     {
         instance = this;
@@ -31,9 +27,9 @@ public class SimpleLeaderboardView : MonoBehaviour
         {
             return null;
         }
-        GameObject obj2 = Resources.Load<GameObject>("ui/league/SimpleLeaderboardView");
-        GameObject obj3 = Object.Instantiate<GameObject>(obj2);
-        return obj3.GetComponent<SimpleLeaderboardView>();
+        GameObject prefab = Resources.Load<GameObject>("ui/league/SimpleLeaderboardView");
+        GameObject go = Object.Instantiate(prefab);
+        return go.GetComponent<SimpleLeaderboardView>();
     }
 
     private void Start()
@@ -69,38 +65,38 @@ public class SimpleLeaderboardView : MonoBehaviour
         // teams.
         while (list.Count < 5)
         {
-            int num4 = sortedTeams.IndexOf(list[0]) - 1;
-            int num5 = sortedTeams.IndexOf(list[list.Count - 1]) + 1;
+            int aboveIndex = sortedTeams.IndexOf(list[0]) - 1;
+            int belowIndex = sortedTeams.IndexOf(list[list.Count - 1]) + 1;
             // Appends below while there is a team below, and inserts above once the last team is in.
-            if (num5 < sortedTeams.Count)
+            if (belowIndex < sortedTeams.Count)
             {
-                list.Add(sortedTeams[num5]);
+                list.Add(sortedTeams[belowIndex]);
             }
             else
             {
-                list.Insert(0, sortedTeams[num4]);
+                list.Insert(0, sortedTeams[aboveIndex]);
             }
         }
         base.GetComponentInChildren<SimpleVList>().dataProvider = DataProviderUtil.getDataProvier(list);
         // The round counter points at the next round, so the title names the round just played.
         base.transform.Find("Panel/top/Text").GetComponent<UnityEngine.UI.Text>().text = LeagueSession.instance.evo.getName(CookieForLeague.currentLeagueData.round - 1);
-        string text = "N/A";
-        string str2 = "N/A";
+        string scorerOrderText = "N/A";
+        string assistOrderText = "N/A";
         int scorerOrder = StatisticsUtil.scorerOrder;
         // A ranking of zero or less means the player is unranked, shown as N/A.
         if (scorerOrder > 0)
         {
-            text = scorerOrder.ToString();
+            scorerOrderText = scorerOrder.ToString();
         }
         int assistOrder = StatisticsUtil.assistOrder;
         if (assistOrder > 0)
         {
-            str2 = assistOrder.ToString();
+            assistOrderText = assistOrder.ToString();
         }
         base.transform.Find("Panel/bottom/goal/Text").GetComponent<UnityEngine.UI.Text>().text = LM.getText("goals") + ":" + CookieForLeague.currentLeagueData.playerGoals;
-        base.transform.Find("Panel/bottom/goal/Text2").GetComponent<UnityEngine.UI.Text>().text = LM.getText("order") + ":" + text;
+        base.transform.Find("Panel/bottom/goal/Text2").GetComponent<UnityEngine.UI.Text>().text = LM.getText("order") + ":" + scorerOrderText;
         base.transform.Find("Panel/bottom/assist/Text").GetComponent<UnityEngine.UI.Text>().text = LM.getText("assist") + ":" + CookieForLeague.currentLeagueData.playerAssists;
-        base.transform.Find("Panel/bottom/assist/Text2").GetComponent<UnityEngine.UI.Text>().text = LM.getText("order") + ":" + str2;
+        base.transform.Find("Panel/bottom/assist/Text2").GetComponent<UnityEngine.UI.Text>().text = LM.getText("order") + ":" + assistOrderText;
     }
 
     private void refreshForCup()
@@ -125,86 +121,86 @@ public class SimpleLeaderboardView : MonoBehaviour
             base.transform.Find("Panel/title").gameObject.SetActive(false);
             base.transform.Find("Panel/list").gameObject.SetActive(false);
             base.transform.Find("Panel/knockout").gameObject.SetActive(true);
-            Transform transform = base.transform.Find("Panel/knockout/Panel");
+            Transform knockoutPanel = base.transform.Find("Panel/knockout/Panel");
             MatchResult matchResult = CupSimulator.getAggMatchResult(LeagueSession.instance.evo.team1, LeagueSession.instance.evo.team2, cupStatusVO.round - 1, cupStatusVO);
-            transform.Find("t1").GetComponentInChildren<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(LeagueSession.instance.evo.team1).name + " (" + matchResult.team1Goals + ")";
-            transform.Find("t2").GetComponentInChildren<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(LeagueSession.instance.evo.team2).name + " (" + matchResult.team2Goals + ")";
+            knockoutPanel.Find("t1").GetComponentInChildren<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(LeagueSession.instance.evo.team1).name + " (" + matchResult.team1Goals + ")";
+            knockoutPanel.Find("t2").GetComponentInChildren<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(LeagueSession.instance.evo.team2).name + " (" + matchResult.team2Goals + ")";
             int knockoutResultOf2Teams = CupSimulator.getKnockoutResultOf2Teams(LeagueSession.instance.evo.team1, LeagueSession.instance.evo.team2, cupStatusVO.round - 1, cupStatusVO, true);
             // A result of -1 means team1 advances; any other value selects team2.
-            int key = (knockoutResultOf2Teams == -1) ? LeagueSession.instance.evo.team1 : LeagueSession.instance.evo.team2;
-            transform.Find("t3").GetComponentInChildren<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(key).name;
+            int winnerID = (knockoutResultOf2Teams == -1) ? LeagueSession.instance.evo.team1 : LeagueSession.instance.evo.team2;
+            knockoutPanel.Find("t3").GetComponentInChildren<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(winnerID).name;
             base.transform.Find("Panel/knockout").GetComponent<UnityEngine.UI.ScrollRect>().enabled = false;
             EncounterVO nextEncounter = CupEncounterUtil.getNextEncounter(myTeamByCup, cupStatusVO);
             // Unless this is the first knockout round, the winner slot shows a question mark and
             // both bracket lines stay grey.
             if (!CupSimulator.isFirstRoundInKnouts(cupStatusVO.round, cupStatusVO))
             {
-                transform.Find("t3").GetComponentInChildren<UnityEngine.UI.Text>().text = "?";
+                knockoutPanel.Find("t3").GetComponentInChildren<UnityEngine.UI.Text>().text = "?";
                 this.setEnableLine(0);
             }
             else
             {
-                this.setEnableLine(key == LeagueSession.instance.evo.team1 ? 1 : 2);
+                this.setEnableLine(winnerID == LeagueSession.instance.evo.team1 ? 1 : 2);
                 // If the player advanced and has a next match, the bracket scrolls sideways to
                 // reveal the next opponent and swaps the round labels.
-                if ((nextEncounter != null) && (key == myTeamByCup))
+                if ((nextEncounter != null) && (winnerID == myTeamByCup))
                 {
                     base.transform.Find("Panel/knockout").GetComponent<UnityEngine.UI.ScrollRect>().enabled = true;
-                    transform.Find("t4").GetComponentInChildren<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID((nextEncounter.team1 == myTeamByCup) ? nextEncounter.team2 : nextEncounter.team1).name;
+                    knockoutPanel.Find("t4").GetComponentInChildren<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID((nextEncounter.team1 == myTeamByCup) ? nextEncounter.team2 : nextEncounter.team1).name;
                     ScrollRect S = base.transform.Find("Panel/knockout").GetComponent<ScrollRect>();
                     S.horizontal = true;
                     S.vertical = false;
                     DOTween.To(() => S.horizontalNormalizedPosition, p => S.horizontalNormalizedPosition = p, 1f, 0.8f).SetDelay(1f);
-                    transform.Find("Text2").GetComponent<UnityEngine.UI.Text>().DOFade(0f, 0.01f).SetDelay<Tweener>(0f);
-                    transform.Find("Text3").GetComponent<UnityEngine.UI.Text>().DOFade(1f, 0.5f).SetDelay<Tweener>(1f);
+                    knockoutPanel.Find("Text2").GetComponent<UnityEngine.UI.Text>().DOFade(0f, 0.01f).SetDelay(0f);
+                    knockoutPanel.Find("Text3").GetComponent<UnityEngine.UI.Text>().DOFade(1f, 0.5f).SetDelay(1f);
                 }
-                else if ((nextEncounter != null) && (key != myTeamByCup))
+                else if ((nextEncounter != null) && (winnerID != myTeamByCup))
                 {
-                    Transform transform2 = transform.Find("third");
+                    Transform thirdPlacePanel = knockoutPanel.Find("third");
                     base.transform.Find("Panel/knockout").GetComponent<UnityEngine.UI.ScrollRect>().enabled = true;
                     ScrollRect S = base.transform.Find("Panel/knockout").GetComponent<ScrollRect>();
                     S.horizontal = false;
                     S.vertical = true;
                     DOTween.To(() => S.verticalNormalizedPosition, p => S.verticalNormalizedPosition = p, 0f, 0.8f).SetDelay(1f);
-                    transform2.Find("t1").GetComponentInChildren<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(nextEncounter.team1).name;
-                    transform2.Find("t2").GetComponentInChildren<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(nextEncounter.team2).name;
-                    transform2.Find("t3").GetComponentInChildren<UnityEngine.UI.Text>().text = "?";
-                    transform2.Find("Text1").GetComponent<UnityEngine.UI.Text>().text = CupSimulator.getRoundName(cupStatusVO, cupStatusVO.round, true);
-                    transform2.Find("Text2").GetComponent<UnityEngine.UI.Text>().text = CupSimulator.getOrderName(3);
+                    thirdPlacePanel.Find("t1").GetComponentInChildren<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(nextEncounter.team1).name;
+                    thirdPlacePanel.Find("t2").GetComponentInChildren<UnityEngine.UI.Text>().text = TeamsConfigProxy.instance.getTeamVOByID(nextEncounter.team2).name;
+                    thirdPlacePanel.Find("t3").GetComponentInChildren<UnityEngine.UI.Text>().text = "?";
+                    thirdPlacePanel.Find("Text1").GetComponent<UnityEngine.UI.Text>().text = CupSimulator.getRoundName(cupStatusVO, cupStatusVO.round, true);
+                    thirdPlacePanel.Find("Text2").GetComponent<UnityEngine.UI.Text>().text = CupSimulator.getOrderName(3);
                 }
             }
-            transform.Find("Text1").GetComponent<UnityEngine.UI.Text>().text = CupSimulator.getRoundName(cupStatusVO, cupStatusVO.round - 1, true);
-            transform.Find("Text2").GetComponent<UnityEngine.UI.Text>().text = CupSimulator.getRoundName(cupStatusVO, cupStatusVO.round, true);
+            knockoutPanel.Find("Text1").GetComponent<UnityEngine.UI.Text>().text = CupSimulator.getRoundName(cupStatusVO, cupStatusVO.round - 1, true);
+            knockoutPanel.Find("Text2").GetComponent<UnityEngine.UI.Text>().text = CupSimulator.getRoundName(cupStatusVO, cupStatusVO.round, true);
             // When the current and next round names match, the label skips ahead one more round,
             // so the two labels read as different stages.
-            if (transform.Find("Text1").GetComponent<UnityEngine.UI.Text>().text == transform.Find("Text2").GetComponent<UnityEngine.UI.Text>().text)
+            if (knockoutPanel.Find("Text1").GetComponent<UnityEngine.UI.Text>().text == knockoutPanel.Find("Text2").GetComponent<UnityEngine.UI.Text>().text)
             {
-                transform.Find("Text2").GetComponent<UnityEngine.UI.Text>().text = CupSimulator.getRoundName(cupStatusVO, cupStatusVO.round + 1, true);
+                knockoutPanel.Find("Text2").GetComponent<UnityEngine.UI.Text>().text = CupSimulator.getRoundName(cupStatusVO, cupStatusVO.round + 1, true);
             }
             // With a third-place match, the round before the final labels the round after next,
             // skipping the third-place round.
             if (cupStatusVO.info.have3rdMatch && (cupStatusVO.round == (cupStatusVO.info.totalRounds - 1)))
             {
-                transform.Find("Text2").GetComponent<UnityEngine.UI.Text>().text = CupSimulator.getRoundName(cupStatusVO, cupStatusVO.round + 1, true);
+                knockoutPanel.Find("Text2").GetComponent<UnityEngine.UI.Text>().text = CupSimulator.getRoundName(cupStatusVO, cupStatusVO.round + 1, true);
             }
-            transform.Find("Text3").GetComponent<UnityEngine.UI.Text>().text = transform.Find("Text2").GetComponent<UnityEngine.UI.Text>().text;
+            knockoutPanel.Find("Text3").GetComponent<UnityEngine.UI.Text>().text = knockoutPanel.Find("Text2").GetComponent<UnityEngine.UI.Text>().text;
         }
-        string text = "N/A";
-        string str2 = "N/A";
-        int num4 = CupSimulator.scorerOrder(cupStatusVO.cupID, myTeamByCup);
-        if (num4 > 0)
+        string scorerOrderText = "N/A";
+        string assistOrderText = "N/A";
+        int scorerOrder = CupSimulator.scorerOrder(cupStatusVO.cupID, myTeamByCup);
+        if (scorerOrder > 0)
         {
-            text = num4.ToString();
+            scorerOrderText = scorerOrder.ToString();
         }
-        int num5 = CupSimulator.assistOrder(cupStatusVO.cupID, myTeamByCup);
-        if (num5 > 0)
+        int assistOrder = CupSimulator.assistOrder(cupStatusVO.cupID, myTeamByCup);
+        if (assistOrder > 0)
         {
-            str2 = num5.ToString();
+            assistOrderText = assistOrder.ToString();
         }
         base.transform.Find("Panel/bottom/goal/Text").GetComponent<UnityEngine.UI.Text>().text = LM.getText("goals") + ":" + cupStatusVO.playerGoals;
-        base.transform.Find("Panel/bottom/goal/Text2").GetComponent<UnityEngine.UI.Text>().text = LM.getText("order") + ":" + text;
+        base.transform.Find("Panel/bottom/goal/Text2").GetComponent<UnityEngine.UI.Text>().text = LM.getText("order") + ":" + scorerOrderText;
         base.transform.Find("Panel/bottom/assist/Text").GetComponent<UnityEngine.UI.Text>().text = LM.getText("assist") + ":" + cupStatusVO.playerAssists;
-        base.transform.Find("Panel/bottom/assist/Text2").GetComponent<UnityEngine.UI.Text>().text = LM.getText("order") + ":" + str2;
+        base.transform.Find("Panel/bottom/assist/Text2").GetComponent<UnityEngine.UI.Text>().text = LM.getText("order") + ":" + assistOrderText;
     }
 
     /// <summary>
@@ -213,41 +209,40 @@ public class SimpleLeaderboardView : MonoBehaviour
     /// </summary>
     private void setEnableLine(int dex)
     {
-        GameObject line = base.transform.Find("Panel/knockout/Panel/line1").gameObject;
-        GameObject obj3 = base.transform.Find("Panel/knockout/Panel/line2").gameObject;
+        GameObject line1 = base.transform.Find("Panel/knockout/Panel/line1").gameObject;
+        GameObject line2 = base.transform.Find("Panel/knockout/Panel/line2").gameObject;
         if (dex == 1)
         {
-            this.setLineColor(line, UnityEngine.Color.white);
-            this.setLineColor(obj3, UnityEngine.Color.gray);
+            this.setLineColor(line1, UnityEngine.Color.white);
+            this.setLineColor(line2, UnityEngine.Color.gray);
             // The highlighted line is moved to last sibling so it draws over the grey line where
             // they overlap.
-            line.transform.SetSiblingIndex(line.transform.parent.childCount - 1);
+            line1.transform.SetSiblingIndex(line1.transform.parent.childCount - 1);
             base.transform.Find("Panel/knockout/Panel/t1").GetComponent<UnityEngine.UI.Image>().color = UnityEngine.Color.white;
             base.transform.Find("Panel/knockout/Panel/t3").GetComponent<UnityEngine.UI.Image>().color = UnityEngine.Color.white;
         }
         else if (dex == 2)
         {
-            this.setLineColor(obj3, UnityEngine.Color.white);
-            this.setLineColor(line, UnityEngine.Color.gray);
-            // Uses line's parent for the count, so both lines must share the same parent.
-            obj3.transform.SetSiblingIndex(line.transform.parent.childCount - 1);
+            this.setLineColor(line2, UnityEngine.Color.white);
+            this.setLineColor(line1, UnityEngine.Color.gray);
+            // Uses line1's parent for the count, so both lines must share the same parent.
+            line2.transform.SetSiblingIndex(line1.transform.parent.childCount - 1);
             base.transform.Find("Panel/knockout/Panel/t2").GetComponent<UnityEngine.UI.Image>().color = UnityEngine.Color.white;
             base.transform.Find("Panel/knockout/Panel/t3").GetComponent<UnityEngine.UI.Image>().color = UnityEngine.Color.white;
         }
         else
         {
-            this.setLineColor(line, UnityEngine.Color.gray);
-            this.setLineColor(obj3, UnityEngine.Color.gray);
+            this.setLineColor(line1, UnityEngine.Color.gray);
+            this.setLineColor(line2, UnityEngine.Color.gray);
         }
     }
 
     private void setLineColor(GameObject line, UnityEngine.Color c)
     {
-        Image[] componentsInChildren = line.GetComponentsInChildren<Image>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        Image[] images = line.GetComponentsInChildren<Image>();
+        for (int i = 0; i < images.Length; i++)
         {
-            Color color = c;
-            componentsInChildren[i].color = color;
+            images[i].color = c;
         }
     }
 
@@ -296,8 +291,8 @@ public class SimpleLeaderboardView : MonoBehaviour
             {
                 // A full-screen ad is shown after at least three weeks, or more than 1800 seconds
                 // (30 minutes), since the last one, but never after the first round.
-                bool flag2 = (currentLeagueData.totalWeeks - ADManager.lastShowRound) >= 3;
-                if (flag2 || ((ADManager.instance.nowSeconds - ADManager.lastShowTime) > 1800.0))
+                bool threeWeeksSinceAd = (currentLeagueData.totalWeeks - ADManager.lastShowRound) >= 3;
+                if (threeWeeksSinceAd || ((ADManager.instance.nowSeconds - ADManager.lastShowTime) > 1800.0))
                 {
                     ADManager.instance.showFullAD();
                 }

@@ -5,15 +5,11 @@ using UnityEngine;
 /// </summary>
 public class SkillFaqView : MonoBehaviour
 {
-    public SkillFaqView()
-    {
-    }
-
     public static SkillFaqView create()
     {
-        GameObject obj2 = Resources.Load<GameObject>("ui/league/SkillFaqView");
-        GameObject obj3 = Object.Instantiate<GameObject>(obj2);
-        return obj3.GetComponent<SkillFaqView>();
+        GameObject prefab = Resources.Load<GameObject>("ui/league/SkillFaqView");
+        GameObject go = Object.Instantiate(prefab);
+        return go.GetComponent<SkillFaqView>();
     }
 
     public void close()

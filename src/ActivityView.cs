@@ -10,7 +10,7 @@ public class ActivityView : MonoBehaviour
 	public static ActivityView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ActivityView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		return go.GetComponent<ActivityView>();
 	}
 

@@ -23,7 +23,7 @@ public class AddEnergyView : MonoBehaviour {
             return null;
         }
         GameObject asset = Resources.Load<GameObject>("ui/league/AddEnergyView");
-        GameObject go = GameObject.Instantiate(asset) as GameObject;
+        GameObject go = GameObject.Instantiate(asset);
        
         return go.GetComponent<AddEnergyView>();
     }

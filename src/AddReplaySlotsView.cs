@@ -21,7 +21,7 @@ public class AddReplaySlotsView : MonoBehaviour {
     public static AddReplaySlotsView create()
     {
         GameObject asset = Resources.Load<GameObject>("ui/league/AddReplaySlotsView");
-        GameObject go = GameObject.Instantiate(asset) as GameObject;
+        GameObject go = GameObject.Instantiate(asset);
         AddReplaySlotsView view = go.GetComponent<AddReplaySlotsView>();
         return view;
     }

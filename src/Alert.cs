@@ -13,7 +13,7 @@ public class Alert : MonoBehaviour
 	public static Alert create(string msg, Action onOk = null, Action onCancel = null, bool showCancel = false)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/Alert");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		Alert view = go.GetComponent<Alert>();
 		view._onOk = onOk;
 		view._onCancel = onCancel;

@@ -13,7 +13,7 @@ public class Alert2 : MonoBehaviour
 	public static Alert2 create(string msg, Action onBtn1, Action onBtn2, bool showBtn2)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/Alert2");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		Alert2 view = go.GetComponent<Alert2>();
 		view._onBtn1 = onBtn1;
 		view._onBtn2 = onBtn2;

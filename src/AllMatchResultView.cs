@@ -17,7 +17,7 @@ public class AllMatchResultView : MonoBehaviour
 	public static AllMatchResultView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/AllMatchResultView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		return go.GetComponent<AllMatchResultView>();
 	}
 

@@ -13,7 +13,7 @@ public class AssignSkillView : MonoBehaviour
 	public static AssignSkillView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/AssignSkillView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		return go.GetComponent<AssignSkillView>();
 	}
 

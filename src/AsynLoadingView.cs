@@ -12,7 +12,7 @@ public class AsynLoadingView : MonoBehaviour
 		if (_instance == null)
 		{
 			GameObject prefab = Resources.Load<GameObject>("ui/league/AsynLoadingView");
-			_instance = GameObject.Instantiate<GameObject>(prefab).GetComponent<AsynLoadingView>();
+			_instance = GameObject.Instantiate(prefab).GetComponent<AsynLoadingView>();
 		}
 		return _instance;
 	}

@@ -17,7 +17,7 @@ public class ChooseDataSlotView : MonoBehaviour
 	public static ChooseDataSlotView create(bool isLoad)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ChooseDataSlotView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		ChooseDataSlotView view = go.GetComponent<ChooseDataSlotView>();
 		view._isLoad = isLoad;
 		return view;

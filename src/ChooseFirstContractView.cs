@@ -25,7 +25,7 @@ public class ChooseFirstContractView : MonoBehaviour
 	public static ChooseFirstContractView create(int slot, int nation, string name)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ChooseFirstContractView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		ChooseFirstContractView view = go.GetComponent<ChooseFirstContractView>();
 		view._slot = slot;
 		view._nation = nation;

@@ -12,7 +12,7 @@ public class ChooseKitView : MonoBehaviour
 	public static ChooseKitView create(ChooseKitViewType type)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ChooseKitView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		ChooseKitView view = go.GetComponent<ChooseKitView>();
 		view.type = type;
 		return view;

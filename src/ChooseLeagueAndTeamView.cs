@@ -17,7 +17,7 @@ public class ChooseLeagueAndTeamView : MonoBehaviour, IChooseLeagueOrTeam
 	public static ChooseLeagueAndTeamView create(Action<string> onChosen)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ChooseLeagueAndTeamView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		ChooseLeagueAndTeamView view = go.GetComponent<ChooseLeagueAndTeamView>();
 		view._onChosen = onChosen;
 		return view;

@@ -14,7 +14,7 @@ public class ChooseNationView : MonoBehaviour
 	public static ChooseNationView create(int slot)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ChooseNationView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		ChooseNationView view = go.GetComponent<ChooseNationView>();
 		view._slot = slot;
 		return view;

@@ -12,7 +12,7 @@ public class ConfirmNextMatchView : MonoBehaviour
 	public static ConfirmNextMatchView create(int index)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ConfirmNextMatchView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		ConfirmNextMatchView view = go.GetComponent<ConfirmNextMatchView>();
 		view.index = index;
 		return view;

@@ -10,7 +10,7 @@ public class ConnectGPlayAlert : MonoBehaviour
 	public static ConnectGPlayAlert create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ConnectGPlayAlert");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		return go.GetComponent<ConnectGPlayAlert>();
 	}
 

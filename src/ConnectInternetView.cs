@@ -9,7 +9,7 @@ public class ConnectInternetView : MonoBehaviour
 	public static ConnectInternetView create(Action onConnected)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ConnectInternetView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		return go.GetComponent<ConnectInternetView>();
 	}
 }

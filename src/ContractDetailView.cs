@@ -24,7 +24,7 @@ public class ContractDetailView : MonoBehaviour
 	public static ContractDetailView create(PendingContractVO pvo, Action onCloseHandler)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ContractDetailView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		ContractDetailView view = go.GetComponent<ContractDetailView>();
 		view.pvo = pvo;
 		view.onCloseHandler = onCloseHandler;

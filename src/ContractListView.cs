@@ -26,7 +26,7 @@ public class ContractListView : MonoBehaviour {
 		}
 		
 		GameObject go = Resources.Load<GameObject>("ui/league/ContractListView");
-		GameObject newView = GameObject.Instantiate(go) as GameObject;
+		GameObject newView = GameObject.Instantiate(go);
 		ContractListView view = newView.GetComponent<ContractListView>();
 		
 		return view;

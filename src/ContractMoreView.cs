@@ -19,7 +19,7 @@ public class ContractMoreView : MonoBehaviour {
 	public static ContractMoreView create (ContractDetailView cv)
 	{
 		GameObject go = Resources.Load<GameObject>("ui/league/ContractMoreView");
-		GameObject newView = GameObject.Instantiate(go) as GameObject;
+		GameObject newView = GameObject.Instantiate(go);
 		ContractMoreView view= newView.GetComponent<ContractMoreView>();
 		
 		view.currentView = cv;

@@ -28,7 +28,7 @@ public class ContractResultView : MonoBehaviour {
 	public static ContractResultView create (ContractVO cvo)
 	{
 		GameObject go = Resources.Load<GameObject>("ui/league/ContractResultView");
-		GameObject newView = GameObject.Instantiate(go) as GameObject;
+		GameObject newView = GameObject.Instantiate(go);
 		ContractResultView view = newView.GetComponent<ContractResultView>();
 		
 		view.contract = cvo;

@@ -20,7 +20,7 @@ public class CustomTeamView : MonoBehaviour
 	public static CustomTeamView create ()
 	{
 		GameObject asset = Resources.Load<GameObject> ("ui/league/CustomTeamView");
-		GameObject go = UnityEngine.Object.Instantiate (asset) as GameObject;
+		GameObject go = UnityEngine.Object.Instantiate (asset);
 		CustomTeamView itk = go.GetComponent<CustomTeamView> ();
 		return itk;
 	}

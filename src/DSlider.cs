@@ -35,7 +35,7 @@ public class DSlider : MonoBehaviour {
     public static DSlider create(Transform targetTrans, int index, Action<bool> callBack)
     {
         GameObject obj = Resources.Load<GameObject>("ui/DSlider");
-        GameObject uiObj = GameObject.Instantiate<GameObject>(obj);
+        GameObject uiObj = GameObject.Instantiate(obj);
 
         DSlider script = uiObj.GetComponent<DSlider>();
         script.targetTrans = targetTrans;

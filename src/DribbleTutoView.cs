@@ -32,7 +32,7 @@ public class DribbleTutoView : MonoBehaviour {
     public static DribbleTutoView create(Action callBack)
     {
         GameObject obj = Resources.Load<GameObject>("ui/league/DribbleTutoView");
-        GameObject uiObj = GameObject.Instantiate<GameObject>(obj);
+        GameObject uiObj = GameObject.Instantiate(obj);
 
         DribbleTutoView script = uiObj.GetComponent<DribbleTutoView>();
         script.callBack = callBack;

@@ -13,7 +13,7 @@ public class EventMatchResultView : MonoBehaviour {
     public static EventMatchResultView create(MatchResult result)
     {
         GameObject obj = Resources.Load<GameObject>("ui/league/EventMatchResultView");
-        GameObject uiObj = GameObject.Instantiate<GameObject>(obj);
+        GameObject uiObj = GameObject.Instantiate(obj);
 
         EventMatchResultView script = uiObj.GetComponent<EventMatchResultView>();
         script.result = result;

@@ -13,7 +13,7 @@ public class EventView : MonoBehaviour
 	public static EventView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/EventView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		return go.GetComponent<EventView>();
 	}
 

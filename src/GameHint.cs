@@ -10,7 +10,7 @@ public class GameHint : MonoBehaviour
 	public static GameHint create(string msg, Color color)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/GameHint");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		GameHint hint = go.GetComponent<GameHint>();
 		Text txt = hint.transform.Find("Text").GetComponent<Text>();
 		txt.text = msg;

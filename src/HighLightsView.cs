@@ -16,7 +16,7 @@ public class HighLightsView : MonoBehaviour
 	public static HighLightsView create(List<ReplaySimpleData> replays, MatchResult result)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/HighLightsView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		HighLightsView view = go.GetComponent<HighLightsView>();
 		view._replays = replays;
 		view._result = result;

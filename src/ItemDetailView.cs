@@ -16,7 +16,7 @@ public class ItemDetailView : MonoBehaviour
 
 	protected static T create<T>(string prefabPath, ItemVO vo, Action buyByCoins, Action buyByGems, Action buyByCash) where T : ItemDetailView
 	{
-		GameObject go = GameObject.Instantiate<GameObject>(Resources.Load<GameObject>(prefabPath));
+		GameObject go = GameObject.Instantiate(Resources.Load<GameObject>(prefabPath));
 		T view = go.GetComponent<T>();
 		view.vo = vo;
 		view._buyByCoins = buyByCoins;

@@ -30,7 +30,7 @@ public class ItemView : MonoBehaviour
 	public static ItemView create(int tab, bool backToMainView = true, bool isBackToSkillView = false)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ItemView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		ItemView view = go.GetComponent<ItemView>();
 		view._tab = tab;
 		view.backToMainView = backToMainView;

@@ -9,7 +9,7 @@ public class LeagueAndCupInfoView : MonoBehaviour
 	public static LeagueAndCupInfoView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/LeagueAndCupInfoView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		return go.GetComponent<LeagueAndCupInfoView>();
 	}
 

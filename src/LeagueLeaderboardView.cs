@@ -20,7 +20,7 @@ public class LeagueLeaderboardView : ALeagueLeaderBoard {
 	/// </summary>
 	public static LeagueLeaderboardView create(string leagueIndex = "") {
 		GameObject prefab = Resources.Load<GameObject>("ui/league/LeagueLeaderboardView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		LeagueLeaderboardView view = go.GetComponent<LeagueLeaderboardView>();
 		view.leagueIndex = leagueIndex;
 		return view;

@@ -21,7 +21,7 @@ public class LeagueMainView : MonoBehaviour {
 	
 	public static LeagueMainView create() {
 		GameObject prefab = Resources.Load<GameObject>("ui/league/LeagueMainView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		LeagueMainView view = go.GetComponent<LeagueMainView>();
 		return view;
 	}

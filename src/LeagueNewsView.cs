@@ -12,7 +12,7 @@ public class LeagueNewsView : MonoBehaviour {
 
 	public static LeagueNewsView create() {
 		GameObject prefab = Resources.Load<GameObject>("ui/league/LeagueNewsView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		LeagueNewsView view = go.GetComponent<LeagueNewsView>();
 		return view;
 	}

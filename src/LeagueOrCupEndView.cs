@@ -23,7 +23,7 @@ public class LeagueOrCupEndView : MonoBehaviour {
 
 	public static LeagueOrCupEndView create() {
 		GameObject prefab = Resources.Load<GameObject>("ui/league/LeagueOrCupEndView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		LeagueOrCupEndView view = go.GetComponent<LeagueOrCupEndView>();
 		return view;
 	}

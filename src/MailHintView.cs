@@ -12,7 +12,7 @@ public class MailHintView : MonoBehaviour
 	public static MailHintView create(Action onReadMail, Action onContinue)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/MailHintView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		MailHintView view = go.GetComponent<MailHintView>();
 		view._onReadMail = onReadMail;
 		view._onContinue = onContinue;

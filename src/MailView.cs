@@ -11,7 +11,7 @@ public class MailView : MonoBehaviour
 	public static MailView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/MailView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		return go.GetComponent<MailView>();
 	}
 

@@ -9,7 +9,7 @@ public class MoreView : MonoBehaviour
 	public static MoreView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/MoreView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		return go.GetComponent<MoreView>();
 	}
 

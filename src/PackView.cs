@@ -9,7 +9,7 @@ public class PackView : MonoBehaviour
 	public static PackView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/PackView");
-		GameObject go = GameObject.Instantiate(prefab) as GameObject;
+		GameObject go = GameObject.Instantiate(prefab);
 		PackView script = go.GetComponent<PackView>();
 		return script;
 	}

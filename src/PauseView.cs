@@ -9,7 +9,7 @@ public class PauseView : MonoBehaviour
 	public static PauseView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/PauseView");
-		GameObject go = GameObject.Instantiate(prefab) as GameObject;
+		GameObject go = GameObject.Instantiate(prefab);
 		return go.GetComponent<PauseView>();
 	}
 

@@ -27,7 +27,7 @@ public class PitchGround : MonoBehaviour
 		{
 			groundID = 3;
 		}
-		GameObject go = GameObject.Instantiate(grounds[groundID - 1]) as GameObject;
+		GameObject go = GameObject.Instantiate(grounds[groundID - 1]);
         go.transform.SetParent(transform.Find("ground"), false);
         go.transform.localPosition = Vector3.zero;
 	}

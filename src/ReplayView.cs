@@ -13,7 +13,7 @@ public class ReplayView : MonoBehaviour
 	public static ReplayView create(bool fromMatch)
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/ReplayView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		return go.GetComponent<ReplayView>();
 	}
 

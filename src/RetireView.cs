@@ -8,7 +8,7 @@ public class RetireView : MonoBehaviour
 	public static RetireView create()
 	{
 		GameObject prefab = Resources.Load<GameObject>("ui/league/RetireView");
-		GameObject go = GameObject.Instantiate<GameObject>(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		return go.GetComponent<RetireView>();
 	}
 }

@@ -26,7 +26,7 @@ public class SimpleShadow : MonoBehaviour
 			Destroy(this);
 			return;
 		}
-		_shadow = Instantiate(shadowPrefab) as GameObject;
+		_shadow = Instantiate(shadowPrefab);
 		_shadowMat = _shadow.GetComponentInChildren<MeshRenderer>().material;
 		_plane = new Plane(Vector3.up, Vector3.zero);
 		_tall = 1.45f;

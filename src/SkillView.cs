@@ -21,7 +21,7 @@ public class SkillView : MonoBehaviour
     public static SkillView create(bool backToMoreView)
     {
         GameObject curBtn = Resources.Load<GameObject>("ui/league/SKillView");
-        GameObject go = Object.Instantiate(curBtn) as GameObject;
+        GameObject go = Object.Instantiate(curBtn);
         SkillView comp = go.GetComponent<SkillView>();
         comp.backToMoreView = backToMoreView;
         return comp;

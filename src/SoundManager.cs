@@ -29,7 +29,7 @@ public class SoundManager : MonoBehaviour
 		{
 			if (_instance == null)
 			{
-				GameObject go = GameObject.Instantiate<GameObject>(Resources.Load<GameObject>("prefabs/SoundManager"));
+				GameObject go = GameObject.Instantiate(Resources.Load<GameObject>("prefabs/SoundManager"));
 				DontDestroyOnLoad(go);
 				_instance = go.GetComponent<SoundManager>();
 			}

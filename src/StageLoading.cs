@@ -21,7 +21,7 @@ public class StageLoading : MonoBehaviour
     public static StageLoading create(string msg = "")
     {
         GameObject item = Resources.Load<GameObject>("ui/StageLoading");
-        GameObject go = GameObject.Instantiate(item) as GameObject;
+        GameObject go = GameObject.Instantiate(item);
         StageLoading comp = go.GetComponent<StageLoading>();
         comp.msg = msg;
         return comp;

@@ -44,7 +44,7 @@ public class StartPageTweenEffect : MonoBehaviour
             {
                 for (int j = 0; j < numY; ++j)
                 {
-                    GameObject tile = GameObject.Instantiate(tilePrefab) as GameObject;
+                    GameObject tile = GameObject.Instantiate(tilePrefab);
                     tile.transform.SetParent(tileBgRect, false);
 
                     tile.transform.localPosition = new Vector3(i * _tileW + _tileW / 2f, -j * _tileH - _tileH / 2);

@@ -85,7 +85,7 @@ public class StartPageView : MonoBehaviour
     public static StartPageView create()
     {
         GameObject item = Resources.Load<GameObject>("ui/StartPageView");
-        GameObject go = GameObject.Instantiate(item) as GameObject;
+        GameObject go = GameObject.Instantiate(item);
         return go.GetComponent<StartPageView>();
     }
 

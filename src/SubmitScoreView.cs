@@ -18,7 +18,7 @@ public class SubmitScoreView : MonoBehaviour
     public static SubmitScoreView create()
     {
         GameObject curBtn = Resources.Load<GameObject>("ui/league/SubmitScoreView");
-        GameObject go = GameObject.Instantiate(curBtn) as GameObject;
+        GameObject go = GameObject.Instantiate(curBtn);
         SubmitScoreView comp = go.GetComponent<SubmitScoreView>();
 
         return comp;

@@ -20,7 +20,7 @@ public class TeamInfoView : MonoBehaviour
 	public static TeamInfoView create(int teamID, string leagueIndex, int cupID)
 	{
 		var pre = Resources.Load<GameObject>("ui/league/TeamInfoView");
-		var go = Object.Instantiate(pre) as GameObject;
+		var go = Object.Instantiate(pre);
 		var view = go.GetComponent<TeamInfoView>();
 		view.leagueIndex = leagueIndex;
 		view.cupID = cupID;

@@ -45,7 +45,7 @@ public class TestPos : MonoBehaviour {
 			// 0..1 top to bottom. With z = 0.25 on a 1280 height, y = -(320 - 640) = 320.
 			float _x = p.pos.x * screenWidth / 2;
 			float _y = -((p.pos.z * screenHeight) - (screenHeight / 2));
-			GameObject _o = Instantiate<GameObject>(gridPrefab);
+			GameObject _o = Instantiate(gridPrefab);
 			_o.transform.SetParent(this.transform, false);
 			_o.transform.localPosition = new Vector3(_x, _y, 0);
 			_o.transform.localScale = Vector3.one * 0.8f;

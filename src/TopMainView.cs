@@ -17,7 +17,7 @@ public class TopMainView : MonoBehaviour
 			return;
 		}
 		GameObject prefab = Resources.Load<GameObject>("ui/league/TopMainView");
-		GameObject.Instantiate<GameObject>(prefab).GetComponent<TopMainView>();
+		GameObject.Instantiate(prefab).GetComponent<TopMainView>();
 	}
 
 	void Awake()

@@ -200,8 +200,8 @@ public class EventVO
     {
         get
         {
-            float clampled1 = (float)TeamsConfigProxy.instance.getTeamVOByID(this.team1).clampledAblity;
-            float clampled2 = (float)TeamsConfigProxy.instance.getTeamVOByID(this.team2).clampledAblity;
+            float clampled1 = TeamsConfigProxy.instance.getTeamVOByID(this.team1).clampledAblity;
+            float clampled2 = TeamsConfigProxy.instance.getTeamVOByID(this.team2).clampledAblity;
             float min = Mathf.Min(clampled1, clampled2);
 
             float z;

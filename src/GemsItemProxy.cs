@@ -57,7 +57,7 @@ public class GemsItemProxy
                vo = new GemsItemVO();
                // Each item needs an id and an integer num node; a missing or non-numeric num makes
                // int.Parse throw and stops construction.
-               vo.productID = (string)itemXML.GetValue("id>0>_text");
+               vo.productID = itemXML.GetValue("id>0>_text");
                vo.num = int.Parse(itemXML.GetValue("num>0>_text"));
 
                // A repeated product ID overwrites the earlier entry, so the last one in the file

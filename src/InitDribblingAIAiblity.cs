@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class InitDribblingAIAiblity
 {
-    public InitDribblingAIAiblity()
-    {
-    }
-
     public void InitDribblingAI(DribblingAI ai)
     {
         float rMin = 0.08f;

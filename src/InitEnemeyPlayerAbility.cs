@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class InitEnemeyPlayerAbility
 {
-    public InitEnemeyPlayerAbility()
-    {
-    }
-
     public void InitEnemeyPlayerAI(EnemeyPlayerAI ai)
     {
         initTaclePassReactTime(ai);

@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class InitTeamsForCup
 {
-    public InitTeamsForCup()
-    {
-    }
-
     /// <summary>
     /// Copies each league's ranking slice from minOrder to maxOrder, 1-based and inclusive, into
     /// the cup. Random single-place entries are then dropped until maxTeams remain.

@@ -4,8 +4,6 @@ public class ItemConfProxy
 {
     private static ItemConfProxy _instance;
 
-    public ItemConfProxy() { }
-
     public static ItemConfProxy instance
     {
         get

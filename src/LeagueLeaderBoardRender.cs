@@ -12,9 +12,6 @@ public class LeagueLeaderBoardRender : ARender {
 	public Sprite championCupIcon;
 	public Sprite libCupIcon;
 
-	public LeagueLeaderBoardRender() {
-	}
-
 	protected override void refreshView() {
 		base.refreshView();
 		LeagueStatusVO lvo = CookieForLeague.currentLeagueData;

@@ -12,9 +12,6 @@ public class LeagueLeaderboardView : ALeagueLeaderBoard {
 	public string leagueIndex;
 	float hideDuration = 1.1f;
 
-	public LeagueLeaderboardView() {
-	}
-
 	/// <summary>
 	/// An empty leagueIndex is passed unchanged to StatisticsUtil.getSortedTeams.
 	/// </summary>

@@ -18,9 +18,6 @@ public class LeagueOrCupEndView : MonoBehaviour {
 
 	private EncounterVO evo;
 
-	public LeagueOrCupEndView() {
-	}
-
 	public static LeagueOrCupEndView create() {
 		GameObject prefab = Resources.Load<GameObject>("ui/league/LeagueOrCupEndView");
 		GameObject go = GameObject.Instantiate(prefab);

@@ -53,7 +53,7 @@ public class StartPageTweenEffect : MonoBehaviour
 
                     // Even j fills rows from the top and odd j fills them from the bottom, e.g.
                     // numY 6 gives j 0,1,2,3 rows 0,5,1,4.
-                    int goalY = (j % 2 == 0) ? (int)(j / 2) : numY - (int)((j - 1) / 2) - 1;
+                    int goalY = (j % 2 == 0) ? j / 2 : numY - (j - 1) / 2 - 1;
                     float goalZ = goalY * _tileH + _tileH / 2;
 
                     // Stored by final row so disappear can walk rows in screen order.

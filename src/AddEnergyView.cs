@@ -67,7 +67,7 @@ public class AddEnergyView : MonoBehaviour {
         //1
         transform.Find("Panel/content/add1/Button/Text").GetComponent<Text>().text = coinsPerEnergy.ToString();
         //full
-        int count = 6 - EnergyControler.instance.currentEnergy;
+        int count = EnergyControler.MAX_ENERGY - EnergyControler.instance.currentEnergy;
         if(count <=1)
         {
             transform.Find("Panel/content/addfull").gameObject.SetActive(false);
@@ -117,7 +117,7 @@ public class AddEnergyView : MonoBehaviour {
         }
 
         // When energy is already full the view closes itself.
-        if(EnergyControler.instance.currentEnergy>=6)
+        if(EnergyControler.instance.currentEnergy>=EnergyControler.MAX_ENERGY)
         {
             onClose();
         }
@@ -223,7 +223,7 @@ public class AddEnergyView : MonoBehaviour {
             return;
         }
         vo.gotFreeEnergy = true;
-        EnergyControler.instance.addEnergy(6,true);
+        EnergyControler.instance.addEnergy(EnergyControler.MAX_ENERGY,true);
         LeagueSession.instance.onEnergyChange();
 
         SoundManager.playSound(SoundManager.instance.energy,0,0.9f,1);
@@ -258,7 +258,7 @@ public class AddEnergyView : MonoBehaviour {
     public void onAddFull()
     {
         SoundManager.playSound(SoundManager.instance.btnClickSound, 0, 1, 1);
-        int count = 6 - EnergyControler.instance.currentEnergy;
+        int count = EnergyControler.MAX_ENERGY - EnergyControler.instance.currentEnergy;
         int gems = coinToGems(coinsPerEnergy * count);
 
         if (GemsUtil.gems < gems)

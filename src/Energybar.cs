@@ -21,7 +21,7 @@ public partial class Energybar : MonoBehaviour
     {
         set
         {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < EnergyControler.MAX_ENERGY; i++)
             {
                 Image img = transform.GetChild(i).GetComponent<Image>();
                 if (i < value)

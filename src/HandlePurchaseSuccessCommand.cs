@@ -48,7 +48,7 @@ public class HandlePurchaseSuccessCommand
                     CookieForLeague.currentLeagueData.noLimitEnergyStartServerTime =  GMTTimer.instance.isReady ? GMTTimer.instance.nowServerSeconds : 0;
                     CookieForLeague.currentLeagueData.haveNoLimitEnergyItem = true;
 
-                    EnergyControler.instance.addEnergy(6, false);
+                    EnergyControler.instance.addEnergy(EnergyControler.MAX_ENERGY, false);
                     CookieForLeague.saveCurrentLeague(true);
 
                     LeagueSession.instance.onItemAdd();

@@ -146,7 +146,7 @@ public class LeagueMainView : MonoBehaviour {
 		}
 
 		DelayCall.call((p) => {
-			ItemView.create(0);
+			ItemView.create(ItemView.SHOES_TAB);
 		}, hideDuration);
 		onClose();
 	}

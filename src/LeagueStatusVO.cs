@@ -16,7 +16,7 @@ public class LeagueStatusVO
 	public int gotGems;
 	public int usedGems;
 	public int exp;
-	public int energy = 6;
+	public int energy = EnergyControler.MAX_ENERGY;
 	/// <summary>GMTTimer local seconds when the energy now recovering began to recover.</summary>
 	public double energyTime;
 	public int maxReplays = 20;

@@ -194,7 +194,7 @@ public class SkillView : MonoBehaviour
     {
         Debug.Log(dex);
 
-        ItemView comp = ItemView.create(0, false, true);
+        ItemView comp = ItemView.create(ItemView.SHOES_TAB, false, true);
         comp.isBackToSkillView = true;
     }
 

@@ -140,7 +140,7 @@ public class ServiceTests : GameTest
         EnergyControler.instance.costOneEnergy(false);
         pay("energy_unlimited");
         Assert.True(vo.haveNoLimitEnergyItem);
-        Assert.Equal(6, EnergyControler.instance.currentEnergy);
+        Assert.Equal(EnergyControler.MAX_ENERGY, EnergyControler.instance.currentEnergy);
     }
 
     [Fact]

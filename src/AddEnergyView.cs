@@ -200,16 +200,16 @@ public class AddEnergyView : MonoBehaviour {
     {
         get
         {
-            int index = LeagueConfProxy.instance.getLeagueVOByIndex(CookieForLeague.currentLeagueData.myLeagueIndex).difficulty;
-            if (index == 1)
+            int difficulty = LeagueConfProxy.instance.getLeagueVOByIndex(CookieForLeague.currentLeagueData.myLeagueIndex).difficulty;
+            if (difficulty == 1)
             {
-                return Mathf.FloorToInt(50f);
+                return 50;
             }
-            if (index == 2)
+            if (difficulty == 2)
             {
-                return Mathf.FloorToInt(100f);
+                return 100;
             }
-            return Mathf.FloorToInt(150f);
+            return 150;
         }
     }
     public void onAddFree()

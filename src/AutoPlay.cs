@@ -201,9 +201,9 @@ public class AutoPlay : MonoBehaviour
 			int team = CupSimulator.getMyTeamByCup (p);
 			string cupOrder = CupSimulator.getOrderName (CupSimulator.getOrder (CupSimulator.getMyTeamByCup (p), p));
 			int cupScoreOrder = CupSimulator.scorerOrder (p.cupID, team);
-			int cupAssignOrder = CupSimulator.assistOrder (p.cupID, team);
+			int cupAssistOrder = CupSimulator.assistOrder (p.cupID, team);
 			log (string.Format ("Cup:{0}  teamOrder:{1}  scorerOrder:{2}   assitOrder:{3}   goals:{4}  assits:{5}", p.info.name,
-				cupOrder, cupScoreOrder, cupAssignOrder, p.playerGoals, p.playerAssists));
+				cupOrder, cupScoreOrder, cupAssistOrder, p.playerGoals, p.playerAssists));
 
 			StatisticsUtil.getCupTeamSchedule (team, p.cupID);
 		});

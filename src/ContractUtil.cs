@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class ContractUtil
 {
-    static Dictionary<int, string> dic;
+    static Dictionary<int, string> teamLeague;
 
     /// <summary>
     /// Builds the teams that may offer the player a contract. A team qualifies only if it is not
@@ -14,7 +14,7 @@ public class ContractUtil
     {
         // Rebuilt on every call, so it maps team id to league key only for the leagues that pass
         // the check below.
-        dic = new Dictionary<int, string>();
+        teamLeague = new Dictionary<int, string>();
         LeagueStatusVO statusVO = CookieForLeague.currentLeagueData;
 
         int myDifficulty = LeagueConfProxy.instance.getLeagueVOByIndex(statusVO.myLeagueIndex).difficulty;
@@ -25,15 +25,15 @@ public class ContractUtil
             {
                 continue;
             }
-            List<TeamStatusVO> tss = statusVO.teamsStatus[league];
-            tss.ForEach(p =>
+            List<TeamStatusVO> leagueTeams = statusVO.teamsStatus[league];
+            leagueTeams.ForEach(p =>
             {
-                dic[p.id] = league;
+                teamLeague[p.id] = league;
                 teams.Add(TeamsConfigProxy.instance.getTeamVOByID(p.id));
             });
         }
-        var dex = 0;
-        List<TeamVO> players = teams.FindAll(p =>
+        var passedCount = 0;
+        List<TeamVO> offerTeams = teams.FindAll(p =>
         {
             if (isTeamEnable(p.id) == false)
             {
@@ -41,7 +41,7 @@ public class ContractUtil
             }
             // The lookup cannot miss, because every team in the list was added to the map in the
             // loop above.
-            int tdifficulty = LeagueConfProxy.instance.getLeagueVOByIndex(dic[p.id]).difficulty;
+            int tdifficulty = LeagueConfProxy.instance.getLeagueVOByIndex(teamLeague[p.id]).difficulty;
             if (tdifficulty - myDifficulty > 1)
             {
                 return false;
@@ -55,7 +55,7 @@ public class ContractUtil
             // be in the player's own difficulty and odd positions one above. For example, with
             // myDifficulty 2, the 1st, 3rd and so on must be difficulty 2, and the 2nd, 4th and so
             // on must be difficulty 3.
-            if (dex++ % 2 == 0)
+            if (passedCount++ % 2 == 0)
             {
                 if (!(tdifficulty == myDifficulty))
                 {
@@ -83,7 +83,7 @@ public class ContractUtil
 
             return true;
         });
-        return players;
+        return offerTeams;
     }
 
     /// <summary>

@@ -16,8 +16,8 @@ public class GPlayPermission : MonoBehaviour
 			callBack(true);
 			return;
 		}
-		GPlayPermission go = new GameObject("GPlayPermission").AddComponent<GPlayPermission>();
-		go.callBack = callBack;
+		GPlayPermission permission = new GameObject("GPlayPermission").AddComponent<GPlayPermission>();
+		permission.callBack = callBack;
 	}
 
 	private void Start()

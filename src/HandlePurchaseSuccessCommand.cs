@@ -20,9 +20,9 @@ public class HandlePurchaseSuccessCommand
           {
                name = GemsItemProxy.instance.getVOByProductID(productID).name;
 
-               int goldNum = GemsItemProxy.instance.getVOByProductID(productID).num;
+               int gemsNum = GemsItemProxy.instance.getVOByProductID(productID).num;
 
-               GemsUtil.changeGems(goldNum, true);
+               GemsUtil.changeGems(gemsNum, true);
           }
           else if (OtherItemConProxy.instance.getItemByProductID(productID) != null)
           {

@@ -55,12 +55,12 @@ public class ItemConfProxy
     {
         get
         {
-            var oreItems = ShoesConfProxy.instance.itemList.FindAll(p=>!string.IsNullOrEmpty(p.productID));
+            var shoesItems = ShoesConfProxy.instance.itemList.FindAll(p=>!string.IsNullOrEmpty(p.productID));
             var gemsItems = GemsItemProxy.instance.itemList.FindAll(p => !string.IsNullOrEmpty(p.productID));
             var otherItems = OtherItemConProxy.instance.itemList.FindAll(p => !string.IsNullOrEmpty(p.productID));
 
             List<string> res = new List<string>();
-            oreItems.ForEach(p => { res.Add(p.productID); });
+            shoesItems.ForEach(p => { res.Add(p.productID); });
             gemsItems.ForEach(p => { res.Add(p.productID); });
             otherItems.ForEach(p => { res.Add(p.productID); });
 

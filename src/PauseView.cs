@@ -86,8 +86,8 @@ public class PauseView : MonoBehaviour
 		DelayCall.call( (object p) => { 
 			if (GameSession.mode == GameMode.CHALLANGE)
 			{
-				int type = LevelManager.instance.getDataByLevel(GameSession.level).page;
-				new StartChallengeCommand().excute(type);
+				int page = LevelManager.instance.getDataByLevel(GameSession.level).page;
+				new StartChallengeCommand().excute(page);
 			}
 			else
 			{

@@ -20,8 +20,8 @@ public class SkillView : MonoBehaviour
     /// </summary>
     public static SkillView create(bool backToMoreView)
     {
-        GameObject curBtn = Resources.Load<GameObject>("ui/league/SKillView");
-        GameObject go = Object.Instantiate(curBtn);
+        GameObject prefab = Resources.Load<GameObject>("ui/league/SKillView");
+        GameObject go = Object.Instantiate(prefab);
         SkillView comp = go.GetComponent<SkillView>();
         comp.backToMoreView = backToMoreView;
         return comp;

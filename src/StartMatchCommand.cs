@@ -23,8 +23,8 @@ public class StartMatchCommand
     {
         LeagueStatusVO vo = CookieForLeague.currentLeagueData;
         // The first boost in use that is not a coin boost counts as the experience boost.
-        BoughtItemVO boostVO = vo.usingItems.Find(p => p.item.type == TYPE.BOOST && !(p.item as BoostVO).isBoostCoin);
-        if (boostVO != null && !boostVO.expired) { return boostVO.item as BoostVO; }
+        BoughtItemVO boughtBoost = vo.usingItems.Find(p => p.item.type == TYPE.BOOST && !(p.item as BoostVO).isBoostCoin);
+        if (boughtBoost != null && !boughtBoost.expired) { return boughtBoost.item as BoostVO; }
 
         // With no boost or an expired one, a default BoostVO is returned instead of null.
         return new BoostVO();
@@ -34,8 +34,8 @@ public class StartMatchCommand
     {
         LeagueStatusVO vo = CookieForLeague.currentLeagueData;
         // The first boost in use marked as a coin boost; expired means the default is returned.
-        BoughtItemVO boostVO = vo.usingItems.Find(p => p.item.type == TYPE.BOOST && (p.item as BoostVO).isBoostCoin == true);
-        if (boostVO != null && !boostVO.expired) { return boostVO.item as BoostVO; }
+        BoughtItemVO boughtBoost = vo.usingItems.Find(p => p.item.type == TYPE.BOOST && (p.item as BoostVO).isBoostCoin == true);
+        if (boughtBoost != null && !boughtBoost.expired) { return boughtBoost.item as BoostVO; }
 
         return new BoostVO();
     }

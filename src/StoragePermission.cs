@@ -16,8 +16,8 @@ public class StoragePermission : MonoBehaviour
 			callBack(true);
 			return;
 		}
-		StoragePermission go = new GameObject("StoragePermission").AddComponent<StoragePermission>();
-		go.callBack = callBack;
+		StoragePermission permission = new GameObject("StoragePermission").AddComponent<StoragePermission>();
+		permission.callBack = callBack;
 	}
 
 	private void Start()

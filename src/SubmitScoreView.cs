@@ -17,8 +17,8 @@ public class SubmitScoreView : MonoBehaviour
 
     public static SubmitScoreView create()
     {
-        GameObject curBtn = Resources.Load<GameObject>("ui/league/SubmitScoreView");
-        GameObject go = GameObject.Instantiate(curBtn);
+        GameObject prefab = Resources.Load<GameObject>("ui/league/SubmitScoreView");
+        GameObject go = GameObject.Instantiate(prefab);
         SubmitScoreView comp = go.GetComponent<SubmitScoreView>();
 
         return comp;

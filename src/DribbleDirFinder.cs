@@ -103,8 +103,8 @@ public class DribbleDirFinder
         for (int i = 0; i < _targets.Count; i++)
         {
             GameObject g = _targets[i];
-            Vector3 distance1 = g.transform.position - _myTrans.position;
-            distance1.y = 0;
+            Vector3 toTarget = g.transform.position - _myTrans.position;
+            toTarget.y = 0;
 
             // A defender ahead by under 8 on z and within 3 on x blocks every direction less than
             // 60 degrees toward it.
@@ -112,7 +112,7 @@ public class DribbleDirFinder
             {
                 if (g.transform.position.z - _myTrans.position.z < 8)
                 {
-                    if (Mathf.Abs(g.transform.position.x - _myTrans.position.x) < 3 && Vector3.Angle(distance1, dir) < 60)
+                    if (Mathf.Abs(g.transform.position.x - _myTrans.position.x) < 3 && Vector3.Angle(toTarget, dir) < 60)
                     {
                         return false;
                     }
@@ -120,8 +120,8 @@ public class DribbleDirFinder
                 }
             }
 
-            Vector3 delta = getTargetPredictPos(g);
-            Vector3 dist = delta - _myTrans.position;
+            Vector3 predictPos = getTargetPredictPos(g);
+            Vector3 dist = predictPos - _myTrans.position;
             dist.y = 0;
             // A defender within 5 blocks directions less than 30 degrees toward it, and any
             // defender within 1.5 of the probe point blocks that direction.
@@ -129,7 +129,7 @@ public class DribbleDirFinder
             {
                 return false;
             }
-            if (Vector3.Distance(checkPos, delta) < _minDisAfterMove)
+            if (Vector3.Distance(checkPos, predictPos) < _minDisAfterMove)
             {
                 return false;
             }

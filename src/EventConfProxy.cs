@@ -204,38 +204,38 @@ public class EventVO
             float clampled2 = TeamsConfigProxy.instance.getTeamVOByID(this.team2).clampledAblity;
             float min = Mathf.Min(clampled1, clampled2);
 
-            float z;
+            int level;
 
             if (min >= 80)
             {
-                z = 35;
+                level = 35;
             }
             else if (min >= 70)
             {
-                z = 30;
+                level = 30;
             }
             else if (min >= 60)
             {
-                z = 25;
+                level = 25;
             }
             else if (min >= 50)
             {
-                z = 20;
+                level = 20;
             }
             else if (min >= 40)
             {
-                z = 15;
+                level = 15;
             }
             else if (min >= 30)
             {
-                z = 10;
+                level = 10;
             }
             else
             {
-                z = 10;
+                level = 10;
             }
 
-            return (int)z;
+            return level;
         }
     }
 }

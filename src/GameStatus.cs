@@ -145,23 +145,23 @@ public class GameStatus : MonoBehaviour {
     /// </summary>
     public void assginFollowTargets()
     {
-        int len1 = teamMates.Count;
-        int len2 = enemeys.Count;
+        int teamMateCount = teamMates.Count;
+        int enemeyCount = enemeys.Count;
         _assignDic.Clear();
 
         // A lone opponent is given the ball object in place of a teammate, so getFollowTarget
         // returns the ball for it.
-        if (len2 == 1)
+        if (enemeyCount == 1)
         {
             _assignDic[enemeys[0].gameObject] = ball;
             return;
         }
 
         List<AssignData> adList = new List<AssignData>();
-        for (int i = 0; i < len1; i++)
+        for (int i = 0; i < teamMateCount; i++)
         {
             Transform p1 = teamMates[i];
-            for (int e = 0; e < len2; e++)
+            for (int e = 0; e < enemeyCount; e++)
             {
                 Transform p2 = enemeys[e];
                 AssignData ad = new AssignData();
@@ -188,7 +188,7 @@ public class GameStatus : MonoBehaviour {
         });
 
 
-        int findCount = Mathf.Min(len1,len2);
+        int findCount = Mathf.Min(teamMateCount,enemeyCount);
         for (int i = 0,ilen = adList.Count; i < ilen; i++)
         {
             AssignData ad = adList[i];
@@ -212,7 +212,7 @@ public class GameStatus : MonoBehaviour {
 
         int teamMateIndex = 0;
 
-        for (int i = 0; i < len2; i++)
+        for (int i = 0; i < enemeyCount; i++)
         {
             if (_assignDic.ContainsKey(enemeys[i].gameObject))
             {
@@ -227,7 +227,7 @@ public class GameStatus : MonoBehaviour {
             // The index advances even when the teammate was skipped, so an opponent can be left
             // without a follow target.
             teamMateIndex++;
-            if (teamMateIndex >= len1)
+            if (teamMateIndex >= teamMateCount)
             {
                 teamMateIndex = 0;
             }

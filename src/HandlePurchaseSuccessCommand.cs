@@ -72,12 +72,12 @@ public class HandlePurchaseSuccessCommand
                          new HandlePackPurchaseCommand().excute(productID);
                          break;
                     case 1:
-                         var itemVO2 = ItemConfProxy.instance.getItemVOByID(itemVO.id);
-                         if (itemVO2 != null)
+                         var shoesVO = ItemConfProxy.instance.getItemVOByID(itemVO.id);
+                         if (shoesVO != null)
                          {
-                              name = itemVO2.name;
-                              CookieForLeague.currentLeagueData.addItem(itemVO2.id);
-                              CookieForLeague.currentLeagueData.addUsingItem(itemVO2.id);
+                              name = shoesVO.name;
+                              CookieForLeague.currentLeagueData.addItem(shoesVO.id);
+                              CookieForLeague.currentLeagueData.addUsingItem(shoesVO.id);
                               CookieForLeague.saveCurrentLeague(false);
                               LeagueSession.instance.onItemAdd();
                               AchievementUtil.unlock("YOUR_ACHIEVEMENT_ID_BECOME_FASHION");

@@ -127,12 +127,11 @@ public class InitEnemeyPlayerAbility
                 return 1;
             }
 
-            // player1Score ends up as the opponent's goals and player2Score as the user's, so
             // margin is the user's lead.
-            int player1Score = ms.team1 == ms.myTeam ? ms.result.team2Goals : ms.result.team1Goals;
-            int player2Score = ms.team1 == ms.myTeam ? ms.result.team1Goals : ms.result.team2Goals;
+            int enemeyGoals = ms.team1 == ms.myTeam ? ms.result.team2Goals : ms.result.team1Goals;
+            int myGoals = ms.team1 == ms.myTeam ? ms.result.team1Goals : ms.result.team2Goals;
 
-            int margin = player2Score - player1Score;
+            int margin = myGoals - enemeyGoals;
             // A 3-0 lead gives 0.6, so a base of 0.75 becomes 0.45. A draw or a deficit leaves the
             // value unchanged.
             if (margin >= 3)

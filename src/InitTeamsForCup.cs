@@ -10,11 +10,11 @@ public class InitTeamsForCup
     public static CupStatusVO setTeamsForLeague(int cupDex)
     {
         LeagueStatusVO statusVO = CookieForLeague.currentLeagueData;
-        CupStatusVO CP = statusVO.cupStatus.Find(p => p.cupID == cupDex);
+        CupStatusVO cvo = statusVO.cupStatus.Find(p => p.cupID == cupDex);
         
         List<string> startYearLeagues = new List<string>();
         List<TeamStatusVO> weakTeams = new List<TeamStatusVO>();
-        CP.info.teams.ForEach(p =>
+        cvo.info.teams.ForEach(p =>
         {
             string league = p.leagueDex;
             List<TeamStatusVO> sortedTeams;
@@ -37,7 +37,7 @@ public class InitTeamsForCup
                 vo.cupID = cupDex;
                 vo.id = sortedTeams[j].id;
                 WorldSimulator.resetTeamStatusVO(vo);
-                CP.teamsStatus.Add(vo);
+                cvo.teamsStatus.Add(vo);
                 // Only entries covering a single place can be dropped, and the user's team never
                 // is.
                 if(p.minOrder == p.maxOrder && statusVO.myTeam != vo.id)
@@ -49,30 +49,30 @@ public class InitTeamsForCup
 
         // A zero or negative count removes nothing. weakTeams must hold at least removeNum
         // entries.
-        int removeNum = CP.teamsStatus.Count - CP.info.maxTeams;
+        int removeNum = cvo.teamsStatus.Count - cvo.info.maxTeams;
         for(int i = 0; i < removeNum; i++)
         {
             // Integer Random.Range excludes its upper bound, so this picks from the whole list.
             TeamStatusVO tvo = weakTeams[UnityEngine.Random.Range(0, weakTeams.Count)];
             weakTeams.Remove(tvo);
-            CP.teamsStatus.Remove(tvo);
+            cvo.teamsStatus.Remove(tvo);
         }
 
-        if(CP.teamsStatus.Count != CP.info.maxTeams)
+        if(cvo.teamsStatus.Count != cvo.info.maxTeams)
         {
             Debug.LogError("cup error");
         }
 
-        return CP;
+        return cvo;
     }
 
     public static CupStatusVO setTeamsForNational(int cupID, bool forceMyTeamIn = true)
     {
         LeagueStatusVO statusVO = CookieForLeague.currentLeagueData;
-        CupStatusVO CP = statusVO.cupStatus.Find(p => p.cupID == cupID);
+        CupStatusVO cvo = statusVO.cupStatus.Find(p => p.cupID == cupID);
 
         // For this cup, every national team with a nonzero group2018 enters, and 32 are expected.
-        if(is2018WC(CP))
+        if(is2018WC(cvo))
         {
             TeamsConfigProxy.instance.nationalTeamList.ForEach(p =>
             {
@@ -82,11 +82,11 @@ public class InitTeamsForCup
                     vo.cupID = cupID;
                     vo.id = p.id;
                     WorldSimulator.resetTeamStatusVO(vo);
-                    CP.teamsStatus.Add(vo);
+                    cvo.teamsStatus.Add(vo);
                 }
             });
 
-            if(CP.teamsStatus.Count != 32)
+            if(cvo.teamsStatus.Count != 32)
             {
                 Debug.LogError("error");
             }
@@ -94,7 +94,7 @@ public class InitTeamsForCup
         else
         {
             // Zone 0 admits every zone.
-            var list = TeamsConfigProxy.instance.nationalTeamList.FindAll(p => CP.info.zone == 0 || NationConfProxy.instance.getNationByID(p.nationID).zone == CP.info.zone);
+            var list = TeamsConfigProxy.instance.nationalTeamList.FindAll(p => cvo.info.zone == 0 || NationConfProxy.instance.getNationByID(p.nationID).zone == cvo.info.zone);
 
             // Each team's key is its ability plus a 0–9 jitter, drawn once so the sort stays
             // consistent; close abilities can swap places. A gap of 10 or more always keeps the
@@ -116,27 +116,27 @@ public class InitTeamsForCup
             });
 
             // Takes the top maxTeams entries, so the list must hold at least that many teams.
-            for (int i = 0; i < CP.info.maxTeams; i++)
+            for (int i = 0; i < cvo.info.maxTeams; i++)
             {
                 TeamStatusVO vo = new TeamStatusVO();
                 vo.cupID = cupID;
                 vo.id = list[i].id;
                 WorldSimulator.resetTeamStatusVO(vo);
-                CP.teamsStatus.Add(vo);
+                cvo.teamsStatus.Add(vo);
             }
         }
 
         // myNationalTeam 0 means the user has no national team.
         if (forceMyTeamIn && statusVO.myNationalTeam != 0)
         {
-            if(CP.info.zone == 0 || CP.info.zone == NationConfProxy.instance.getNationByID(TeamsConfigProxy.instance.getTeamVOByID(statusVO.myNationalTeam).nationID).zone)
+            if(cvo.info.zone == 0 || cvo.info.zone == NationConfProxy.instance.getNationByID(TeamsConfigProxy.instance.getTeamVOByID(statusVO.myNationalTeam).nationID).zone)
             {
-                bool hasTeam = CP.teamsStatus.Find(p => p.id == statusVO.myNationalTeam) != null;
+                bool hasTeam = cvo.teamsStatus.Find(p => p.id == statusVO.myNationalTeam) != null;
                 if (!hasTeam)
                 {
                     // Candidates come from statusVO.myNation's zone. If none are found, every
                     // entrant becomes a candidate.
-                    var sameZone = CP.teamsStatus.FindAll(p =>
+                    var sameZone = cvo.teamsStatus.FindAll(p =>
                     {
                         int nationID = TeamsConfigProxy.instance.getTeamVOByID(p.id).nationID;
                         int zone = NationConfProxy.instance.getNationByID(nationID).zone;
@@ -144,7 +144,7 @@ public class InitTeamsForCup
                     });
                     if(sameZone.Count == 0)
                     {
-                        sameZone = new List<TeamStatusVO>(CP.teamsStatus.ToArray());
+                        sameZone = new List<TeamStatusVO>(cvo.teamsStatus.ToArray());
                     }
                     sameZone.Sort((p1, p2) =>
                     {
@@ -162,23 +162,23 @@ public class InitTeamsForCup
                     // The weakest candidate is overwritten in place, so the team count stays the
                     // same. Its id is kept so the 2018 draw can give its group to the user's team.
                     int replaceTeam = sameZone[sameZone.Count - 1].id;
-                    int index = CP.teamsStatus.FindIndex(p => p.id == replaceTeam);
-                    CP.teamsStatus[index] = new TeamStatusVO();
-                    CP.teamsStatus[index].cupID = cupID;
-                    CP.teamsStatus[index].id = statusVO.myNationalTeam;
-                    WorldSimulator.resetTeamStatusVO(CP.teamsStatus[index]);
-                    CP.replacedNationalTeam = replaceTeam;
+                    int index = cvo.teamsStatus.FindIndex(p => p.id == replaceTeam);
+                    cvo.teamsStatus[index] = new TeamStatusVO();
+                    cvo.teamsStatus[index].cupID = cupID;
+                    cvo.teamsStatus[index].id = statusVO.myNationalTeam;
+                    WorldSimulator.resetTeamStatusVO(cvo.teamsStatus[index]);
+                    cvo.replacedNationalTeam = replaceTeam;
                 }
             }
 
             
         }
 
-        if (CP.teamsStatus.Count != CP.info.maxTeams)
+        if (cvo.teamsStatus.Count != cvo.info.maxTeams)
         {
             Debug.LogError("cup error");
         }
-        return CP;
+        return cvo;
     }
 
     public static void setTeamGroupForGroupStage(CupStatusVO cvo, bool avoidSeed)

@@ -38,13 +38,13 @@ public partial class MyMatchResultView : MonoBehaviour {
     /// </summary>
     void Start() {
 
-        LeagueStatusVO cvo = CookieForLeague.currentLeagueData;
-        setGoal(cvo.myContract.goalAward * result.playerGoals, getExpByGoal(result.playerGoals));
-        setAssit(cvo.myContract.assitAward * result.playerAssist, getExpByAssit(result.playerAssist));
-        setSalary(cvo.myContract.salary);
+        LeagueStatusVO lvo = CookieForLeague.currentLeagueData;
+        setGoal(lvo.myContract.goalAward * result.playerGoals, getExpByGoal(result.playerGoals));
+        setAssit(lvo.myContract.assitAward * result.playerAssist, getExpByAssit(result.playerAssist));
+        setSalary(lvo.myContract.salary);
         // The win row shows coins only with the shoe buff; a win without it hides the row like a
         // loss.
-        if (result.isWin(cvo.myTeam) && ShoesBuff.addCoinWhenWin) {
+        if (result.isWin(lvo.myTeam) && ShoesBuff.addCoinWhenWin) {
             int addCoins = watchAdAwardCoins;
             setWin(addCoins);
             _totalCoin += addCoins;
@@ -62,7 +62,7 @@ public partial class MyMatchResultView : MonoBehaviour {
         // Salary, goal and assist coins are added after the win and bull's-eye amounts, so
         // _totalCoin already holds those. Example: salary 50, goalAward 20 x 2 goals, assitAward
         // 10 x 1 assist adds 100.
-        _totalCoin += cvo.myContract.salary + cvo.myContract.goalAward * result.playerGoals + cvo.myContract.assitAward * result.playerAssist;
+        _totalCoin += lvo.myContract.salary + lvo.myContract.goalAward * result.playerGoals + lvo.myContract.assitAward * result.playerAssist;
         _totalExp = getExpByMatch() + getExpByPass(result.passSucess) + getExpByDribble(result.dribbleSucess) + getExpByGoal(result.playerGoals) + getExpByAssit(result.playerAssist);
         // Man-of-the-match exp is added only when earned, matching setMan, which hides its row
         // otherwise.
@@ -262,8 +262,8 @@ public partial class MyMatchResultView : MonoBehaviour {
         }
     }
     private void playDongSound() {
-        float delay = 1 + renderIndex * 0.02f;
-        SoundManager.playSound(SoundManager.instance.dong, 0f, 1f, delay);
+        float pitch = 1 + renderIndex * 0.02f;
+        SoundManager.playSound(SoundManager.instance.dong, 0f, 1f, pitch);
     }
     private void setTotalExp(int exp, int exp2) {
         float delay = 0f;
@@ -421,9 +421,9 @@ public partial class MyMatchResultView : MonoBehaviour {
     }
 
     private bool haveFreeEnergy() {
-        LeagueStatusVO cvo = CookieForLeague.currentLeagueData;
-        for (int i = 0; i < cvo.usingItems.Count; i++) {
-            BoughtItemVO item = cvo.usingItems[i];
+        LeagueStatusVO lvo = CookieForLeague.currentLeagueData;
+        for (int i = 0; i < lvo.usingItems.Count; i++) {
+            BoughtItemVO item = lvo.usingItems[i];
             if (item.item is BoostVO) {
                 int f = (item.item as BoostVO).freeEnergyRound;
                 // True when the next round number is a multiple of freeEnergyRound. Example: f = 3

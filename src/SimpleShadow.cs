@@ -108,13 +108,13 @@ public class SimpleShadow : MonoBehaviour
 		_shadow.transform.position = point + new Vector3(0,0.01f,0);
 		// The tilt of the object's up axis, flattened onto the ground, both shifts and stretches
 		// the shadow, so a leaning capsule casts a longer shadow.
-		Vector3 pp = Vector3.ProjectOnPlane(transform.up, _plane.normal);
-		_shadow.transform.position += pp;
-		_shadow.transform.localScale = new Vector3((1+pp.magnitude)*1.2f,1,1);
+		Vector3 tilt = Vector3.ProjectOnPlane(transform.up, _plane.normal);
+		_shadow.transform.position += tilt;
+		_shadow.transform.localScale = new Vector3((1+tilt.magnitude)*1.2f,1,1);
 		// Skips rotation when the tilt is nearly vertical, since LookRotation of a near-zero
 		// vector has no usable direction.
-		if(pp.sqrMagnitude > 0.01f)
-			_shadow.transform.rotation = Quaternion.LookRotation(pp)*Quaternion.Euler(new Vector3(0,90,0));
+		if(tilt.sqrMagnitude > 0.01f)
+			_shadow.transform.rotation = Quaternion.LookRotation(tilt)*Quaternion.Euler(new Vector3(0,90,0));
 	}
 	/// <summary>
 	/// The shadow is a separate object and is not a child of this one, so it must be destroyed

@@ -87,8 +87,8 @@ public class SkipMatchComp : MonoBehaviour
 
         if (!myEvo.isLeague)
         {
-            CupStatusVO vovo = CupSimulator.getCupStatusVO(myEvo.cupID);
-            Debug.Log("+++++++++++++++++++++++cup " + myEvo.cupID + " " + myEvo.team1 + " v " + myEvo.team2 + "      round:" + vovo.round + "    " + CupSimulator.getRoundName(vovo, vovo.round));
+            CupStatusVO cupStatus = CupSimulator.getCupStatusVO(myEvo.cupID);
+            Debug.Log("+++++++++++++++++++++++cup " + myEvo.cupID + " " + myEvo.team1 + " v " + myEvo.team2 + "      round:" + cupStatus.round + "    " + CupSimulator.getRoundName(cupStatus, cupStatus.round));
             simMyNextCupRound();
 
             // National cups are played by the national team, so the team ID to check differs.

@@ -79,17 +79,17 @@ public class TeamInfoView : MonoBehaviour
 	/// <summary>
 	/// 获取进球、失球及净胜球
 	/// </summary>
-	string getBall(TeamStatusVO tvo)
+	string getBall(TeamStatusVO tsv)
 	{
 		// Sums goals over every recorded round. For example, rounds 2-1 and 0-3 give 2 for, 4
 		// against and a difference of -2.
 		var goals = 0 ;
-		var beGoals = 0 ;
-		tvo.simpleRoundRecords.ForEach(p=>{
+		var goalsAgainst = 0 ;
+		tsv.simpleRoundRecords.ForEach(p=>{
 			goals += p.myTeamGoals;
-			beGoals += p.opponentGoals;
+			goalsAgainst += p.opponentGoals;
 		});
-	    return LM.getText("goalAndcleansheet_", goals, beGoals, goals - beGoals);
+	    return LM.getText("goalAndcleansheet_", goals, goalsAgainst, goals - goalsAgainst);
 	}
 
 
@@ -164,12 +164,12 @@ public class TeamInfoView : MonoBehaviour
 	/// Each round counts once. Equal goals count as a draw, and the result is formatted as
 	/// win/draw/lose.
 	/// </summary>
-	string getWinDrawLose(TeamStatusVO tvo)
+	string getWinDrawLose(TeamStatusVO tsv)
 	{
 		var win = 0;
 		var lose = 0;
 		var draw = 0;
-		tvo.simpleRoundRecords.ForEach(p=> { 
+		tsv.simpleRoundRecords.ForEach(p=> { 
 			if ( p.myTeamGoals > p.opponentGoals)
 				win ++;
 			else if ( p.myTeamGoals < p.opponentGoals)

@@ -171,7 +171,7 @@ public class AutoPlay : MonoBehaviour
 	{
 
 		LeagueStatusVO statusVO = CookieForLeague.currentLeagueData;
-		List<ScheduleVO> mshe = StatisticsUtil.getLeagueTeamSchedule (statusVO.myTeam);
+		List<ScheduleVO> mySchedule = StatisticsUtil.getLeagueTeamSchedule (statusVO.myTeam);
 		// check data
 		TotalRecordInfo tinfo = StatisticsUtil.getTotalRecordInfo ();
 
@@ -179,10 +179,10 @@ public class AutoPlay : MonoBehaviour
 
 		// The second check runs only when the schedule size does not already equal the league's
 		// total rounds.
-		if (mshe.Count != LeagueConfProxy.instance.getLeagueVOByIndex (statusVO.myLeagueIndex).totalRounds)
+		if (mySchedule.Count != LeagueConfProxy.instance.getLeagueVOByIndex (statusVO.myLeagueIndex).totalRounds)
 		{
 			Debug.LogError ("error");
-			if (mshe.FindAll (p => p.isDone).Count != LeagueConfProxy.instance.getLeagueVOByIndex (statusVO.myLeagueIndex).totalRounds)
+			if (mySchedule.FindAll (p => p.isDone).Count != LeagueConfProxy.instance.getLeagueVOByIndex (statusVO.myLeagueIndex).totalRounds)
 			{
 				Debug.LogError ("error");
 			}

@@ -276,15 +276,15 @@ public class ContractResultView : MonoBehaviour {
 	
 	private void refreshCoin()
 	{
-		Text txt2 = transform.Find("Panel/expection/award/Panel/coin/Text").GetComponent<Text>();
-		int startCoinNum2 = 0;
+		Text coinTxt = transform.Find("Panel/expection/award/Panel/coin/Text").GetComponent<Text>();
+		int shownCoins = 0;
 		// The tween starts from the number currently shown, so a cut made while a count is still
 		// running starts from the part-way value.
-		int.TryParse (txt2.text, out startCoinNum2);
+		int.TryParse (coinTxt.text, out shownCoins);
 		
-		DOTween.To(()=>startCoinNum2,(int p)=>{
-			startCoinNum2 = p;
-			txt2.text = startCoinNum2.ToString();
+		DOTween.To(()=>shownCoins,(int p)=>{
+			shownCoins = p;
+			coinTxt.text = shownCoins.ToString();
 			
 		}, _coins, 0.5f);
 	}

@@ -21,8 +21,8 @@ public class CustomTeamView : MonoBehaviour
 	{
 		GameObject asset = Resources.Load<GameObject> ("ui/league/CustomTeamView");
 		GameObject go = UnityEngine.Object.Instantiate (asset);
-		CustomTeamView itk = go.GetComponent<CustomTeamView> ();
-		return itk;
+		CustomTeamView view = go.GetComponent<CustomTeamView> ();
+		return view;
 	}
 
 	void Start ()

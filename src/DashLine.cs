@@ -42,8 +42,8 @@ public class DashLine : MonoBehaviour
 
 		float angle1 = Vector3.Angle(p2 - p1, Vector3.forward);
 		float angle2 = Vector3.Angle(p2 - p1, Vector3.back);
-		float tangle = Mathf.Min(Mathf.Abs(angle1), Mathf.Abs(angle2));
-		float d = tangle / 90f;
+		float minAngle = Mathf.Min(Mathf.Abs(angle1), Mathf.Abs(angle2));
+		float d = minAngle / 90f;
 		lineRenderMat.mainTextureScale = new Vector2(dis * scaleSize * 0.5f * (1 + d), 1);
 	}
 

@@ -28,8 +28,8 @@ public class EnergyTimePanel : MonoBehaviour
         double pastSec = seconds - lastChange;
         // Time left in a 24-hour window, 86400 seconds long, since the no-limit energy started.
         // The value goes negative once the window has passed.
-        double pre = 86400 - pastSec;
+        double leftSeconds = 86400 - pastSec;
 
-        transform.Find("Text").GetComponent<Text>().text = TimeUtil.GetTimeString((long)pre);
+        transform.Find("Text").GetComponent<Text>().text = TimeUtil.GetTimeString((long)leftSeconds);
     }
 }

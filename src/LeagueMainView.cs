@@ -229,8 +229,8 @@ public class LeagueMainView : MonoBehaviour {
 		DelayCall.call((p) => {
 			// The fixture is looked up again inside the delay and stored on LeagueSession for
 			// ConfirmNextMatchView.
-			EncounterVO vo1 = AllEncounterUtil.getEncounterVO(vo.myTeam, vo.round, vo.myTeamStatus.leagueIndex);
-			LeagueSession.instance.evo = vo1;
+			EncounterVO evo = AllEncounterUtil.getEncounterVO(vo.myTeam, vo.round, vo.myTeamStatus.leagueIndex);
+			LeagueSession.instance.evo = evo;
 			ConfirmNextMatchView.create(0);
 		}, hideDuration);
 	}
@@ -294,14 +294,14 @@ public class LeagueMainView : MonoBehaviour {
 	public void onClose() {
 		_isHide = true;
 		GetComponent<GraphicRaycaster>().enabled = false;
-		UISlideEffect[] arr1 = GetComponentsInChildren<UISlideEffect>();
-		for (int i = 0; i < arr1.Length; i++) {
-			arr1[i].hide(false);
+		UISlideEffect[] slideEffects = GetComponentsInChildren<UISlideEffect>();
+		for (int i = 0; i < slideEffects.Length; i++) {
+			slideEffects[i].hide(false);
 		}
 
-		UIZoomEffect[] arr2 = GetComponentsInChildren<UIZoomEffect>();
-		for (int i = 0; i < arr2.Length; i++) {
-			arr2[i].hide(false);
+		UIZoomEffect[] zoomEffects = GetComponentsInChildren<UIZoomEffect>();
+		for (int i = 0; i < zoomEffects.Length; i++) {
+			zoomEffects[i].hide(false);
 		}
 
 		DelayCall.call((p) => {

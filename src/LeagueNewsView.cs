@@ -19,9 +19,9 @@ public class LeagueNewsView : MonoBehaviour {
 
 	void Start() {
 		LeagueStatusVO vo = CookieForLeague.currentLeagueData;
-		string en = NewsLangConfig.instance.getEnableNews(vo);
-		if (!string.IsNullOrEmpty(en)) {
-			transform.Find("Panel/Text").GetComponent<Text>().text = en;
+		string news = NewsLangConfig.instance.getEnableNews(vo);
+		if (!string.IsNullOrEmpty(news)) {
+			transform.Find("Panel/Text").GetComponent<Text>().text = news;
 			SoundManager.playSound(SoundManager.instance.slide);
 		} else {
 			// With no news the view removes itself and moves straight on.

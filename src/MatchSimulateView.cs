@@ -20,10 +20,10 @@ public class MatchSimulateView : MonoBehaviour
 
     private Image _maskBg;
 
-    string ghost = "'";
+    string minuteMark = "'";
 
-    string ghostET = "ET";
-    string ghostET0 = "0′";
+    string extraTimeText = "ET";
+    string kickOffText = "0′";
 
     float hideDuration = 0.8f;
 
@@ -31,13 +31,13 @@ public class MatchSimulateView : MonoBehaviour
     {
 
         GameObject prefab = Resources.Load<GameObject>("ui/league/MatchSimulateView");
-        GameObject mcGo = GameObject.Instantiate(prefab);
+        GameObject go = GameObject.Instantiate(prefab);
 
-        MatchSimulateView mc = mcGo.GetComponent<MatchSimulateView>();
+        MatchSimulateView view = go.GetComponent<MatchSimulateView>();
 
-        mc.evo = evo;
+        view.evo = evo;
 
-        return mc;
+        return view;
     }
     // Use this for initialization
     void Start()
@@ -127,10 +127,10 @@ public class MatchSimulateView : MonoBehaviour
         GetComponent<Canvas>().enabled = true;
     }
 
-    void onSceneLoaded(UnityEngine.SceneManagement.Scene arg0, LoadSceneMode arg1)
+    void onSceneLoaded(UnityEngine.SceneManagement.Scene scene, LoadSceneMode mode)
     {
 
-        if (arg0.name == "LeagueScene")
+        if (scene.name == "LeagueScene")
         {
             GetComponentInParent<Canvas>().enabled = true;
         }
@@ -146,29 +146,29 @@ public class MatchSimulateView : MonoBehaviour
     /// </summary>
     IEnumerator tick()
     {
-        _timeTxt.text = ghostET0;
+        _timeTxt.text = kickOffText;
         while (true)
         {
             string t = string.Empty;
             if (_simulator.isExtraMatchTime)
             {
-                t = (_simulator.currentTime + 90).ToString() + ghost;
+                t = (_simulator.currentTime + 90).ToString() + minuteMark;
             }
             else
             {
                 if (_simulator.currentTime > 45)
                 {
-                    t = ghostET;
+                    t = extraTimeText;
                 }
                 else
                 {
                     if (_simulator.isFirstHalf)
                     {
-                        t = _simulator.currentTime.ToString() + ghost;
+                        t = _simulator.currentTime.ToString() + minuteMark;
                     }
                     else
                     {
-                        t = (_simulator.currentTime + 45).ToString() + ghost;
+                        t = (_simulator.currentTime + 45).ToString() + minuteMark;
                     }
                 }
             }
@@ -236,27 +236,27 @@ public class MatchSimulateView : MonoBehaviour
                 // The last entry in simpleRoundRecords is taken as the first leg against this
                 // opponent, and its goals are added to the live score to form the aggregate. If
                 // the opponent differs, this is only logged and the sum is still shown.
-                SimpleRoundRecords cd = CupSimulator.myTeamStatus(evo.cupID).simpleRoundRecords[CupSimulator.myTeamStatus(evo.cupID).simpleRoundRecords.Count - 1];
+                SimpleRoundRecords firstLeg = CupSimulator.myTeamStatus(evo.cupID).simpleRoundRecords[CupSimulator.myTeamStatus(evo.cupID).simpleRoundRecords.Count - 1];
 
                 int goalsACC1 = _simulator.result.team1Goals;
                 int goalsACC2 = _simulator.result.team2Goals;
 
-                if (cd.opponentTeam != _simulator.enemeyTeam)
+                if (firstLeg.opponentTeam != _simulator.enemeyTeam)
                 {
                     Debug.LogError("wrrong opponent !");
                 }
                 // The first leg is stored from my team's side, so its goals are mapped back to
                 // team1 and team2 order. Example: live 1-0 with my team as team2 and a first leg
                 // of 2-1 gives an aggregate of 2-2.
-                if (cd.myTeam == _simulator.result.team1)
+                if (firstLeg.myTeam == _simulator.result.team1)
                 {
-                    goalsACC1 += cd.myTeamGoals;
-                    goalsACC2 += cd.opponentGoals;
+                    goalsACC1 += firstLeg.myTeamGoals;
+                    goalsACC2 += firstLeg.opponentGoals;
                 }
                 else
                 {
-                    goalsACC2 += cd.myTeamGoals;
-                    goalsACC1 += cd.opponentGoals;
+                    goalsACC2 += firstLeg.myTeamGoals;
+                    goalsACC1 += firstLeg.opponentGoals;
                 }
                 transform.Find("Panel/totalScore/t1").GetComponent<Text>().text = goalsACC1.ToString();
                 transform.Find("Panel/totalScore/t2").GetComponent<Text>().text = goalsACC2.ToString();

@@ -36,8 +36,8 @@ public class TestLeagueAndCup : MonoBehaviour
 	private void showSchedule ()
 	{
 		LeagueStatusVO statusVO = CookieForLeague.currentLeagueData;
-		List<ScheduleVO> mshe = StatisticsUtil.getLeagueTeamSchedule (statusVO.myTeam);
-		foreach (ScheduleVO svo in mshe)
+		List<ScheduleVO> mySchedule = StatisticsUtil.getLeagueTeamSchedule (statusVO.myTeam);
+		foreach (ScheduleVO svo in mySchedule)
 		{
 			string s = svo.round + " >>> ";
 			s += svo.team1 + " - " + svo.team2;

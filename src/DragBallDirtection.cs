@@ -337,15 +337,15 @@ public class DragBallDirtection : MonoBehaviour
 
         // The visible line starts 0.5 units from the press point, so it does not overlap the ball.
         Vector3 lineStart = nowPos + (endPos - nowPos).normalized * 0.5f;
-        Vector3 lineStartId = nowPos - ball.transform.position;
+        Vector3 downOffset = nowPos - ball.transform.position;
         _lineRender.enabled = true;
-        _lineRender.SetPosition(0, lineStart + offset - lineStartId);
-        _lineRender.SetPosition(1, endPos + offset - lineStartId);
+        _lineRender.SetPosition(0, lineStart + offset - downOffset);
+        _lineRender.SetPosition(1, endPos + offset - downOffset);
         _lineRender.sortingOrder = 100;
 
         arrow.SetActive(true);
-        arrow.GetComponent<LineRenderer>().SetPosition(0, endPos + offset - lineStartId);
-        arrow.GetComponent<LineRenderer>().SetPosition(1, endPos + offset - lineStartId + dir);
+        arrow.GetComponent<LineRenderer>().SetPosition(0, endPos + offset - downOffset);
+        arrow.GetComponent<LineRenderer>().SetPosition(1, endPos + offset - downOffset + dir);
 
         shootDir = dir;
         shootDir.y = 0;

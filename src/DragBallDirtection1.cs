@@ -125,15 +125,15 @@ public class DragBallDirtection1 : MonoBehaviour
 
             Vector3 lineStart = nowPos + (endPos - nowPos).normalized * 0.5f;
             // Shifts the drawn line so that it starts at the ball instead of the press point.
-            Vector3 lineStartId = nowPos - transform.position;
+            Vector3 downOffset = nowPos - transform.position;
             GetComponent<LineRenderer>().enabled = true;
-            GetComponent<LineRenderer>().SetPosition(0, lineStart + offset - lineStartId);
-            GetComponent<LineRenderer>().SetPosition(1, endPos + offset - lineStartId);
+            GetComponent<LineRenderer>().SetPosition(0, lineStart + offset - downOffset);
+            GetComponent<LineRenderer>().SetPosition(1, endPos + offset - downOffset);
             GetComponent<LineRenderer>().sortingOrder = 100;
 
             arrow.SetActive(true);
-            arrow.GetComponent<LineRenderer>().SetPosition(0, endPos + offset - lineStartId);
-            arrow.GetComponent<LineRenderer>().SetPosition(1, endPos + offset - lineStartId + dir);
+            arrow.GetComponent<LineRenderer>().SetPosition(0, endPos + offset - downOffset);
+            arrow.GetComponent<LineRenderer>().SetPosition(1, endPos + offset - downOffset + dir);
 
             shootDir = dir;
             shootDir.y = 0;

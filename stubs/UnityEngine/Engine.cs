@@ -179,7 +179,7 @@ namespace UnityEngine
                 var self = Expression.Parameter(typeof(object));
                 var a = Expression.Parameter(typeof(object));
                 var ps = m.GetParameters();
-                var args = ps.Select(p => (Expression)Expression.Condition(Expression.Equal(a, Expression.Constant(null)), Expression.Default(p.ParameterType), Expression.Convert(a, p.ParameterType)));
+                var args = ps.Select(p => Expression.Condition(Expression.Equal(a, Expression.Constant(null)), Expression.Default(p.ParameterType), Expression.Convert(a, p.ParameterType)));
                 Expression call = Expression.Call(Expression.Convert(self, m.DeclaringType), m, args);
                 call = m.ReturnType == typeof(void) ? Expression.Block(call, Expression.Constant(null)) : Expression.Convert(call, typeof(object));
                 f = Expression.Lambda<Func<object, object, object>>(call, self, a).Compile();
@@ -399,20 +399,20 @@ namespace UnityEngine
     {
         // real time: a frame lasts its step, or longer when more real time has gone by since the
         // last one, and the time within a frame runs on
-        internal static double timeD, ut;
+        internal static double timeD, realTime;
         static readonly System.Diagnostics.Stopwatch sinceFrame = System.Diagnostics.Stopwatch.StartNew();
         public static float time => (float)timeD;
         public static float deltaTime { get; private set; }
-        public static float realtimeSinceStartup => (float)(ut + sinceFrame.Elapsed.TotalSeconds);
+        public static float realtimeSinceStartup => (float)(realTime + sinceFrame.Elapsed.TotalSeconds);
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
         internal static void Step(float dt)
         {
             frameCount++;
-            ut += Math.Max(dt, sinceFrame.Elapsed.TotalSeconds);
+            realTime += Math.Max(dt, sinceFrame.Elapsed.TotalSeconds);
             sinceFrame.Restart();
             deltaTime = dt * timeScale; timeD += deltaTime;
         }
-        internal static void Reset() { timeD = ut = 0; deltaTime = 0; frameCount = 0; timeScale = 1; sinceFrame.Restart(); }
+        internal static void Reset() { timeD = realTime = 0; deltaTime = 0; frameCount = 0; timeScale = 1; sinceFrame.Restart(); }
     }
 }

@@ -141,7 +141,7 @@ public class CupTests : GameTest
     [Fact]
     public void CupRoundThreadCallsBackOnTheMainThread()
     {
-        LeagueStatusVO vo = start();
+        start();
         CupStatusVO cup = CupSimulator.getCupStatusVO(5);
         EncounterVO e = CupEncounterUtil.getEncounterVO(1, 1, cup);
         bool done = false;

@@ -17,7 +17,7 @@ public class SaveDataTests : GameTest
     [Fact]
     public void GemButtonAddsGemsAndSpendingStopsAtZero()
     {
-        LeagueStatusVO vo = newCareer();
+        newCareer();
         new GameObject("debug").AddComponent<DebugLeague>().onAddGem();
         Assert.Equal(100, GemsUtil.gems);
         GemsUtil.changeGems(-150, true);

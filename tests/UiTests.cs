@@ -54,7 +54,7 @@ public class UiTests : GameTest
     [Fact]
     public void ContractRowsShowOfferStatusAndATapChoosesIt()
     {
-        LeagueStatusVO vo = start();
+        start();
         PendingContractVO nego = offer(2, 500, 400), closed = offer(20, 100, 0);
         closed.closed = true;
         ChooseFirstContractView host = new GameObject("host").AddComponent<ChooseFirstContractView>();
@@ -134,7 +134,7 @@ public class UiTests : GameTest
     [Fact]
     public void NationRowSelectedSetsMyNationAndOthersDeselect()
     {
-        LeagueStatusVO vo = start();
+        start();
         ChooseNationView host = new GameObject("host").AddComponent<ChooseNationView>();
         host.enabled = false; // its own nation list stays out
         List<NationRender> r = rows<NationRender>(DataProviderUtil.getDataProvier(new List<NationVO> { NationConfProxy.instance.getNationByID(10000), NationConfProxy.instance.getNationByID(10003) }), host);
@@ -193,7 +193,7 @@ public class UiTests : GameTest
     [Fact]
     public void HighlightsListThePlayersGoalsAndAssists()
     {
-        LeagueStatusVO vo = start();
+        start();
         session().evo = new EncounterVO { team1 = 1, team2 = 2, myTeam = 1, isLeague = true };
         HighLightsView v = HighLightsView.create(new List<ReplaySimpleData> { new ReplaySimpleData() }, new MatchResult { playerGoals = 2, playerAssist = 1 });
         Engine.Frame(0.1f);
